@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GALDETRO.Core.HelperComponent
+{
+    public class UIGameCost : MonoBehaviour
+    {
+    }
+}

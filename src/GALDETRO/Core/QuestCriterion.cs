@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GALDETRO.Core
+{
+	public enum QuestCriterion
+	{
+		Invalid = 0,
+		Kill,
+		Survive,
+	}
+}

@@ -1,0 +1,38 @@
+/*
+ * Shows a money amount in a text field. When money is added, it also adds the amount to
+ * GameData.Money and pulses the object's scale.
+ */
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Gameplay
+{
+    public class MoneyController : MonoBehaviour
+    {
+        [SerializeField] private Text moneyMessage;
+
+        public void ShowMoney(int money)
+        {
+            moneyMessage.text = money.ToString();
+        }
+
+        public void AddMoney(int freeTime)
+        {
+            ShowMoney(freeTime);
+            AnimationAddMoney(freeTime);
+        }
+        
+        void AnimationAddMoney(int bonusMoneyValue)
+        {
+            GameData.Instance.Money += bonusMoneyValue;
+            
+            var sequence = DOTween.Sequence();
+    		
+            // The return target is the scale read when the sequence is built; for example, a scale
+            // of 1 grows to 1.3 in 0.2 s and returns to 1 in 0.1 s.
+            sequence.Append(transform.DOScale(transform.localScale * 1.3f, 0.2f));
+            sequence.Append(transform.DOScale(transform.localScale, 0.1f));
+        }
+    }
+}

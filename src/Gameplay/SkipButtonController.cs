@@ -1,0 +1,24 @@
+/*
+ * Skip button on the countdown popup. It stops the countdown so it cannot expire, unpauses the
+ * game and reports the player dead.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Gameplay
+{
+    public class SkipButtonController : ButtonController
+    {
+        [SerializeField]
+        private EndGameVideoController endGameVideoController;
+
+        public override void OnClick()
+        {
+            base.OnClick();
+
+            endGameVideoController.StopCountDown();
+            SingletonMonoBehaviour<GameplayManager>.Instance.UnPauseGame();
+            SingletonMonoBehaviour<GameplayManager>.Instance.PlayerDead();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Gameplay;
+using Middle;
+using UnityEngine;
+
+    namespace Gameplay
+{
+    public class SpawnEndlessEnemy : Singleton<SpawnEndlessEnemy> {
+        
+    }
+}

@@ -1,0 +1,7 @@
+namespace Gameplay
+{
+    public class SpecialWeaponController : MyCustom.CustomMonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,15 @@
+namespace MainMenu
+{
+    using UnityEngine;
+
+    public class DailyBonusButton : MonoBehaviour
+    {
+        void Start()
+        {
+        }
+
+        void Update()
+        {
+        }
+    }
+}

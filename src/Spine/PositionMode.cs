@@ -1,0 +1,10 @@
+/*
+ * Position modes: a fixed value or a percent.
+ */
+namespace Spine
+{
+    public enum PositionMode
+    {
+        Fixed, Percent
+    }
+}

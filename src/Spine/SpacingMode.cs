@@ -1,0 +1,10 @@
+/*
+ * Spacing modes: length, fixed or percent.
+ */
+namespace Spine
+{
+    public enum SpacingMode
+    {
+        Length, Fixed, Percent
+    }
+}

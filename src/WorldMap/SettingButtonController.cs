@@ -1,0 +1,17 @@
+using Data;
+using MyCustom;
+using GALDETRO.Core;
+using GALDETRO.Core.Global;
+using UnityEngine;
+
+namespace WorldMap
+{
+    public class SettingButtonController : ButtonController
+    {
+        public override void OnClick()
+        {
+            base.OnClick();
+            SingletonMonoBehaviour<UIRootController>.Instance.settingPopupController.Toggle();
+        }
+    }
+}
