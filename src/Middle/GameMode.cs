@@ -1,0 +1,8 @@
+namespace Middle
+{
+    public enum GameMode
+    {
+        CampaignMode,
+        EndlessMode
+    }
+}

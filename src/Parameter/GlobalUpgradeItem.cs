@@ -1,0 +1,11 @@
+namespace Parameter
+{
+    /// <summary>The bonuses that the global upgrade options give.</summary>
+    public enum GlobalUpgradeItem
+    {
+        KillGoldBonus,
+        EarlyCall,
+        EnemyDebuffDurationCutOffPercentage,
+        SpecialWeaponCoolDownCutOffPercentage
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.Input: keys, mouse buttons and position, set by the host between frames.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode { None, Escape, Space, Return, Backspace, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0, Mouse1 }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+
+        public static Vector3 mousePosition { get; set; }
+        public static bool anyKey { get { return held.Count > 0 || mouseHeld[0]; } }
+        public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0]; } }
+        public static int touchCount { get { return 0; } }
+        public static bool multiTouchEnabled { get; set; }
+        public static bool touchSupported { get { return false; } }
+
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
+        public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+        public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
+        public static float GetAxis(string axisName) { return 0f; }
+
+        /// <summary>The host's side: a key goes down (held until released) or up.</summary>
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed && held.Add(key)) down.Add(key);
+            if (!pressed && held.Remove(key)) up.Add(key);
+        }
+
+        public static void SetMouseButton(int button, bool pressed)
+        {
+            if (pressed && !mouseHeld[button]) mouseDown[button] = true;
+            if (!pressed && mouseHeld[button]) mouseUp[button] = true;
+            mouseHeld[button] = pressed;
+        }
+
+        internal static void EndFrame()
+        {
+            down.Clear(); up.Clear();
+            for (int i = 0; i < 3; i++) { mouseDown[i] = false; mouseUp[i] = false; }
+        }
+
+        internal static void Reset()
+        {
+            held.Clear(); EndFrame();
+            for (int i = 0; i < 3; i++) mouseHeld[i] = false;
+            mousePosition = Vector3.zero;
+        }
+    }
+}
