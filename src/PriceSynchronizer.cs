@@ -2,7 +2,6 @@ using GALDETRO;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GALDETRO.Core.Purchase;
 using GALDETRO.Core.PlatformSpecific;
 using GALDETRO.Core.GameData;
 

@@ -1,7 +1,5 @@
-using GALDETRO.Core.Configuration;
 using GALDETRO.Core.GameData;
 using GALDETRO.Core.PlayerData;
-using GALDETRO.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@
  * Creates the attack sound sources for a tower effect once, attaching them to the effect's parent
  * when it has one.
  */
-using Gameplay.GeneralVariable;
 using UnityEngine;
 
 public class TowerEffectSoundController: UnitSoundController {

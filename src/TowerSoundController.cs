@@ -3,7 +3,6 @@
  * manager, alongside the attack sounds set up by the base class. The clips are copied from their
  * prefab AudioSources once and kept in serialized hidden fields.
  */
-using Gameplay.GeneralVariable;
 using GALDETRO.Core;
 using UnityEngine;
 

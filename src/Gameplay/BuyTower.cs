@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Gameplay;
 using Parameter;
-using Template;
 using DG.Tweening;
 
 namespace Gameplay

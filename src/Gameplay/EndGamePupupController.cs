@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.Unity;
 namespace Gameplay
 {
     public class EndGamePupupController : GameplayPopupController

@@ -2,7 +2,6 @@
  * Enemy controller subclass with no members of its own, so it keeps the base class's empty hooks.
  */
 using DG.Tweening;
-using GALDETRO.Core.ObjectPool;
 using UnityEngine;
 
 namespace Gameplay {

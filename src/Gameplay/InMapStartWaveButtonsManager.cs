@@ -41,7 +41,7 @@ namespace Gameplay
             GetButtonsList();
             InitializeButtons();
             TryHideTutorial();
-            if (Middle.UserData.Instance.GetMapStatus(0) == MapStatus.Unused
+            if (Middle.UserData.Instance.GetMapStatus(0) == Middle.MapStatus.ZeroStar
                 && GameData.Instance.BattleLevel == BattleLevel.Normal && GameData.Instance.MapID == 0)
             {
                 buttonsLocked = true;

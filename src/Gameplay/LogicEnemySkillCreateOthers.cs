@@ -2,9 +2,7 @@ namespace Gameplay
 {
     using System;
     using GALDETRO.Core.Architecture;
-    using I2.Loc;
     using JetBrains.Annotations;
-    using UI;
     using UnityEngine;
     using Item = Persistent.Inventory.Item;
 

@@ -3,7 +3,6 @@ namespace Gameplay
     using System;
     using System.Collections;
     using JetBrains.Annotations;
-    using UI;
     using UnityEngine;
 
     public class LogicEnemySkillDodge : EnemyController

@@ -5,7 +5,6 @@ namespace Gameplay
     using System.Collections.Generic;
     using GALDETRO.Core.Architecture;
     using JetBrains.Annotations;
-    using UI;
     using UnityEngine;
 
     public class LogicEnemySkillExhaust : EnemyController

@@ -2,7 +2,6 @@ namespace Gameplay
 {
     using System;
     using JetBrains.Annotations;
-    using UI;
     using UnityEngine;
 
     [RequireComponent(typeof(NeighborEnemies))]

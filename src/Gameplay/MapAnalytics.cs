@@ -35,7 +35,7 @@ namespace Gameplay
         /// </summary>
         private void Instance_OnEndGameEvent()
         {  
-            if(Middle.ModeManager.Instance.gameMode == Middle.GameMode.Adventure)
+            if(Middle.ModeManager.Instance.gameMode == GameMode.CampaignMode)
             {
                 SendBattleResult();
             }           

@@ -18,9 +18,9 @@ namespace Gameplay
 
         private void Instance_OnEndGameEvent()
         {
-            // BattleStatus is read from the end-game popup. Any value other than Win sends
+            // BattleStatus is read from the end-game popup. Any value other than Victory sends
             // nothing.
-            if (SingletonMonoBehaviour<CanvasController>.Instance.endGamePupupController.BattleStatus != BattleStatus.Win)
+            if (SingletonMonoBehaviour<CanvasController>.Instance.endGamePupupController.BattleStatus != BattleStatus.Victory)
             {
                 return;
             }

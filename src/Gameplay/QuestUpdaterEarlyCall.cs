@@ -64,14 +64,14 @@ namespace Gameplay
                 {
                     // With the example above, this sends (2,1) through (9,1) and then (10,2)
                     // through (30,2).
-                    questUpdater.UpdateCriterionValueExclusive(QuestCriterion.StartWaveEarly_WithinSeconds, i, count);
+                    questUpdater.UpdateCriterionValueExclusive(QuestCriterion.StartWaveEarly_WithinSeconds, i, count, false);
                 }
             }
             // Slot 30 holds every counted call, so it is sent again as the total under key -1; the
             // example sends (-1,2).
             if (earlyCallsCount[MaxWithin] > 0)
             {
-                questUpdater.UpdateCriterionValueExclusive(QuestCriterion.StartWaveEarly_WithinSeconds, -1, earlyCallsCount[MaxWithin]);
+                questUpdater.UpdateCriterionValueExclusive(QuestCriterion.StartWaveEarly_WithinSeconds, -1, earlyCallsCount[MaxWithin], false);
             }
             ResetCounter();
         }

@@ -1,5 +1,4 @@
 using Data;
-using ExtendClass;
 using UnityEngine;
 
 namespace Gameplay

@@ -22,7 +22,7 @@ namespace Gameplay {
 		}
 
 		private void LookAtPos (Vector3 posToLook) {
-			Vector3 dir = posToLook - TowerModel.CachedPosition;
+			Vector3 dir = posToLook - (Vector3)TowerModel.CachedPosition;
 			float angle = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg + 90f;
 			Quaternion rotation = Quaternion.AngleAxis (angle, Vector3.forward);
 			gun.rotation = Quaternion.Slerp (gun.rotation, rotation, Time.deltaTime * Mathf.Deg2Rad * angularVelocity);

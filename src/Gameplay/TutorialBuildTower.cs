@@ -11,7 +11,7 @@ namespace Gameplay
     {
         public void Awake()
         {
-            if ((UserData.Instance.GetMapStatus (0) == UserData.MapStatus.New) && (GameData.Instance.BattleLevel == GameData.BattleLevelEnum.BatteLevel1) && (GameData.Instance.MapID == 0))
+            if ((UserData.Instance.GetMapStatus (0) == MapStatus.ZeroStar) && (GameData.Instance.BattleLevel == BattleLevel.Normal) && (GameData.Instance.MapID == 0))
             {
                 GameData.Instance.OnTowerAdded += Instance_OnTowerAdded;
             }

@@ -92,7 +92,7 @@ namespace Gameplay
 
         bool ShouldShowTutorial()
         {
-            return (UserData.Instance.GetMapStatus (0) == UserData.MapStatus.New) && (GameData.Instance.BattleLevel == GameData.BattleLevelEnum.BatteLevel1) && (GameData.Instance.MapID == 0);
+            return (UserData.Instance.GetMapStatus (0) == MapStatus.ZeroStar) && (GameData.Instance.BattleLevel == BattleLevel.Normal) && (GameData.Instance.MapID == 0);
         }
     }
 }

@@ -1,4 +1,3 @@
-using GALDETRO.Core.Escape;
 using UnityEngine;
 
 namespace MainMenu

@@ -1,8 +1,8 @@
-namespace Middle
+/// <summary>
+/// The mode a battle is played in. Global, as the battle code names it without a namespace.
+/// </summary>
+public enum GameMode
 {
-    public enum GameMode
-    {
-        CampaignMode,
-        EndlessMode
-    }
+    CampaignMode,
+    EndlessMode
 }

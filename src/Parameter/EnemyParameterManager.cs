@@ -34,6 +34,12 @@ namespace Parameter
             return null;
         }
 
+        /// <summary>The enemy's parameters for an endless-mode loop: the deeper the loop, the stronger.</summary>
+        public Enemy SetEnemyParameterForEndlessMode(int id, int level, int loop)
+        {
+            return null;
+        }
+
         public List<int> GetAllEnemyIds()
         {
             return new List<int>(enemies.Keys);

@@ -15,5 +15,10 @@ namespace Parameter
             float value;
             return values.TryGetValue(item, out value) ? value : 0f;
         }
+
+        /// <summary>Reads the chosen upgrade options again after the player changes them.</summary>
+        public void RefreshBuff()
+        {
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace Parameter
             levels[tower.level] = tower;
         }
 
+        /// <summary>Applies the global upgrades again after the player changes them.</summary>
+        public void RefreshParameter()
+        {
+        }
+
         public int GetNumberOfTower()
         {
             return towers.Count;

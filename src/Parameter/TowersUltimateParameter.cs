@@ -58,5 +58,12 @@ namespace Parameter
         {
             parameters[new KeyValuePair<int, int>(towerId, branch)] = data;
         }
+
+        /// <summary>Null for a tower and branch whose ultimate has no extra values.</summary>
+        public TowersUltimateParameterBase GetTowersUltimateParameter(int towerId, int branch)
+        {
+            TowersUltimateParameterBase data;
+            return parameters.TryGetValue(new KeyValuePair<int, int>(towerId, branch), out data) ? data : null;
+        }
     }
 }

@@ -1,7 +1,6 @@
 using Data;
 using MyCustom;
 using GALDETRO.Core;
-using GALDETRO.Core.Global;
 using UnityEngine;
 
 namespace WorldMap

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Facebook.Unity;
 using Middle;
 using System.Collections.Generic;
 using UnityEngine;

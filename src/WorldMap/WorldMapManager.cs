@@ -25,6 +25,9 @@ namespace WorldMap
                 Config.Instance.NumberTowerCanBuy = Singleton<TestConfig>.Instance.NumberTowerCanBuy;
             }
         }
+        void HideLoading()
+        {
+        }
         public void Start()
         {
             UnityEngine.AudioListener.pause = false;

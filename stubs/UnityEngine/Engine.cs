@@ -253,7 +253,12 @@ namespace UnityEngine
                 return;
             }
             CurrentScene = name;
-            Safe(builder);
+            // As a scene file loads: every object and field first, then Awake/OnEnable on the active ones.
+            List<GameObject> before = roots.ToList();
+            suspendDepth++;
+            try { Safe(builder); }
+            finally { suspendDepth--; }
+            foreach (GameObject go in roots.Except(before).ToArray()) ActivateTree(go);
             SceneManager.RaiseSceneLoaded(new Scene(name));
         }
 

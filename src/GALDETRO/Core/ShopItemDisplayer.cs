@@ -1,5 +1,4 @@
 using GALDETRO.Core.GameData;
-using GALDETRO.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

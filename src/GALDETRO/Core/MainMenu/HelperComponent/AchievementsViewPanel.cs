@@ -1,4 +1,3 @@
-using GALDETRO.Core.ApplicationData;
 using GALDETRO.Core.MainMenu.HelperComponent;
 using GALDETRO.Core.PlayerData;
 

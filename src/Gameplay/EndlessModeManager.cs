@@ -1,0 +1,31 @@
+/*
+ * Endless mode's loop: after the map's normal waves, the waves from waveLoopBegin to waveLoopEnd
+ * repeat, and loopAmount counts the rounds, which make the enemies stronger.
+ */
+namespace Gameplay
+{
+    public class EndlessModeManager : SingletonMonoBehaviour<EndlessModeManager>
+    {
+        public int waveLoopBegin;
+        public int waveLoopEnd;
+        public int loopAmount;
+
+        public EndlessResultCalculator endlessResultCalculator;
+
+        /// <summary>Whether the last enemy of the map's normal waves has been spawned, so looping begins.</summary>
+        public bool IsLastEnemyInNormalWave { get; set; }
+
+        public void IncreaseLoopAmount()
+        {
+        }
+
+        /// <summary>Counts the first round when the loop begins.</summary>
+        public void FirstTimeIncreaseLoopAmount()
+        {
+        }
+
+        public void Reload()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Popup that offers a rewarded video during a battle, for extra money or extra lives.
+ */
+namespace Gameplay
+{
+    public class GameplayVideoController : GameplayPopupController
+    {
+        /// <summary>Opens the popup with the rewards still available.</summary>
+        public void Init()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * An item of the player's inventory. Nothing reads its members yet.
+ */
+namespace Persistent.Inventory
+{
+    public class Item
+    {
+    }
+}

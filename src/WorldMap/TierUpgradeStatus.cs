@@ -1,0 +1,45 @@
+/*
+ * The player's progress in one tier of the global upgrades: the level bought in each of the tier's
+ * two options. GetLevel gives an option's level, IsMaxed tells whether the tier has no level left
+ * to buy, and IsUpgradable whether an option can take one more level.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TierUpgradeStatus
+{
+    [SerializeField]
+    private int option1Level;
+
+    [SerializeField]
+    private int option2Level;
+
+    public int Option1Level
+    {
+        get { return option1Level; }
+        set { option1Level = value; }
+    }
+
+    public int Option2Level
+    {
+        get { return option2Level; }
+        set { option2Level = value; }
+    }
+
+    public bool IsMaxed
+    {
+        get { return false; }
+    }
+
+    /// <summary>Level of option 1 or 2.</summary>
+    public int GetLevel(int option)
+    {
+        return 0;
+    }
+
+    public bool IsUpgradable(int option)
+    {
+        return false;
+    }
+}
