@@ -12,6 +12,7 @@ namespace Host
     {
         static readonly string[] shownMembers = { "text", "spriteName", "sprite", "isOn", "fillAmount", "value", "interactable", "isEnabled" };
         readonly TextWriter output;
+        GameObject pressed;
 
         public Commands(TextWriter output) { this.output = output; }
 
@@ -28,6 +29,25 @@ namespace Host
                 case "wait":
                     Engine.StepSeconds(arg == null ? 1f : float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
+                case "click":
+                    Click(arg);
+                    break;
+                case "press":
+                    Press(arg);
+                    break;
+                case "move":
+                    Move(words);
+                    break;
+                case "release":
+                    Release();
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                    Input.SetKey(key, true);
+                    Engine.Step();
+                    Input.SetKey(key, false);
+                    Engine.Step();
+                    break;
                 case "show":
                     Show(arg);
                     break;
@@ -35,6 +55,8 @@ namespace Host
                     output.WriteLine(Engine.CurrentScene);
                     break;
                 case "quit":
+                    Engine.Broadcast("OnApplicationPause", true);
+                    Engine.Broadcast("OnApplicationFocus", false);
                     Engine.Quit();
                     return false;
                 default:
@@ -42,6 +64,71 @@ namespace Host
                     break;
             }
             return !Application.isQuitting;
+        }
+
+        GameObject Find(string path)
+        {
+            GameObject go = path == null ? null : GameObject.Find(path);
+            if (go == null) output.WriteLine("no active object at " + path);
+            else Input.mousePosition = ScreenPoint(go.transform.position);
+            return go;
+        }
+
+        static Vector3 ScreenPoint(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            return camera != null ? camera.WorldToScreenPoint(world) : world;
+        }
+
+        /// <summary>A click on the object: a uGUI Button or Toggle, else the NGUI "OnClick" message, with the mouse messages of a collider.</summary>
+        void Click(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) return;
+            bool collider = go.GetComponent<Collider2D>() != null;
+            Input.SetMouseButton(0, true);
+            if (collider) MouseEvents.Down(go);
+            Engine.Step();
+            Input.SetMouseButton(0, false);
+            if (collider) MouseEvents.Up(go, true);
+            if (go.activeInHierarchy && !MouseEvents.Click(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            Engine.Step();
+        }
+
+        void Press(string path)
+        {
+            pressed = Find(path);
+            if (pressed == null) return;
+            Input.SetMouseButton(0, true);
+            MouseEvents.Down(pressed);
+            pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            Engine.Step();
+        }
+
+        /// <summary>Drags the mouse to a world point.</summary>
+        void Move(string[] words)
+        {
+            Vector3 world = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
+            Vector3 before = Input.mousePosition;
+            Input.mousePosition = ScreenPoint(world);
+            if (pressed != null)
+            {
+                MouseEvents.Drag(pressed);
+                pressed.SendMessage("OnDrag", (Vector2)(Input.mousePosition - before), SendMessageOptions.DontRequireReceiver);
+            }
+            Engine.Step();
+        }
+
+        void Release()
+        {
+            Input.SetMouseButton(0, false);
+            if (pressed != null)
+            {
+                MouseEvents.Up(pressed, MouseEvents.ColliderAt(Input.mousePosition) == pressed);
+                pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                pressed = null;
+            }
+            Engine.Step();
         }
 
         void Show(string path)

@@ -1,4 +1,5 @@
 // The host's scenes: what each scene file would hold, built in code from the game's own components.
+// Each part of the game adds its objects to a scene in its own file (MainMenuScene, ServicesHost, WorldMapScene, GameplayScene).
 using Data;
 using UnityEngine;
 
@@ -10,8 +11,15 @@ namespace Host
         public static void Start()
         {
             Engine.Reset();
-            Engine.RegisterScene("mainmenu", MainMenu);
+            ServicesHost.Register();
+            MainMenuScene.Register();
+            WorldMapScene.Register();
+            GameplayScene.Register();
+            Engine.RegisterScene("mainmenu", () => { Boot(); ServicesHost.Boot(); MainMenuScene.Build(); ServicesHost.MainMenu(); });
+            Engine.RegisterScene("worldmap", () => { Boot(); ServicesHost.Boot(); WorldMapScene.Build(); ServicesHost.WorldMap(); });
+            Engine.RegisterScene("gameplay", () => { Boot(); ServicesHost.Boot(); GameplayScene.Build(); });
             Engine.LoadSceneNow("mainmenu");
+            Engine.Broadcast("OnApplicationFocus", true);
         }
 
         /// <summary>The boot object that reads the tables; it is made once and kept across scenes.</summary>
@@ -22,11 +30,6 @@ namespace Host
             Object.DontDestroyOnLoad(data);
             data.AddComponent<ReadDataWorldMapAndConfig>();
             data.AddComponent<ReadDataUnit>();
-        }
-
-        static void MainMenu()
-        {
-            Boot();
         }
     }
 }

@@ -1,0 +1,16 @@
+// The host's MainMenu scene: the objects that scene file would hold, and the prefabs they load.
+namespace Host
+{
+    public static class MainMenuScene
+    {
+        /// <summary>Registers the prefabs and assets this part loads through Resources.</summary>
+        public static void Register()
+        {
+        }
+
+        /// <summary>Creates the scene's objects (runs before any Awake of the scene).</summary>
+        public static void Build()
+        {
+        }
+    }
+}
