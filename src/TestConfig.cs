@@ -12,7 +12,7 @@ public class TestConfig : Singleton<TestConfig>
     {
         get
         {
-            return true;
+            return unlockAllMaps;
         }
         set
         {
@@ -62,7 +62,7 @@ public class TestConfig : Singleton<TestConfig>
     { 
         get
         {
-            return 2111692253;
+            return v_maxMapIdUnlocked;
         }
         set
         {
@@ -72,7 +72,7 @@ public class TestConfig : Singleton<TestConfig>
     public int gemNumber { 
         get
         {
-            return 2111692253;
+            return v_gemNumber;
         }
         set
         {

@@ -106,7 +106,7 @@ namespace Data
         /// <summary>
         /// Builds a Parameter.Tower for every row of the tower table. It collects an unlock flag
         /// for each level-0 row and one for each weapon row. Once both tables are read, it passes
-        /// the two lists to ReadWriteData.FirstWriteSlotData with the argument 1. Because it is
+        /// the two lists to ReadWriteData.FirstWriteSlotData with the slot count. Because it is
         /// public and static, it can run without a ReadDataUnit instance.
         /// </summary>
         public static void ReadTowerParameter()
@@ -207,7 +207,7 @@ namespace Data
 
 
                 // === Write data ===
-                ReadWriteData.Instance.FirstWriteSlotData(isUnLockedCache, isUnLockedCacheWeapon, 1);
+                ReadWriteData.Instance.FirstWriteSlotData(isUnLockedCache, isUnLockedCacheWeapon, Config.Instance.SlotCount);
             }
             catch (Exception ex)
             {

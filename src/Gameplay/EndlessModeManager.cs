@@ -24,8 +24,11 @@ namespace Gameplay
         {
         }
 
+        /// <summary>A restarted battle starts before the loop again.</summary>
         public void Reload()
         {
+            loopAmount = 0;
+            IsLastEnemyInNormalWave = false;
         }
     }
 }

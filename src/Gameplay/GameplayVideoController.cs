@@ -8,6 +8,19 @@ namespace Gameplay
         /// <summary>Opens the popup with the rewards still available.</summary>
         public void Init()
         {
+            Open();
+        }
+
+        public override void Open()
+        {
+            base.Open();
+            gameObject.SetActive(true);
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            gameObject.SetActive(false);
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Skip button on the countdown popup. It stops the countdown so it cannot expire, unpauses the
- * game and reports the player dead.
+ * Skip button on the countdown popup. It stops the countdown so it cannot expire, closes the
+ * popup, unpauses the game and reports the player dead.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +17,7 @@ namespace Gameplay
             base.OnClick();
 
             endGameVideoController.StopCountDown();
+            endGameVideoController.Close();
             SingletonMonoBehaviour<GameplayManager>.Instance.UnPauseGame();
             SingletonMonoBehaviour<GameplayManager>.Instance.PlayerDead();
         }

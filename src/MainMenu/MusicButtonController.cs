@@ -18,6 +18,7 @@ namespace MainMenu
 		{
 			base.OnClick();
 			Middle.MiddleDelivery.Instance.Music	= !Middle.MiddleDelivery.Instance.Music;
+			MenuBackgroundMusic.Instance.Play();
 			SetImage();
 		}
 

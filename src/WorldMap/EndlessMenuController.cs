@@ -40,6 +40,7 @@ namespace WorldMap
         {
             base.Open();
             gameObject.SetActive(true);
+            InitAllEndlessButtons();
         }
 
         public bool IsOn()

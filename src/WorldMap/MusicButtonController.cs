@@ -35,6 +35,7 @@ namespace WorldMap
 		{
 			base.OnClick();
 			Config.Instance.Music = !Config.Instance.Music;
+			MenuBackgroundMusic.Instance.Play();
 			musicOn = Config.Instance.Music;
 			ViewButton();
 		}

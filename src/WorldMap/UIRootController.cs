@@ -187,11 +187,14 @@ namespace WorldMap
         {
             get
             {
+                if (_askRatePopupController == null)
+                {
                 GameObject popup = Instantiate(askRatePopup) as GameObject;
                 popup.transform.parent = this.transform;
                 popup.transform.localScale = Vector3.one;
                 AskRatePopupController = popup.GetComponent<AskRatePopupController>();
                 isAskRatePopupExist = true;
+                }
                 return _askRatePopupController;
             }
             set
@@ -345,12 +348,12 @@ namespace WorldMap
 
         public bool MissionPanel_IsOn()
         {
-            return panelMission.activeSelf;
+            return isMissionExist && missionPopupController.gameObject.activeSelf;
         }
 
         public void MissionPanel_Close()
         {
-            panelMission.SetActive(false);
+            missionPopupController.Close();
             TurnOnPlayerInformation();
         }
 

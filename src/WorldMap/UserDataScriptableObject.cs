@@ -1,6 +1,6 @@
 /*
  * The asset that holds the player's own data kept outside the save slots: the global upgrade
- * progress. Instance gives the game's one asset.
+ * progress. Instance gives the game's one asset, loaded from Resources on first use.
  */
 using Middle;
 using UnityEngine;
@@ -10,9 +10,18 @@ public class UserDataScriptableObject : ScriptableObject
     [SerializeField]
     private GlobalUpgradeProgress globalUpgradeProgress;
 
+    private static UserDataScriptableObject instance;
+
     public static UserDataScriptableObject Instance
     {
-        get { return null; }
+        get
+        {
+            if (instance == null)
+            {
+                instance = Resources.Load<UserDataScriptableObject>("UserDataScriptableObject");
+            }
+            return instance;
+        }
     }
 
     public GlobalUpgradeProgress GlobalUpgradeProgress

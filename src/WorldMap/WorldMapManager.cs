@@ -27,6 +27,10 @@ namespace WorldMap
         }
         void HideLoading()
         {
+            if (Loading.Instance != null)
+            {
+                Loading.Instance.HideLoading();
+            }
         }
         public void Start()
         {

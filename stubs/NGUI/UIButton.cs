@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButton and EventDelegate: an enabled flag, the normal sprite's name, and the onClick methods run on the "OnClick" message.
+// Stand-in for NGUI's UIButton and EventDelegate: an enabled flag, the normal sprite's name, and the onClick methods (with an optional argument) run on the "OnClick" message.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,8 +25,15 @@ public class EventDelegate
 {
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
+    [SerializeField] object mParameter;
 
     public EventDelegate() { }
+
+    /// <summary>With the argument the editor sets for a method that takes one.</summary>
+    public EventDelegate(MonoBehaviour target, string methodName, object parameter) : this(target, methodName)
+    {
+        mParameter = parameter;
+    }
 
     public EventDelegate(MonoBehaviour target, string methodName)
     {
@@ -36,7 +43,7 @@ public class EventDelegate
 
     public void Execute()
     {
-        if (mTarget != null) Engine.Call(mTarget, mMethodName, null);
+        if (mTarget != null) Engine.Call(mTarget, mMethodName, mParameter);
     }
 
     public static void Execute(List<EventDelegate> list)

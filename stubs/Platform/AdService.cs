@@ -1,4 +1,4 @@
-// Stand-in for the ad service (interstitials and rewarded offer videos): a video is always available and is reported as watched to the end.
+// Stand-in for the ad service (interstitials and rewarded offer videos): a video is available unless switched off, and is reported as watched to the end.
 using GALDETRO.Core.PlatformSpecific;
 using UnityEngine;
 
@@ -6,7 +6,7 @@ namespace Platform
 {
     public class AdService : IAd
     {
-        public bool IsOfferVideoAvailable { get { return true; } }
+        public bool IsOfferVideoAvailable { get; set; } = true;
 
         public void ShowInterstitial()
         {

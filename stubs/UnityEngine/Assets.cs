@@ -1,4 +1,4 @@
-// Stand-in for Unity's Sprite, AudioClip and Material: blank placeholders with a name (and a size or length).
+// Stand-in for Unity's Sprite, AudioClip and Material: blank placeholders with a name (and a size or length, or a colour and named floats).
 namespace UnityEngine
 {
     public sealed class Sprite : Object
@@ -43,5 +43,16 @@ namespace UnityEngine
         Material() { }
 
         public Color color { get { return m_Color; } set { m_Color = value; } }
+
+        /// <summary>A named float of the shader (such as "_Brightness"); 0 until set.</summary>
+        public void SetFloat(string name, float value)
+        {
+            int i = m_FloatNames.IndexOf(name);
+            if (i < 0) { m_FloatNames.Add(name); m_Floats.Add(value); }
+            else m_Floats[i] = value;
+        }
+        public float GetFloat(string name) { int i = m_FloatNames.IndexOf(name); return i < 0 ? 0f : m_Floats[i]; }
+        [SerializeField] System.Collections.Generic.List<string> m_FloatNames = new System.Collections.Generic.List<string>();
+        [SerializeField] System.Collections.Generic.List<float> m_Floats = new System.Collections.Generic.List<float>();
     }
 }

@@ -53,6 +53,9 @@ namespace UnityEngine
         /// <summary>Registers a prefab (or other asset) under a Resources path; it is built on first load, as a template that gets no lifecycle calls.</summary>
         public static void RegisterAsset(string path, Func<Object> builder) { assetBuilders[path] = builder; assets.Remove(path); }
 
+        /// <summary>Keeps an asset loaded from a file, so that later loads of its path return the same object.</summary>
+        internal static void KeepAsset(string path, Object asset) { assets[path] = asset; }
+
         internal static Object LoadAsset(string path)
         {
             if (assets.TryGetValue(path, out Object asset) && asset != null) return asset;

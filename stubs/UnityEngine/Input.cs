@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: keys, mouse buttons and position, set by the host between frames.
+// Stand-in for UnityEngine.Input: keys, mouse buttons and position, and touches, set by the host between frames.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,12 +22,25 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey { get { return held.Count > 0 || mouseHeld[0]; } }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0]; } }
-        public static int touchCount { get { return 0; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool touchSupported { get { return false; } }
+        static Vector3 lastMousePosition;
+        static Touch[] touches;
 
-        /// <summary>There is no touch screen: touchCount is 0, so every index is out of bounds.</summary>
-        public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
+        /// <summary>The touches the host set, else one finger while the left mouse button is held (the host's mouse is the player's finger).</summary>
+        public static int touchCount { get { return touches != null ? touches.Length : mouseHeld[0] ? 1 : 0; } }
+        public static bool multiTouchEnabled { get; set; }
+        public static bool touchSupported { get { return true; } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
+            if (touches != null) return touches[index];
+            Vector2 delta = mousePosition - lastMousePosition;
+            return new Touch { position = mousePosition, deltaPosition = delta,
+                phase = mouseDown[0] ? TouchPhase.Began : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary };
+        }
+
+        /// <summary>The host's side: the fingers on the screen this frame (several for a pinch); none given returns to the mouse's finger.</summary>
+        public static void SetTouches(params Touch[] fingers) { touches = fingers.Length > 0 ? fingers : null; }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
@@ -53,6 +66,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear(); up.Clear();
+            lastMousePosition = mousePosition;
             for (int i = 0; i < 3; i++) { mouseDown[i] = false; mouseUp[i] = false; }
         }
 
@@ -60,7 +74,8 @@ namespace UnityEngine
         {
             held.Clear(); EndFrame();
             for (int i = 0; i < 3; i++) mouseHeld[i] = false;
-            mousePosition = Vector3.zero;
+            mousePosition = lastMousePosition = Vector3.zero;
+            touches = null;
         }
     }
 }

@@ -39,6 +39,7 @@ namespace UnityEngine
             if (type == typeof(string)) return node.GetValue<string>();
             if (type.IsEnum) return node.GetValueKind() == JsonValueKind.String ? Enum.Parse(type, node.GetValue<string>()) : Enum.ToObject(type, node.GetValue<long>());
             if (type == typeof(bool)) return node.GetValueKind() == JsonValueKind.True || (node.GetValueKind() == JsonValueKind.Number && node.GetValue<double>() != 0);
+            if (type == typeof(long)) return node.GetValueKind() == JsonValueKind.Number && long.TryParse(node.ToJsonString(), out long l) ? l : (long)node.GetValue<double>();
             if (type.IsPrimitive) return Convert.ChangeType(node.GetValue<double>(), type);
             if (type.IsArray)
             {
@@ -53,7 +54,8 @@ namespace UnityEngine
                 foreach (JsonNode item in node.AsArray()) list.Add(Read(item, type.GetGenericArguments()[0], null));
                 return list;
             }
-            if (typeof(Object).IsAssignableFrom(type)) return current;
+            // An asset file names another asset by its Resources path.
+            if (typeof(Object).IsAssignableFrom(type)) return node.GetValueKind() == JsonValueKind.String ? Resources.Load(node.GetValue<string>(), type) : current;
             object value = current ?? Activator.CreateInstance(type, true);
             Fill(node as JsonObject, value);
             return value;
@@ -76,6 +78,7 @@ namespace UnityEngine
                 case Object _: return new JsonObject();
                 case IEnumerable list: return new JsonArray(list.Cast<object>().Select(Write).ToArray());
             }
+            if (value is long whole) return JsonValue.Create(whole);
             if (value.GetType().IsPrimitive) return JsonValue.Create(Convert.ToDouble(value));
             var obj = new JsonObject();
             foreach (FieldInfo f in Cloner.SerializedFields(value.GetType())) obj[f.Name] = Write(f.GetValue(value));

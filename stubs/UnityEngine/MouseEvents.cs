@@ -38,8 +38,13 @@ namespace UnityEngine
         {
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
-            if (button != null) button.Press();
-            if (toggle != null) toggle.Press();
+            // As the event system does, an exception in a handler is logged and the frame goes on.
+            try
+            {
+                if (button != null) button.Press();
+                if (toggle != null) toggle.Press();
+            }
+            catch (System.Exception e) { Debug.LogException(e); }
             return button != null || toggle != null;
         }
     }

@@ -82,8 +82,10 @@ namespace UnityEngine
     public sealed class TextMesh : Component
     {
         [SerializeField] string m_Text = "";
+        [SerializeField] Color m_Color = Color.white;
 
         public string text { get { return m_Text; } set { m_Text = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     /// <summary>Editor drawing helpers: they keep the colour and draw nothing.</summary>

@@ -93,7 +93,7 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        /// <summary>A registered asset first, then a ScriptableObject from JSON or a TextAsset from .csv/.txt/.json; else null.</summary>
+        /// <summary>A registered asset first, then a ScriptableObject from JSON (loaded once, then the same object) or a TextAsset from .csv/.txt/.json; else null.</summary>
         public static Object Load(string path, Type type)
         {
             Object asset = Engine.LoadAsset(path);
@@ -107,8 +107,9 @@ namespace UnityEngine
                 string json = FindFile(path, ".json");
                 if (json == null) return null;
                 ScriptableObject so = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(json), so);
                 so.name = Path.GetFileName(path);
+                Engine.KeepAsset(path, so);
+                JsonUtility.FromJsonOverwrite(File.ReadAllText(json), so);
                 return so;
             }
             if (type.IsAssignableFrom(typeof(TextAsset)))

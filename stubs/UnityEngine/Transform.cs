@@ -132,5 +132,18 @@ namespace UnityEngine
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 
+    public static class RectTransformUtility
+    {
+        /// <summary>Whether a screen point falls in the rectangle, seen through the canvas's camera
+        /// (none for an overlay canvas, whose world units are screen pixels).</summary>
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            Vector3 world = screenPoint;
+            if (cam != null)
+                world = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, Vector3.Dot(rect.position - cam.transform.position, cam.transform.forward)));
+            return rect.rect.Contains(rect.InverseTransformPoint(world));
+        }
+    }
+
     public enum Space { World, Self }
 }

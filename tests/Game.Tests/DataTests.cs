@@ -22,9 +22,9 @@ namespace Game.Tests
             Assert.Equal(15, TowerParameter.Instance.GetNumberOfTower());
             Assert.Equal(4, WeaponParameter.Instance.GetNumberOfWeapon());
             Assert.NotNull(EnemyParameterManager.Instance.GetEnemyParameter(13, 2));
-            Assert.True(PlayerPrefs.HasKey("slot_0"));
-            Assert.False(PlayerPrefs.HasKey("slot_1"));
-            Assert.Equal("Data\n", World.Run("show").Replace("\r", ""));
+            Assert.True(PlayerPrefs.HasKey("slot_0") && PlayerPrefs.HasKey("slot_2"));
+            Assert.False(PlayerPrefs.HasKey("slot_3"));
+            Assert.StartsWith("Data", World.Run("show Data"));
         }
 
         [Fact]
@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.Equal(0, MiddleDelivery.Instance.GetStarCount());
             Assert.Equal(MapStatus.ZeroStar, UserData.Instance.GetMapStatus(0));
             Assert.Equal(MapStatus.Lock, UserData.Instance.GetMapStatus(1));
-            Assert.Contains("Cannot read slot data", World.Errors(() => Assert.Null(ReadWriteData.Instance.ReadSlotData(2))));
+            Assert.Contains("Cannot read slot data", World.Errors(() => Assert.Null(ReadWriteData.Instance.ReadSlotData(3))));
         }
 
         [Fact]

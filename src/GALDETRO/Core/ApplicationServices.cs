@@ -6,14 +6,14 @@ namespace GALDETRO.Core
 {
     public class ApplicationServices
     {
-        public ApplicationServices(IShop shop, IDailyQuestService dailyQuest)
+        public ApplicationServices(IShop shop, IDailyQuestService dailyQuest, MessagePopup messagePopup)
         {
             Shop = shop;
             DailyQuest = dailyQuest;
             QuestUpdater = new QuestUpdater();
             DateChangeDetector = new DateChangeDetector();
-            MessagePopup = new MessagePopup();
-            PlayerFinance = new PlayerFinance();
+            MessagePopup = messagePopup;
+            PlayerFinance = new PlayerFinance(shop, messagePopup);
         }
 
         public IQuestUpdater QuestUpdater { get; private set; }
