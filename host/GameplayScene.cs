@@ -81,7 +81,7 @@ namespace Host
             B.Node("MouseClickController").AddComponent<MouseClickController>();
             Pools();
             Sounds();
-            Canvas();
+            Canvas(cameraObject.GetComponent<Camera>());
         }
 
         static void Pools()
@@ -109,19 +109,25 @@ namespace Host
             B.Add<GameplayBackgroundMusic>(B.Node("GameplayBackgroundMusic"), "audioSources", new[] { music, music, music, music });
         }
 
-        /// <summary>The HUD: wave, lives, money, mission, the pause/speed/settings buttons, the weapon and tower bars,
-        /// the test buttons, and the parents of the popups (the revive popup's outside the canvas, which it closes).</summary>
-        static void Canvas()
+        /// <summary>The HUD, drawn by the game camera in world units: wave, lives, money and mission along the top, the
+        /// pause/speed/settings buttons, the weapon and tower bars, the test buttons, and the parents of the popups (the
+        /// revive popup's outside the canvas, which it closes).</summary>
+        static void Canvas(Camera camera)
         {
-            GameObject canvas = Ui("Canvas", null, typeof(Canvas));
+            GameObject canvas = Ui("Canvas", null);
+            B.Add<Canvas>(canvas, "m_Camera", camera);
             Transform c = canvas.transform;
             Text wave = Label("Wave", c, "");
             Text mission = Label("Mission", c, "");
             Text health = Label("Health", c, "");
+            wave.transform.localPosition = new Vector3(-5.5f, 3.2f);
+            health.transform.localPosition = new Vector3(-4f, 3.2f);
+            mission.transform.localPosition = new Vector3(0, 3.2f);
             Image waveIcon = Ui("WaveIcon", c, typeof(Image)).GetComponent<Image>();
             Image blurTop = Ui("BlurTop", c, typeof(Image)).GetComponent<Image>();
             blurTop.color = new Color(0, 0, 0, 0);
             GameObject moneyObject = Ui("Money", c);
+            moneyObject.transform.localPosition = new Vector3(-2.5f, 3.2f);
             MoneyController money = B.Add<MoneyController>(moneyObject, "moneyMessage", Label("Text", moneyObject.transform, ""));
 
             GameObject pause = Button("Pause", c, null);
@@ -140,6 +146,7 @@ namespace Host
             GameObject towerBar = Ui("TowerBar", c);
             GroupChooseController towerBarController = B.Add<GroupChooseController>(towerBar, "bottomPos", Ui("BottomPos", c).transform);
             Weapon(c);
+            GateIndicators(c);
             GameObject blocking = Ui("BlockingPanel", c, typeof(Image));
             blocking.SetActive(false);
             GameObject uiTest = TestButtons(c);
@@ -171,6 +178,27 @@ namespace Host
                 "iconSprite", Ui("Icon", w, typeof(Image)).GetComponent<Image>(), "iconCancel", Ui("Cancel", w, typeof(Image)).GetComponent<Image>(),
                 "iconsSprite", new[] { new Sprite("weapon_0"), new Sprite("weapon_1"), new Sprite("weapon_2"), new Sprite("weapon_3") },
                 "mineNumberObject", mines, "mineNumberText", Label("Count", mines.transform, ""), "airObj", Ui("Air", w, typeof(Image)));
+        }
+
+        /// <summary>The arrows at the screen's edges that point at start-wave buttons out of view: a hidden prototype
+        /// that the manager clones for each button.</summary>
+        static void GateIndicators(Transform c)
+        {
+            GameObject manager = Ui("GateIndicators", c);
+            GameObject prototype = Ui("Indicator", manager.transform);
+            List<object> fields = new List<object> { "arrowTransform", Ui("Arrow", prototype.transform, typeof(Image)).transform,
+                "levelDifficultyImage", Ui("Level", prototype.transform, typeof(Image)).GetComponent<Image>() };
+            string[] names = { "topLineLeft", "topLineRight", "bottomLineLeft", "bottomLineRight", "leftLineTop", "leftLineBottom", "rightLineTop", "rightLineBottom" };
+            float[] xy = { -6f, 3.3f, 6f, 3.3f, -6f, -3.3f, 6f, -3.3f, -6f, 3.3f, -6f, -3.3f, 6f, 3.3f, 6f, -3.3f };
+            for (int i = 0; i < names.Length; i++)
+            {
+                fields.Add(names[i]);
+                fields.Add(Ui(names[i], manager.transform).transform);
+                ((Transform)fields[fields.Count - 1]).localPosition = new Vector3(xy[2 * i], xy[2 * i + 1]);
+            }
+            B.Add<GateIndicator>(prototype, fields.ToArray());
+            prototype.SetActive(false);
+            B.Add<GateIndicatorsManager>(manager, "indicatorProtype", prototype.GetComponent<GateIndicator>());
         }
 
         /// <summary>The test buttons the HUD shows while TestConfig.UiTest is on: next wave, +money, speed, counts.</summary>
@@ -275,6 +303,7 @@ namespace Host
         static GameObject SettingPopup()
         {
             GameObject popup = Ui("SettingPopup", null);
+            ((RectTransform)popup.transform).sizeDelta = new Vector2(6f, 4f);
             Image blur = Ui("Blur", popup.transform, typeof(Image)).GetComponent<Image>();
             GameObject group = Ui("Group", popup.transform);
             GameObject normal = Ui("Normal", group.transform);

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Middle;
+using Parameter;
 using UnityEngine;
 using WorldMap;
 using B = Host.Build;
@@ -15,12 +16,7 @@ namespace Host
         /// <summary>Registers the prefabs and assets this part loads through Resources.</summary>
         public static void Register()
         {
-            Engine.RegisterAsset("UserDataScriptableObject", () =>
-            {
-                UserDataScriptableObject data = ScriptableObject.CreateInstance<UserDataScriptableObject>();
-                B.Set(data, "globalUpgradeProgress", ScriptableObject.CreateInstance<GlobalUpgradeProgress>());
-                return data;
-            });
+            UpgradesWikiHost.Register();
             Engine.RegisterAsset(Prefabs + "MainMenu", MainMenu);
             Engine.RegisterAsset(Prefabs + "EndlessMenu", EndlessMenu);
             Engine.RegisterAsset(Prefabs + "LeaderboardSelect", LeaderboardSelect);
@@ -69,8 +65,10 @@ namespace Host
             Label(warning.transform, "Text", "Finish the previous mission first");
             GameObject back = B.Node("Back", viewMap.transform);
             Button(back, B.Add<BackButtonController>(back), "BackToMainMenu");
+            B.Add<UnlockAllMaps>(B.Node("UnlockAllMaps", viewMap.transform), "maps", mapButtons);
+            // The first map's click passes the tutorial that points at it.
+            Button(mapButtons[0].gameObject, Tutorial<TutorialSelectMap>(viewMap.transform, "TutorialSelectMap", "Tap a mission to play"), "PassTutorial");
 
-            GameObject upgrade = B.Node("UpgradePopup", root, false);   // closed; its tiers come with the upgrades
             GameObject stars = Label(root, "StarCount", "").gameObject;
             stars.AddComponent<StarsCountController>();
             GameObject gems = B.Node("GemCount", root);
@@ -80,12 +78,12 @@ namespace Host
 
             B.Add<UIRootController>(root.gameObject,
                 "backgroundThemeManager", backgrounds.GetComponent<BackgroundThemeManager>(),
-                "upgradePopup", upgrade.AddComponent<UpgradePopupController>(),
                 "maplevel", Load("MapLevel"), "settingPopup", Load("SettingPopup"), "askRatePopup", Load("AskRatePopup"),
                 "mainMenu", Load("MainMenu"), "endlessMenu", Load("EndlessMenu"), "leaderboardSelect", Load("LeaderboardSelect"),
                 "helpPopup", Load("HelpPopup"), "panelMission", Load("Missions"),
                 "selectedMap", selectedMap, "viewMap", viewMap, "warningMap", warning, "startcount", stars, "diamondCount", gems,
                 "mapsGroupController", maps.GetComponent<MapsGroupController>(), "listMapButton", mapButtons);
+            UpgradesWikiHost.Build(root);
         }
 
         static GameObject Load(string name) { return Resources.Load<GameObject>(Prefabs + name); }
@@ -152,7 +150,8 @@ namespace Host
             return go;
         }
 
-        /// <summary>The map-level popup: name, mini map, difficulty buttons and slider, start button, and the loadout's slots (the tower and weapon lists come with the loadout).</summary>
+        /// <summary>The map-level popup: name, mini map, difficulty buttons and slider, start button, the loadout (towers, their slots, special weapons and
+        /// their slot, the debug unlock button), the info panel and the tower tutorial.</summary>
         static GameObject MapLevel()
         {
             GameObject go = B.Node("MapLevel", null, false);
@@ -198,17 +197,44 @@ namespace Host
                 slot.transform.Find("Air").gameObject.SetActive(false);
                 slotList.Add(slot);
             }
+            // One button per base tower of the tower table, and one per special weapon.
+            GameObject towers = B.Node("Towers", loadout.transform);
+            List<GameObject> towerList = new List<GameObject>();
+            for (int id = 0; id < TowerParameter.Instance.GetNumberOfTower(); id++)
+            {
+                GameObject tower = B.Node(TowerParameter.Instance.GetTowerName(id), towers.transform, true, typeof(UISprite));
+                tower.transform.localPosition = new Vector3(100f * id, -200f, 0f);
+                B.Add<SelectTowerButtonController>(tower, "towerIcon", Sprite(tower.transform, "Icon", "tower_icon_" + (id + 1)), "lockIcon", Sprite(tower.transform, "Lock", "lock"),
+                    "airIcon", Sprite(tower.transform, "Air", "air_icon"), "towerPrice", Label(tower.transform, "Price", ""));
+                towerList.Add(tower);
+            }
+            GameObject weapons = B.Node("Weapons", loadout.transform, true, typeof(UIPanel));
+            List<GameObject> weaponList = new List<GameObject>();
+            foreach (Gameplay.SpecialWeaponType type in System.Enum.GetValues(typeof(Gameplay.SpecialWeaponType)))
+            {
+                GameObject weapon = B.Node(type.ToString(), weapons.transform);
+                weapon.transform.localPosition = new Vector3(0f, -100f * (int)type, 0f);
+                B.Add<SelectWeaponButtonController>(weapon, "id", (int)type, "icon", Sprite(weapon.transform, "Icon", "weapon_icon_" + (int)type).gameObject,
+                    "coolDownTime", Label(weapon.transform, "Cooldown", "").gameObject, "lockIcon", Sprite(weapon.transform, "Lock", "lock").gameObject);
+                weaponList.Add(weapon);
+            }
             GameObject special = B.Node("Special", loadout.transform);
             B.Add<MapLevelGroupManager>(loadout,
-                "selectTowerGroupController", B.Node("Towers", loadout.transform, true, typeof(SelectTowerGroupController)).GetComponent<SelectTowerGroupController>(),
+                "selectTowerGroupController", B.Add<SelectTowerGroupController>(towers, "listMemebers", towerList),
                 "towerSlectedGroupController", B.Add<TowerSlectedGroupController>(slots, "listMemebers", slotList, "towersIdSelected", new List<int>()),
-                // The weapon list stays off until the loadout fills it: its Awake reads the last of its members.
-                "selectSkillGroupController", B.Node("Weapons", loadout.transform, false, typeof(UIScrollView), typeof(SelectSkillGroupController)).GetComponent<SelectSkillGroupController>(),
+                "selectSkillGroupController", B.Add<SelectSkillGroupController>(weapons, "scrollView", weapons.AddComponent<UIScrollView>(), "listMemebers", weaponList),
                 "specialWeaponSelectedButtonController", B.Add<SpecialWeaponSelectedButtonController>(special,
                     "selectedImage", Sprite(special.transform, "Selected", "slot_selected").gameObject, "nonSelectedImage", Sprite(special.transform, "Empty", "slot_empty").gameObject));
+            special.transform.Find("Selected").gameObject.SetActive(false);
+            B.Add<UnlockAllTower>(B.Node("UnlockAllTowers", loadout.transform), "towers", towerList.Select(t => t.GetComponent<SelectTowerButtonController>()).ToList());
+
+            GameObject info = B.Node("Info", go.transform);
+            WeaponInfomationController infoPanel = B.Add<WeaponInfomationController>(info, "thumbnailSprite", Sprite(info.transform, "Thumbnail", ""),
+                "weaponNameLable", Label(info.transform, "Name", ""), "descriptionLabel", Label(info.transform, "Description", ""));
+            start.onClick.Add(new EventDelegate(Tutorial<TutorialSelectTowers>(go.transform, "TutorialSelectTowers", "Pick towers and a special weapon, then press Start"), "PassTutorial"));
 
             B.Set(popup, "txtMapName", Label(go.transform, "Name", ""), "miniMap", Sprite(go.transform, "MiniMap", ""),
-                "startButton", start.gameObject, "startButtonText", Label(start.transform, "Text", "START"), "levelGroup", group,
+                "startButton", start.gameObject, "startButtonText", Label(start.transform, "Text", "START"), "levelGroup", group, "weaponInfomationController", infoPanel,
                 "selectedImage", Sprite(go.transform, "SelectedImage", "frame_selected").gameObject, "confirmOpenShopPoppupController", confirmShop);
             return go;
         }
@@ -238,6 +264,15 @@ namespace Host
             Label(go.transform, "Text", text);
             Button(go.transform, "Close", popup, "Close");
             return go;
+        }
+
+        /// <summary>A tutorial step with its hand and bubble, shown while the step is not passed yet.</summary>
+        static T Tutorial<T>(Transform parent, string name, string text) where T : TutorialUnit
+        {
+            GameObject go = B.Node(name, parent);
+            GameObject hand = Sprite(go.transform, "Hand", "tutorial_hand").gameObject;
+            Label(hand.transform, "Bubble", text);
+            return B.Add<T>(go, "tutorialObject", hand);
         }
 
         static UIButton Button(Transform parent, string name, MonoBehaviour target, string method)

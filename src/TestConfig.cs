@@ -22,13 +22,13 @@ public class TestConfig : Singleton<TestConfig>
     public bool UnlockAllTowers
     {
         get
-        { return true; }
+        { return unlockAllTowers; }
         set { unlockAllTowers = value; }
     }
     public bool UnlockAllWeapons
     {
         get
-        { return true; }
+        { return unlockAllWeapons; }
         set { unlockAllWeapons = value; }
     }
     public bool UnlockAllUlti2

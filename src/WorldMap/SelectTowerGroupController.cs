@@ -43,7 +43,7 @@ namespace WorldMap
             foreach (var member in this.listMemebers)
             {
                 SelectTowerButtonController button = member.GetComponent<SelectTowerButtonController>();
-                button.UpdateStatus();
+                button.Reload();
             }
         }
     }

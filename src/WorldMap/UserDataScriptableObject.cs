@@ -1,6 +1,6 @@
 /*
- * The asset that holds the player's own data kept outside the save slots: the global upgrade
- * progress. Instance gives the game's one asset, loaded from Resources on first use.
+ * The asset that holds the player's data kept beside the save slots: the global upgrade progress
+ * (of the slot in use). Instance gives the game's one asset, loaded from Resources on first use.
  */
 using Middle;
 using UnityEngine;

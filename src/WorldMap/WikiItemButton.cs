@@ -33,7 +33,7 @@ namespace WorldMap
         protected override void SetItemSelectedId()
         {
             base.SetItemSelectedId();
-            WikiPopupManager.Instance.wikiScrollViewEnemyController.itemSelectedId = index;
+            WikiPopupManager.Instance.wikiScrollViewEnemyController.itemSelectedId = transform.GetSiblingIndex();
         }
         /// <summary>
         /// Enemies take a per-id size percent from the enemy parameters; towers use a fixed 100.

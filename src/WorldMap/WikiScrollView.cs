@@ -164,7 +164,7 @@ namespace WorldMap
         public void GenerateItemsButton2()
         {
             List<int> listItemsIds = GetListItemsIds();
-            item0.Init(0);
+            item0.Init(listItemsIds.Count > 0 ? listItemsIds[0] : 0);
             itemButtons.Add(item0);
             itemsCount = GetItemsCount();
             for (int i = 1; i < itemsCount; i++)

@@ -165,7 +165,7 @@ namespace UnityEngine
             foreach (GameObject g in Subtree(go).ToArray())
             {
                 if (g != go && !g.activeSelf) continue;
-                if (g.activeInHierarchy != nowActive) continue;
+                if (nowActive && !g.activeInHierarchy) continue;   // a destroyed active tree is still active here, and is disabled too
                 foreach (Component c in g.components.ToArray())
                 {
                     if (!(c is MonoBehaviour mb)) continue;

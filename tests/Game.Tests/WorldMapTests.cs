@@ -225,7 +225,11 @@ namespace Game.Tests
         [Fact]
         public void EscapeClosesThePopupsInTheirOrderThenLeavesForTheTitle()
         {
-            Enter(() => PlayerPrefs.SetInt("GamesCount", 3));
+            Enter(() =>
+            {
+                PlayerPrefs.SetInt("GamesCount", 3);
+                PlayerPrefs.SetInt("TutorialSelectTowersPassed", 1);   // a shown tutorial holds the back key
+            });
             World.Run("click " + Menu + "Campaign", "click " + Maps + "Theme0/Map (1)", "wait 1", "click UIRoot/Missions", "click UIRoot/Settings");
             Assert.True(Shown("UIRoot/AskRatePopup(Clone)") && Shown(Popup + "Name") && Shown("UIRoot/Missions(Clone)"));
 
