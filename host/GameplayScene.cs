@@ -157,7 +157,6 @@ namespace Host
                 "prefabSetting", Resources.Load<GameObject>(Prefabs + "SettingPopup"), "settingPopupParent", popups,
                 "prefabEndgame", Resources.Load<GameObject>(Prefabs + "EndGamePopup"), "endgamePopupParent", popups,
                 "buttonVideoGameplay", video, "prefabVideoGameplay", Resources.Load<GameObject>(Prefabs + "GameplayVideoPopup"),
-                "gameplayVideoParent", endgameVideoParent,
                 "prefabVideoEndGame", Resources.Load<GameObject>(Prefabs + "EndGameVideoPopup"), "endgameVideoParent", endgameVideoParent,
                 "waveMessage", wave, "missonMessage", mission, "heathMessage", health, "waveIcon", waveIcon, "blurTop", blurTop,
                 "missionLevelIcon", new[] { new Sprite("level_normal"), new Sprite("level_hard"), new Sprite("level_nightmare") },
@@ -192,9 +191,10 @@ namespace Host
             float[] xy = { -6f, 3.3f, 6f, 3.3f, -6f, -3.3f, 6f, -3.3f, -6f, 3.3f, -6f, -3.3f, 6f, 3.3f, 6f, -3.3f };
             for (int i = 0; i < names.Length; i++)
             {
+                Transform line = Ui(names[i], manager.transform).transform;
+                line.localPosition = new Vector3(xy[2 * i], xy[2 * i + 1]);
                 fields.Add(names[i]);
-                fields.Add(Ui(names[i], manager.transform).transform);
-                ((Transform)fields[fields.Count - 1]).localPosition = new Vector3(xy[2 * i], xy[2 * i + 1]);
+                fields.Add(line);
             }
             B.Add<GateIndicator>(prototype, fields.ToArray());
             prototype.SetActive(false);

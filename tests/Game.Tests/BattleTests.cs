@@ -11,8 +11,8 @@ namespace Game.Tests
 {
     public class BattleTests
     {
-        /// <summary>Starts a battle as the world map's start button does: the slot read by the title, the map, level,
-        /// towers and weapon chosen, then the gameplay scene.</summary>
+        /// <summary>Starts a battle as the world map's start button does (quicker than choosing it there): the slot read
+        /// by the title, the map, level, towers and weapon chosen, then the gameplay scene.</summary>
         static void Battle(int map, BattleLevel level = BattleLevel.Normal)
         {
             World.Start();
@@ -39,9 +39,15 @@ namespace Game.Tests
         static void Kill(EnemyModel enemy) { enemy.ProcessDamage("SlowCommon", 100000, 100000, 0, 0); }
 
         [Fact]
-        public void ABattleOpensOnItsMapWithTheWaveDataOfItsLevelOnTheHud()
+        public void TheWorldMapsStartButtonOpensTheBattleWithItsLevelsWaveDataOnTheHud()
         {
-            Battle(1, BattleLevel.Hard);
+            World.Start();
+            Data.ReadWriteData.Instance.ReadSlotData(0);
+            UserData.Instance.SetMapStatus(0, 2);
+            Engine.LoadSceneNow("worldmap");
+            const string map = "click UIRoot/ViewMap/Maps/Theme0/Map (2)", popup = "click UIRoot/MapLevel(Clone)/";
+            World.Run("wait 1", "click UIRoot/MainMenu(Clone)/Campaign", map, "wait 1", map, "wait 1", popup + "Levels/Hard",
+                popup + "Loadout/Towers/Gatling", popup + "Loadout/Weapons/AtomicBomb", "wait 1", popup + "Start", "wait 2");
 
             string hud = World.Run("show Canvas");
             Assert.Contains("WAVE 0/3", hud);

@@ -171,6 +171,15 @@ namespace Game.Tests
             Assert.True(Shown("Loading/Top"));
             World.Run("wait 2");
             Assert.Equal("gameplay", Engine.CurrentScene);
+
+            // Back on the map an earlier mission starts with the same loadout, and the last map played stays.
+            Engine.LoadSceneNow("worldmap");
+            World.Run("wait 1", "click UIRoot/MainMenu(Clone)/Campaign");
+            Reopen(1);
+            World.Run("wait 2", "click " + Popup + "Start");
+            Assert.Equal(0, GameData.Instance.MapID);
+            Assert.Equal(new[] { 3, 1, -1 }, GameData.Instance.towerIdsSelected.Take(3));
+            Assert.Equal(1, UserData.Instance.lastMapIdPlayed);
         }
 
         [Fact]
