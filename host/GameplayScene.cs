@@ -54,6 +54,11 @@ namespace Host
                 popup.SetActive(false);
                 return popup;
             });
+            TowersHost.Register();
+            EnemiesHost.Register();
+            WeaponsHost.Register();
+            EndlessHost.Register();
+            EffectsHost.Register();
         }
 
         /// <summary>Creates the scene's objects (runs before any Awake of the scene). The manager comes first: its
@@ -82,6 +87,11 @@ namespace Host
             Pools();
             Sounds();
             Canvas(cameraObject.GetComponent<Camera>());
+            TowersHost.Build();
+            EnemiesHost.Build();
+            WeaponsHost.Build();
+            EndlessHost.Build();
+            EffectsHost.Build();
         }
 
         static void Pools()
