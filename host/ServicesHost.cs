@@ -74,7 +74,6 @@ namespace Host
             buttons.AddComponent<HideWhenShopOpen>();
 
             DailyBonus();
-            Missions(null);
         }
 
         /// <summary>The services' objects in the world map scene: its shop buttons, hidden while the shop is open.</summary>

@@ -23,7 +23,12 @@ namespace Host
             Engine.RegisterAsset(Prefabs + "MapLevel", MapLevel);
             Engine.RegisterAsset(Prefabs + "SettingPopup", SettingPopup);
             Engine.RegisterAsset(Prefabs + "HelpPopup", () => Popup<HelpPopupController>("HelpPopup", "Tap a map, pick a difficulty, towers and a weapon, then start."));
-            Engine.RegisterAsset(Prefabs + "Missions", () => Popup<MissionPopupController>("Missions", "Missions"));
+            Engine.RegisterAsset(Prefabs + "Missions", () =>
+            {
+                GameObject missions = Popup<MissionPopupController>("Missions", "Missions");
+                ServicesHost.Missions(missions.transform);
+                return missions;
+            });
             Engine.RegisterAsset(Prefabs + "AskRatePopup", () =>
             {
                 GameObject go = Popup<AskRatePopupController>("AskRatePopup", "Enjoying the game? Rate it!");

@@ -33,11 +33,13 @@ namespace Game.Tests
             seen.SetValue(Service.DateChangeDetector, ((DateTime)seen.GetValue(Service.DateChangeDetector)).AddDays(-days));
         }
 
-        /// <summary>Leaves the title scene and comes back, as after a battle: its panels fill themselves again.</summary>
-        static void ReloadMenu()
+        const string Missions = "UIRoot/Missions(Clone)/Missions/";
+
+        /// <summary>Goes to the world map (again, as after a battle) and opens its missions panel, which fills itself.</summary>
+        static void OpenMissions()
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("mainmenu");
-            World.Run("wait 0.1");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("worldmap");
+            World.Run("wait 0.1", "click UIRoot/Missions", "wait 0.1");
         }
 
         [Fact]
@@ -45,7 +47,8 @@ namespace Game.Tests
         {
             World.Start();
             Assert.Equal(new[] { "Hunter", "Builder" }, Service.DailyQuest.CurrentQuests.Select(q => q.QuestName));
-            Assert.Contains("Name  [UILabel text=Hunter]", Shown("Missions/Daily"));
+            OpenMissions();
+            Assert.Contains("Name  [UILabel text=Hunter]", Shown(Missions + "Daily"));
             Service.QuestUpdater.UpdateCriterionValue(QuestCriterion.KillEnemy_EnemyId, 2, 4);
             int changed = 0;
             Service.DailyQuest.QuestsChanged += () => changed++;
@@ -55,7 +58,7 @@ namespace Game.Tests
 
             Assert.Equal(1, changed);
             Assert.Equal(new[] { "Victor", "Gunner" }, Service.DailyQuest.CurrentQuests.Select(q => q.QuestName));
-            Assert.Contains("Name  [UILabel text=Victor]", Shown("Missions/Daily"));
+            Assert.Contains("Name  [UILabel text=Victor]", Shown(Missions + "Daily"));
             Assert.Equal(1, PlayerDataManager.Instance.DailyQuestProgress.Data.LastDayNumber);
 
             // Two more days wrap the three-day cycle to day 0, whose quests start again from nothing.
@@ -104,19 +107,19 @@ namespace Game.Tests
             World.Run("wait 0.1");
             Config.Instance.NumberDiamond = 0;
             Service.QuestUpdater.UpdateCriterionValue(QuestCriterion.Build_TowerId, 0, 10);
-            ReloadMenu();
+            OpenMissions();
 
-            string list = Shown("Missions/Daily/List");
+            string list = Shown(Missions + "Daily/List");
             Assert.Contains("Quest\n    Name  [UILabel text=Hunter]\n    Description  [UILabel text=Kill [#00ffffff]0/30[-] enemies]\n    Reward  [UILabel text=x5]\n    NotCompleted", list);
             Assert.Contains("Builder]\n    Description  [UILabel text=Build [#00ffffff]10/10[-] towers]\n    Reward  [UILabel text=x5]\n    Claim", list);
-            Assert.Contains("badge_unclaimed", Shown("Missions/Badge"));
+            Assert.Contains("badge_unclaimed", Shown(Missions + "Badge"));
 
-            World.Run("click Missions/Daily/List/Quest(Clone)/Claim");
+            World.Run("click " + Missions + "Daily/List/Quest(Clone)/Claim");
             Assert.Equal(5, Config.Instance.NumberDiamond);
-            Assert.Contains("Claimed  [UILabel text=CLAIMED]", Shown("Missions/Daily/List/Quest(Clone)"));
-            Assert.Contains("no active object", Shown("Missions/Daily/List/Quest(Clone)/Claim"));
-            Assert.Contains("no active object", Shown("Missions/Badge"));
-            Assert.Contains("COMPLETED 1/2", Shown("Missions/Daily/Completed"));
+            Assert.Contains("Claimed  [UILabel text=CLAIMED]", Shown(Missions + "Daily/List/Quest(Clone)"));
+            Assert.Contains("no active object", Shown(Missions + "Daily/List/Quest(Clone)/Claim"));
+            Assert.Contains("no active object", Shown(Missions + "Badge"));
+            Assert.Contains("COMPLETED 1/2", Shown(Missions + "Daily/Completed"));
             World.Restart();
             Assert.True(Service.DailyQuest.CurrentQuests[1].RewardedFlag);
         }
@@ -133,25 +136,26 @@ namespace Game.Tests
             AchievementsDefinition achievements = AchievementsDefinition.Instance;
             Assert.Equal(60, achievements.GetQuest(1, 1).CriterionValue);   // every level of "Architect" counts at once
             Assert.Equal(0, achievements.GetQuest(0, 1).CriterionValue);    // only the current level of the others
-            ReloadMenu();
-            Assert.Contains("badge_unclaimed", Shown("Missions/Badge"));
+            OpenMissions();
+            Assert.Contains("badge_unclaimed", Shown(Missions + "Badge"));
 
-            World.Run("click Missions/Achievements/List/Quest/Claim");
+            World.Run("click " + Missions + "Achievements/List/Quest/Claim");
             Assert.Equal(10, Config.Instance.NumberDiamond);
             Assert.Equal(new[] { 1, 0, 0 }, PlayerDataManager.Instance.AchievementProgress.Data.AchievementsLevels);
-            Assert.Contains("Exterminator II", Shown("Missions/Achievements/List/Quest/Name"));
+            Assert.Contains("Exterminator II", Shown(Missions + "Achievements/List/Quest/Name"));
             Service.QuestUpdater.UpdateCriterionValue(QuestCriterion.KillEnemy_EnemyId, 1, 7);
             Assert.Equal(7, achievements.GetQuest(0, 1).CriterionValue);
 
-            World.Run("click Missions/Achievements/List/Quest(Clone)/Claim");
+            World.Run("click " + Missions + "Achievements/List/Quest(Clone)/Claim");
             Assert.Equal(20, Config.Instance.NumberDiamond);
-            Assert.Contains("Architect II", Shown("Missions/Achievements/List/Quest(Clone)/Name"));
-            Assert.Contains("COMPLETED 2/6", Shown("Missions/Achievements/Completed"));
-            Assert.Contains("badge_unclaimed", Shown("Missions/Badge"));    // "Star collector I" is still unclaimed
+            Assert.Contains("Architect II", Shown(Missions + "Achievements/List/Quest(Clone)/Name"));
+            Assert.Contains("COMPLETED 2/6", Shown(Missions + "Achievements/Completed"));
+            Assert.Contains("badge_unclaimed", Shown(Missions + "Badge"));    // "Star collector I" is still unclaimed
 
             World.Restart();
             Assert.Equal(new[] { 1, 1, 0 }, PlayerDataManager.Instance.AchievementProgress.Data.AchievementsLevels);
-            Assert.Contains("Exterminator II", Shown("Missions/Achievements/List/Quest/Name"));
+            OpenMissions();
+            Assert.Contains("Exterminator II", Shown(Missions + "Achievements/List/Quest/Name"));
         }
 
         [Fact]
