@@ -6,13 +6,10 @@ namespace Platform
 {
     public class InappPurchaseService : IInappPurchase
     {
-        /// <summary>Only a test sets this, to see what a paid purchase grants; the program never does.</summary>
-        public bool PaidForTests { get; set; }
-
         public void Purchase(string itemId, bool consumeAfterPurchased, object itemObject, InappPurchaseResultHandler resultCallback)
         {
-            Debug.Log("[InappPurchase] purchase of " + itemId + (PaidForTests ? " paid (test)" : " failed: not paid"));
-            resultCallback(PaidForTests, itemId, itemObject);
+            Debug.Log("[InappPurchase] purchase of " + itemId + " failed: not paid");
+            resultCallback(false, itemId, itemObject);
         }
 
         public void Restore(InappRestoreHandler restoreCallback)

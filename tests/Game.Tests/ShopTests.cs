@@ -16,6 +16,14 @@ namespace Game.Tests
 {
     public class ShopTests
     {
+        /// <summary>A store that has been paid, for this test alone.</summary>
+        class PaidStore : IInappPurchase
+        {
+            public void Purchase(string itemId, bool consumeAfterPurchased, object itemObject, InappPurchaseResultHandler resultCallback) { resultCallback(true, itemId, itemObject); }
+            public void Restore(InappRestoreHandler restoreCallback) { restoreCallback(new string[0]); }
+            public InappCost GetLatestAvaibleCost(string itemId, InappCost defaultCost) { return defaultCost; }
+        }
+
         const string Shop = "ApplicationEntry/Shop/", Popup = "ApplicationEntry/MessagePopup/";
 
         static ApplicationServices Service { get { return MonoBehaviourSingleton<ApplicationEntry>.Instance.Service; } }
@@ -147,16 +155,17 @@ namespace Game.Tests
             Assert.Contains("no active object", Shown("ApplicationEntry/UiLocker"));
             Assert.Contains("no active object", Shown("ApplicationEntry/MessagePopup"));
 
-            // What each item grants once the store has been paid (only a test makes it so).
-            Platform.InappPurchaseService store = (Platform.InappPurchaseService)PlatformSpecificServicesProvider.Services.InappPurchase;
+            // What each item grants once the store has been paid: only this test's own store says so.
+            FieldInfo storeField = typeof(Platform.PlatformServices).GetField("<InappPurchase>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
+            object store = storeField.GetValue(PlatformSpecificServicesProvider.Services);
             try
             {
-                store.PaidForTests = true;
+                storeField.SetValue(PlatformSpecificServicesProvider.Services, new PaidStore());
                 foreach (string item in new[] { "BeginnerPack", "ExpertPack", "BlockAds", "DoubleDailyBonus" })
                     World.Run("click " + Shop + "Pages/Bundle/" + item + "/Buy");
                 World.Run("click " + Shop + "Tabs/Gem", "click " + Shop + "Pages/Gem/GemPack/Buy", "click " + Shop + "Pages/Gem/GemPack/Buy");
             }
-            finally { store.PaidForTests = false; }
+            finally { storeField.SetValue(PlatformSpecificServicesProvider.Services, store); }
             Assert.Equal(17000, Config.Instance.NumberDiamond);
             Assert.True(new[] { 4, 5, 7, 9 }.All(UserData.Instance.GetTowerUnlockStatus));
             Assert.True(new[] { 0, 1, 2, 3, 5, 7, 9 }.All(ReadWriteData.Instance.ReadDataUnlockUlti2));
