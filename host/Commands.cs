@@ -10,7 +10,7 @@ namespace Host
 {
     public class Commands
     {
-        static readonly string[] shownMembers = { "text", "spriteName", "sprite", "isOn", "fillAmount", "value", "interactable", "isEnabled", "isPlaying", "volume" };
+        static readonly string[] shownMembers = { "text", "spriteName", "sprite", "isOn", "fillAmount", "value", "interactable", "isEnabled", "isPlaying", "volume", "AnimationName" };
         readonly TextWriter output;
         GameObject pressed;
 

@@ -131,7 +131,7 @@ namespace Host
             {
                 GameObject b = B.Node("Endless" + (id + 1), go.transform);
                 GameObject start = B.Node("Start", b.transform);
-                buttons.Add(B.Add<EndlessMapButtonController>(b, "id", id, "mapId", id == 0 ? 9 : 19, "sprite", b.AddComponent<UISprite>(),
+                buttons.Add(B.Add<EndlessMapButtonController>(b, "id", id, "mapId", 20 + id, "sprite", b.AddComponent<UISprite>(),
                     "lockSpriteName", "endless_" + (id + 1) + "_lock", "unlockSpriteName", "endless_" + (id + 1), "normalSpriteSize", new Vector2(400f, 300f),
                     "startButton", start, "lockImage", Sprite(b.transform, "Lock", "lock").gameObject));
                 Button(start, buttons[id], "StartEndless");

@@ -17,11 +17,16 @@ namespace Gameplay
 
         public void IncreaseLoopAmount()
         {
+            loopAmount++;
         }
 
         /// <summary>Counts the first round when the loop begins.</summary>
         public void FirstTimeIncreaseLoopAmount()
         {
+            if (loopAmount == 0)
+            {
+                loopAmount = 1;
+            }
         }
 
         /// <summary>A restarted battle starts before the loop again.</summary>

@@ -447,6 +447,8 @@ namespace Gameplay
 			SpawnBullet.Current.Reload ();
 			SingletonMonoBehaviour<PoolFilled>.Instance.Reload ();
 			SingletonMonoBehaviour<PoolBloodMsgController>.Instance.Reload ();
+			SingletonMonoBehaviour<SpawnBulletExplosionController>.Instance.Reload ();
+			SingletonMonoBehaviour<SpawnEnemyExplosionController>.Instance.Reload ();
 			// Reload for endless
 			SingletonMonoBehaviour<EndlessModeManager>.Instance.Reload ();
 			SingletonMonoBehaviour<WeaponChooseController>.Instance.Reload ();

@@ -1,18 +1,20 @@
 /*
- * The land mine special weapon: dragged onto the road, it lays mines that blow up under passing
- * enemies.
+ * The land mine special weapon: dragged onto the road, it lays a mine (one of the charged ones) that
+ * blows up under passing enemies.
  */
 namespace Gameplay
 {
-    public class LandMineController : SpecialWeaponController
+    public class LandMineController : DraggedWeaponController
     {
-        /// <summary>Shows the weapon under the finger, ready to be dragged.</summary>
-        public void Appear()
-        {
-        }
+        protected override SpecialWeaponType Type { get { return SpecialWeaponType.LandMine; } }
 
-        public void EnableMoving()
+        protected override void Use()
         {
+            WeaponChooseController chooser = SingletonMonoBehaviour<WeaponChooseController>.Instance;
+            chooser.OnUsedLandMine();
+            chooser.CancelSelect();
+            SingletonMonoBehaviour<SpawnMine>.Instance.Spawn(transform.position);
+            Hide();
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Gameplay
                 if (DistanceSqr(attackPosition, enemy.gameObject) < aoe * aoe)
                 {
                     enemy.BuffsHolder.RemoveBuffs(true);
-                    enemy.SendMessage("StopSkillImmediately", cooldownIncreaseTime, SendMessageOptions.DontRequireReceiver);
+                    enemy.SendMessage("StopSkillImmediately", (int)cooldownIncreaseTime, SendMessageOptions.DontRequireReceiver);
                     Debug.Log(enemy + "Send messege");
                 }
             }

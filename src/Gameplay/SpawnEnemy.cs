@@ -3,7 +3,8 @@
  * minions that bosses and skills call, and takes dead or arrived enemies back into its pool.
  * Current is the spawner of the running battle. Enemies run at the battle level's strength. When a
  * wave's last enemy is out, the start-wave buttons show for the next wave, or after the last wave
- * the battle is marked as having spawned its last enemy.
+ * the battle is marked as having spawned its last enemy; in endless mode the buttons show for the next
+ * normal or loop wave.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -51,7 +52,17 @@ namespace Gameplay
                 }
                 Spawn(enemyData.id, enemyData.gate);
             }
-            if (waveIndex + 1 < GameData.Instance.TotalWave)
+            GameData data = GameData.Instance;
+            if (Middle.ModeManager.Instance.gameMode == GameMode.EndlessMode)
+            {
+                // Once every normal wave has started, the loop waves follow from CurrentWaveEndless.
+                if (data.CurrentWave >= data.TotalWave)
+                {
+                    EndlessModeManager.Instance.IsLastEnemyInNormalWave = true;
+                }
+                SingletonMonoBehaviour<GameplayManager>.Instance.ShowStartWaveButton(HaveFlyEnemy(data.CurrentWave < data.TotalWave ? data.CurrentWave : data.CurrentWaveEndless));
+            }
+            else if (waveIndex + 1 < GameData.Instance.TotalWave)
             {
                 SingletonMonoBehaviour<GameplayManager>.Instance.ShowStartWaveButton(HaveFlyEnemy(waveIndex + 1));
             }
@@ -88,6 +99,8 @@ namespace Gameplay
                 enemy = Instantiate(Resources.Load<EnemyModel>(prefabPath + id), transform);
                 spawned.Add(enemy);
             }
+            if (id == 13) currentGateEnemy13 = gate;
+            if (id == 16) currentGateBoss2 = gate;
             enemy.StartRun(id, (int)GameData.Instance.BattleLevel, gate);
             return enemy;
         }

@@ -5,5 +5,17 @@ namespace Gameplay
 {
     public class WarningUlti2LockPopupController : GameplayPopupController
     {
+        public override void Open()
+        {
+            base.Open();
+            gameObject.SetActive(true);
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            gameObject.SetActive(false);
+            SingletonMonoBehaviour<UISoundManager>.Instance.PlayClose();
+        }
     }
 }

@@ -34,10 +34,24 @@ namespace Parameter
             return null;
         }
 
+        /// <summary>Health an endless-mode enemy gains per loop, in percent of its base health.</summary>
+        public const int EndlessHealthPercentPerLoop = 50;
+
         /// <summary>The enemy's parameters for an endless-mode loop: the deeper the loop, the stronger.</summary>
         public Enemy SetEnemyParameterForEndlessMode(int id, int level, int loop)
         {
-            return null;
+            Enemy b = GetEnemyParameter(id, level);
+            if (b == null)
+            {
+                return null;
+            }
+            return new Enemy
+            {
+                id = b.id, name = b.name, level = b.level, health = b.health * (100 + loop * EndlessHealthPercentPerLoop) / 100,
+                speed = b.speed, value = b.value, isBoss = b.isBoss, isAir = b.isAir, decription = b.decription,
+                skillDescription = b.skillDescription, sizePercent = b.sizePercent, healthPercent = b.healthPercent, speedPercent = b.speedPercent,
+                dropDiamondPercent = b.dropDiamondPercent, dropDiamondAmountMin = b.dropDiamondAmountMin, dropDiamondAmountMax = b.dropDiamondAmountMax
+            };
         }
 
         public List<int> GetAllEnemyIds()

@@ -11,5 +11,10 @@ namespace Parameter
         {
             skills[id] = data;
         }
+
+        public EnemySkillData GetValue(EnemySkilId id)
+        {
+            return skills[id];
+        }
     }
 }

@@ -39,7 +39,8 @@ namespace UnityEngine
         /// <summary>Empties the world and every registry, and resets time, input and the random seed.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in roots.ToArray()) DestroyNow(go);
+            // Objects made by an OnDestroy go too, or they would outlive the world.
+            while (roots.Count > 0) foreach (GameObject go in roots.ToArray()) DestroyNow(go);
             roots.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear();
             destroyQueue.Clear(); routines.Clear(); invocations.Clear();
             sceneBuilders.Clear(); assetBuilders.Clear(); assets.Clear();

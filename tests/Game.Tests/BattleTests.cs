@@ -74,8 +74,16 @@ namespace Game.Tests
         [Fact]
         public void AMapWithoutAWaveTableLogsItsPath()
         {
-            string errors = World.Errors(() => Battle(20));
-            Assert.Contains("Parameters/Waves/map_20.csv", errors);
+            string table = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Parameters", "Waves", "map_1.csv");
+            System.IO.File.Move(table, table + ".away");
+            try
+            {
+                Assert.Contains("Parameters/Waves/map_1.csv", World.Errors(() => Battle(1)));
+            }
+            finally
+            {
+                System.IO.File.Move(table + ".away", table);
+            }
         }
 
         [Fact]

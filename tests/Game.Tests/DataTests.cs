@@ -16,7 +16,7 @@ namespace Game.Tests
             World.Start();
 
             Assert.Equal(3, Config.Instance.SlotCount);
-            Assert.Equal(20, WorldMapParameter.Instance.GetMapCount());
+            Assert.Equal(22, WorldMapParameter.Instance.GetMapCount());
             Assert.Equal(10, WorldMapParameter.Instance.GetMissionCountInAreas(12));
             Assert.True(WorldMapParameter.Instance.IsFirstMissionOfArea(10));
             Assert.Equal(15, TowerParameter.Instance.GetNumberOfTower());
@@ -150,7 +150,7 @@ namespace Game.Tests
             Assert.Equal("--", WeaponParameter.Instance.GetWeaponName(4));
             Assert.Equal(500, WeaponParameter.Instance.GetMoneyToUnlock(-1));
             Assert.Equal("Landing Zone", WorldMapParameter.Instance.GetMapInfo(0).name);
-            Assert.Null(WorldMapParameter.Instance.GetMapInfo(20).name);
+            Assert.Null(WorldMapParameter.Instance.GetMapInfo(22).name);
             Assert.Equal(20, WorldMapParameter.Instance.GetStarCountRequirement(10));
             Assert.False(UserData.Instance.IsUnlockEndlessMap(0));
             UserData.Instance.SetMapStatus(9, 1);

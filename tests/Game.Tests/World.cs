@@ -17,6 +17,7 @@ namespace Game.Tests
         public static string Start()
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Engine.Reset();
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
             ForgetGameState();
             HostGame.Start();
@@ -27,6 +28,7 @@ namespace Game.Tests
         public static void Restart()
         {
             Engine.Quit();
+            Engine.Reset();
             ForgetGameState();
             HostGame.Start();
         }
@@ -51,7 +53,8 @@ namespace Game.Tests
             return capture.ToString();
         }
 
-        /// <summary>A new process has no singletons yet: clears every lazily made instance of the game.</summary>
+        /// <summary>A new process has no singletons yet: clears every lazily made instance of the game (after the
+        /// engine is emptied, since an OnDestroy may make one again).</summary>
         static void ForgetGameState()
         {
             Assembly game = typeof(Middle.Config).Assembly;

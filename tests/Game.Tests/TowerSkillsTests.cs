@@ -1,0 +1,99 @@
+// Tower skills (issue 12's jobs): the ultimate branches' skills with their table values, and hellfire.
+using System.Linq;
+using Gameplay;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TowerSkillsTests
+    {
+        /// <summary>A battle with one tower dragged from the bar and built, then upgraded (paid) to the given level.</summary>
+        static TowerModel Built(int id, int level, float x = 0, float y = -1.5f)
+        {
+            TowersTests.Battle(1, id, 13, 7);
+            GameData.Instance.Money = 5000;
+            TowersTests.Drag(0, x, y);
+            World.Run("wait 1.1");
+            if (level > 0) GameData.Instance.ListActiveTower.Single().Upgrade(level);
+            World.Run("wait 1.6");
+            return GameData.Instance.ListActiveTower.Single();
+        }
+
+        static bool Has(EnemyModel enemy, string key, out float value) { return enemy.BuffsHolder.TryGetBuffValue(key, out value); }
+
+        [Fact]
+        public void TheBlastersFirstUltimateSetsItsTargetOnFireWithItsTableValues()
+        {
+            TowerModel tower = Built(5, 3);
+            EnemyModel brute = TowersTests.Put(3, 0, 18f);
+            World.Run("wait 3");
+            Assert.True(Has(brute, "Burning", out float burning));
+            Assert.Equal(10f, burning);
+            Assert.Contains("EffectBurning", World.Run("show"));
+            Assert.Equal(3, tower.Level);
+        }
+
+        [Fact]
+        public void TheMortarsSecondUltimateBurnsEveryEnemyItsShellReaches()
+        {
+            Built(7, 4);
+            EnemyModel first = TowersTests.Put(3, 0, 18.2f), second = TowersTests.Put(3, 0, 18f);
+            World.Run("wait 3");
+            Assert.True(Has(first, "Burning", out float burning) && Has(second, "Burning", out _));
+            Assert.Equal(15f, burning);
+        }
+
+        [Fact]
+        public void TheTeslasSecondUltimateSometimesSlowsAndClearsTheTargetsBuffs()
+        {
+            Built(4, 4);
+            EnemyModel brute = TowersTests.Put(3, 0, 18f);
+            brute.BuffsHolder.AddBuff("PerfectDefense", new Buff(true, 10, 60), BuffStackLogic.ChooseMax, BuffStackLogic.ChooseMax);
+            for (int i = 0; i < 12 && !Has(brute, BuffConstants.SlowCommon, out _); i++) World.Run("wait 0.5");
+            Assert.True(Has(brute, BuffConstants.SlowCommon, out _));
+            Assert.False(Has(brute, "PerfectDefense", out _));
+        }
+
+        [Fact]
+        public void TheFrostsSecondUltimateFiresAFreezeArrowOnceItsCooldownIsOver()
+        {
+            Built(1, 4);
+            TowersTests.Put(3, 0, 18f);
+            Assert.DoesNotContain("FreezeFx", World.Run("wait 2", "show"));
+            Assert.Contains("FreezeFx", World.Run("wait 7", "show"));
+        }
+
+        [Fact]
+        public void TheRepairTowerClearsItsNeighboursNegativeBuffsOnItsReload()
+        {
+            TowerModel gatling = Built(0, 0);
+            TowersTests.Drag(1, 1.2f, -1.5f);
+            World.Run("wait 1.1");
+            gatling.BuffsHolder.AddBuff("DamageDecrementCommon", new Buff(false, 50, 60), BuffStackLogic.ChooseMax, BuffStackLogic.ChooseMax);
+            Assert.Equal(7, gatling.DamageRound);   // 12 less half, plus the 10% of its link to the repair tower
+            World.Run("wait 3.1");
+            Assert.Equal(13, gatling.DamageRound);
+        }
+
+        [Fact]
+        public void HellfireStartsFromThePopupWhenChargedUsesItsReloadAndDamageThenRecharges()
+        {
+            TowerModel tower = Built(0, 0);
+            string popup = World.Run("click " + tower.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "show Canvas/UpgradeTowerPopup/Panel/Hellfire");
+            Assert.DoesNotContain("Ready", popup);
+            Assert.False(tower.isUsingHellFire);
+            World.Run("move 0 2", "click Canvas/Money", "wait 19");
+            popup = World.Run("click " + tower.name, "move 4.5 -1", "show Canvas/UpgradeTowerPopup/Panel/Hellfire");
+            Assert.Contains("Ready", popup);
+            World.Run("click Canvas/UpgradeTowerPopup/Panel/Hellfire");
+            Assert.True(tower.isUsingHellFire);
+            Assert.Equal(200, tower.Reload);
+            Assert.Equal(18, tower.DamageRound);
+            World.Run("wait 5");
+            Assert.False(tower.isUsingHellFire);
+            Assert.Equal(12, tower.DamageRound);
+            Assert.InRange(tower.HellFirePercent, 0f, 5f);
+        }
+    }
+}
