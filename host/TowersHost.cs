@@ -36,6 +36,15 @@ namespace Host
             Engine.RegisterAsset("Prefabs/Bullets/FreezeArrow", () => Art("FreezeArrow", null, "freeze_arrow", 20).AddComponent<ExtendBulletIceController>().gameObject);
             Effect<EffectBurningController>(EffectKey.EffectBurning);
             Effect<FreezeFxController>(EffectKey.FreezeFx);
+            Effect<GlueEffectController>(EffectKey.GlueEffect_L);
+            Engine.RegisterAsset("Effects/" + EffectKey.Smudge2, () =>
+            {
+                GameObject smudge = Art("Smudge2", null, "smudge", 40);
+                smudge.GetComponent<SpriteRenderer>().material = new Material("Sprites-Default");
+                return B.Add<SmudgeEffectController>(smudge, "effectKey", EffectKey.Smudge2).gameObject;
+            });
+            Engine.RegisterAsset("Prefabs/Bullets/ToxicSmoke", () => B.Add<CircleCollider2D>(Art("ToxicSmoke", null, "toxic_smoke", 60), "m_IsTrigger", true)
+                .gameObject.AddComponent<ToxicSmokeController>().gameObject);
             Effect<ElectricClearBuffEffectController>(EffectKey.EffectElectricClearBuff_S);
             Effect<ElectricClearBuffEffectController>(EffectKey.EffectElectricClearBuff_M);
             Effect<ElectricClearBuffEffectController>(EffectKey.EffectElectricClearBuff_L);
@@ -55,6 +64,7 @@ namespace Host
             B.Node("Explosions", GameObject.Find("Pools").transform).AddComponent<SpawnExplosion>();
             B.Set(Object.FindObjectOfType<SpawnBullet>(), "extendBulletsKeyPrefab", new[] { new ExtendBulletKeyValue {
                 extendBulletType = ExtendBulletType.FreezeArrow, pooledExtendBullet = Resources.Load<BulletModel>("Prefabs/Bullets/FreezeArrow") } });
+            B.Set(Object.FindObjectOfType<SpawnToxicSmoke>(), "tsPrefabs", Resources.Load<ToxicSmokeController>("Prefabs/Bullets/ToxicSmoke"));
             GameObject blocked = B.Node("BlockedArea", null, true, typeof(BoxCollider2D));
             blocked.transform.position = new Vector3(-4.5f, -1.5f);
             B.Set(blocked.GetComponent<BoxCollider2D>(), "m_Size", new Vector2(1.5f, 1.5f));
@@ -136,7 +146,7 @@ namespace Host
         }
 
         /// <summary>A tower at a level: sprite, trigger collider, model, buffs, sounds, drag-to-build, target finding and
-        /// turning, its attack (a bullet at a time) and the link to other towers.</summary>
+        /// turning, its attack (a bullet at a time, or the beam of the laser and lightning towers) and the link to other towers.</summary>
         static GameObject Tower(int id, int level)
         {
             Parameter.Tower parameter = TowerParameter.Instance.GetTowerParameter(id, level);
@@ -157,6 +167,12 @@ namespace Host
             if (System.Array.IndexOf(Supports, id) < 0)
             {
                 B.Add<TowerLookAtEnemy>(tower, "gun", gun.transform, "angularVelocity", (float)parameter.angularVelocity);
+                if (id == 6 || id == 12)
+                {
+                    B.Add<TowerAttackBeamController>(tower, "beam", id == 6 ? (AnimationController)Laser(tower.transform, barrel)
+                        : B.Node("Beam", barrel, true, typeof(LineRenderer)).AddComponent<Lighting>());
+                    return Link(tower);
+                }
                 TowerAttackSingleTargetController attack = tower.AddComponent<TowerAttackSingleTargetController>();
                 B.Add<TowerGunRecoilController>(tower, "gun", gun.transform, "useFireAnimation", true);
                 Ultimate(tower, id, level, attack);
@@ -164,10 +180,27 @@ namespace Host
             else if (id == 9) Enhancer(tower);
             else if (id == 13)
                 B.Add<TowerSkillClearNeighborNegativeBuff>(tower, "neighborTowers", B.Add<NeighborTowers>(tower, "numberOfNeighbors", 4));
+            return Link(tower);
+        }
+
+        /// <summary>The tower's link line to other towers.</summary>
+        static GameObject Link(GameObject tower)
+        {
             GameObject line = B.Node("Line", tower.transform, true, typeof(LineRenderer), typeof(BoxCollider2D));
             B.Add<TowerInteractionsController>(tower, "lineConnection", B.Add<LineTowerConnectionController>(line,
                 "endLineEffect", Art("EndLine", tower.transform, "line_end", 20), "nodeParticle", B.Node("Nodes", line.transform).AddComponent<ParticleSystem>()));
             return tower;
+        }
+
+        /// <summary>The laser's beam: a line from the barrel to the target with its start and end sparks and its sound.</summary>
+        static LazeController Laser(Transform tower, Transform barrel)
+        {
+            GameObject beam = B.Node("Beam", tower, true, typeof(LineRenderer));
+            B.Add<TowerEffectSoundController>(beam, "attackEfxPrefab", new[] { Sfx("Fire") });
+            UnityAnimation[] sparks = new UnityAnimation[2];
+            for (int i = 0; i < 2; i++)
+                sparks[i] = B.Node(i == 0 ? "Start" : "End", beam.transform, true, typeof(ParticleSystem), typeof(ParticleSystemRenderer)).AddComponent<UnityAnimation>();
+            return B.Add<LazeController>(beam, "effectStart", sparks[0], "effectEnd", sparks[1], "firePosition", barrel);
         }
 
         /// <summary>The skill components of the ultimate towers, their events wired as the prefab wires them: the freeze
@@ -205,7 +238,7 @@ namespace Host
         }
 
         /// <summary>A bullet; the ultimate towers' bullets carry their part of the skill, called on the hit (or, burning in an
-        /// area, on the area damage).</summary>
+        /// area, on the area damage); the glue and toxic towers' bullets leave glue on the enemy hit or a toxic cloud where it is.</summary>
         static GameObject Bullet(int id, int level)
         {
             GameObject bullet = Art("Bullet_" + id + "_" + level, null, "bullet_" + id, 20);
@@ -218,6 +251,9 @@ namespace Host
             if ((id == 5 && level == 3) || (id == 14 && level == 4))
                 B.Set(model, "onHit", Dispatcher(B.Add<Tower5Ultimate0Bullet>(bullet, "buffKey", "Burning"), "Attack"));
             if (id == 7 && level == 4) B.Add<Tower7Ultimate1Bullet>(bullet, "bulletModel", model);
+            if (id == 10) B.Set(model, "onHit", Dispatcher(B.Add<TowerSkillCreateGlueBullet>(bullet, "bulletModel", model, "activationTime", 2f), "CreateGlue"));
+            if (id == 11) B.Set(model, "onHit", Dispatcher(B.Add<TowerSkillCreateToxicSmokeBullet>(bullet, "activationTime", 3000, "toxicSmokeRange", 0.8f,
+                "slowBuffKey", BuffConstants.SlowCommon), "CreateToxicSmoke"));
             return bullet;
         }
 

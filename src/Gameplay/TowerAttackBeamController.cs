@@ -1,0 +1,41 @@
+/*
+ * Attack of a beam tower (laser, electric, lightning): while it has a target it keeps its beam on it
+ * and hurts it once a reload; when the target leaves its range or dies the beam loses it and stops.
+ */
+using UnityEngine;
+
+namespace Gameplay
+{
+    public class TowerAttackBeamController : TowerAttackController
+    {
+        [SerializeField] private AnimationController beam;
+
+        private EnemyModel target;
+        private float reloadTracking;
+
+        private void Update()
+        {
+            EnemyModel current = CanAttack ? finder.Targets[0] : null;
+            if (current != target)
+            {
+                target = current;
+                beam.target = current != null ? current.gameObject : null;
+                if (current != null) beam.Run();
+            }
+            reloadTracking -= Time.deltaTime;
+            if (target != null && reloadTracking <= 0)
+            {
+                Parameter.Tower p = TowerModel.OriginalParameter;
+                reloadTracking = TowerModel.Reload / 1000f;
+                target.ProcessDamage(BuffConstants.SlowCommon, TowerModel.DamageRound, TowerModel.DamageAir, p.slowPercent, p.slowTime,
+                    p.criticalStrikeChance);
+            }
+        }
+
+        private void OnDisable()
+        {
+            target = null;
+            if (beam != null) beam.target = null;
+        }
+    }
+}
