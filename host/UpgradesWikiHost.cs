@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using WorldMap;
 using B = Host.Build;
+using static Host.WorldMapScene;
 
 namespace Host
 {
@@ -140,40 +141,9 @@ namespace Host
             return B.Add<TList>(go, "item0", button, "contend", grid, kindFlag, true);
         }
 
-        /// <summary>A tutorial step with its hand and bubble, shown while the step is not passed yet.</summary>
         static T Tutorial<T>(Transform parent, string text) where T : TutorialUnit
         {
-            GameObject go = B.Node(typeof(T).Name, parent);
-            GameObject hand = Sprite(go.transform, "Hand", "tutorial_hand").gameObject;
-            Label(hand.transform, "Bubble", text);
-            return B.Add<T>(go, "tutorialObject", hand);
-        }
-
-        static UIButton Button(Transform parent, string name, MonoBehaviour target, string method)
-        {
-            return Button(B.Node(name, parent), target, method);
-        }
-
-        /// <summary>An NGUI button whose click runs the method, as wired in the editor.</summary>
-        static UIButton Button(GameObject go, MonoBehaviour target, string method)
-        {
-            UIButton button = go.AddComponent<UIButton>();
-            button.onClick.Add(new EventDelegate(target, method));
-            return button;
-        }
-
-        static UILabel Label(Transform parent, string name, string text)
-        {
-            UILabel label = B.Node(name, parent).AddComponent<UILabel>();
-            label.text = text;
-            return label;
-        }
-
-        static UISprite Sprite(Transform parent, string name, string spriteName)
-        {
-            UISprite sprite = B.Node(name, parent).AddComponent<UISprite>();
-            sprite.spriteName = spriteName;
-            return sprite;
+            return WorldMapScene.Tutorial<T>(parent, typeof(T).Name, text);
         }
     }
 }

@@ -272,7 +272,7 @@ namespace Host
         }
 
         /// <summary>A tutorial step with its hand and bubble, shown while the step is not passed yet.</summary>
-        static T Tutorial<T>(Transform parent, string name, string text) where T : TutorialUnit
+        internal static T Tutorial<T>(Transform parent, string name, string text) where T : TutorialUnit
         {
             GameObject go = B.Node(name, parent);
             GameObject hand = Sprite(go.transform, "Hand", "tutorial_hand").gameObject;
@@ -280,27 +280,27 @@ namespace Host
             return B.Add<T>(go, "tutorialObject", hand);
         }
 
-        static UIButton Button(Transform parent, string name, MonoBehaviour target, string method)
+        internal static UIButton Button(Transform parent, string name, MonoBehaviour target, string method)
         {
             return Button(B.Node(name, parent), target, method);
         }
 
         /// <summary>An NGUI button whose click runs the method, as wired in the editor.</summary>
-        static UIButton Button(GameObject go, MonoBehaviour target, string method)
+        internal static UIButton Button(GameObject go, MonoBehaviour target, string method)
         {
             UIButton button = go.AddComponent<UIButton>();
             button.onClick.Add(new EventDelegate(target, method));
             return button;
         }
 
-        static UILabel Label(Transform parent, string name, string text)
+        internal static UILabel Label(Transform parent, string name, string text)
         {
             UILabel label = B.Node(name, parent).AddComponent<UILabel>();
             label.text = text;
             return label;
         }
 
-        static UISprite Sprite(Transform parent, string name, string spriteName)
+        internal static UISprite Sprite(Transform parent, string name, string spriteName)
         {
             UISprite sprite = B.Node(name, parent).AddComponent<UISprite>();
             sprite.spriteName = spriteName;
