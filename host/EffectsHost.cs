@@ -7,6 +7,7 @@ using Test;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Host.Build;
+using static Host.Build;
 
 namespace Host
 {
@@ -151,13 +152,6 @@ namespace Host
             uiTest.Find("Endgame").GetComponent<Button>().onClick.AddPersistentCall(uiTest.Find("Endgame").GetComponent<TestEndgame>(), "OnClick");
             B.Add<TestCameraViewSetter>(camera.gameObject, "camera", camera, "desiredPosition", new Vector3(2f, 1f, -8f), "DesiredFov", 30f);
             B.Add<TestTurnOffMainCamera>(camera.gameObject, "mainCamera", camera);
-        }
-
-        static GameObject Ui(string name, Transform parent, params System.Type[] components)
-        {
-            GameObject go = B.Node(name, parent, true, typeof(RectTransform));
-            foreach (System.Type type in components) go.AddComponent(type);
-            return go;
         }
 
         static GameObject Label(string name, Transform parent, string text)

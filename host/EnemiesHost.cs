@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using B = Host.Build;
 using Object = UnityEngine.Object;
+using static Host.Build;
 
 namespace Host
 {
@@ -250,13 +251,6 @@ namespace Host
             OrderedEventDispatcher dispatcher = new OrderedEventDispatcher();
             dispatcher.AddPersistentCall(target, method, argument);
             return dispatcher;
-        }
-
-        static GameObject Ui(string name, Transform parent, params Type[] components)
-        {
-            GameObject go = B.Node(name, parent, true, typeof(RectTransform));
-            foreach (Type type in components) go.AddComponent(type);
-            return go;
         }
 
         static Text Label(string name, Transform parent) { return Ui(name, parent).AddComponent<Text>(); }

@@ -7,6 +7,7 @@ using GeneralVariable;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Host.Build;
+using static Host.Build;
 
 namespace Host
 {
@@ -388,20 +389,6 @@ namespace Host
             B.Add<SkipButtonController>(Button("Skip", p, "SKIP"), "endGameVideoController", controller);
             popup.SetActive(false);
             return popup;
-        }
-
-        static GameObject Ui(string name, Transform parent, params System.Type[] components)
-        {
-            GameObject go = B.Node(name, parent, true, typeof(RectTransform));
-            foreach (System.Type type in components) go.AddComponent(type);
-            return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text label = Ui(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
         }
 
         /// <summary>A uGUI button, with its caption when it has one.</summary>

@@ -2,6 +2,7 @@
 using MainMenu;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Build;
 
 namespace Host
 {
@@ -150,20 +151,6 @@ namespace Host
             MakeButton("Close", p, "CLOSE", (test, "Close"));
             panel.SetActive(false);
             return test;
-        }
-
-        static GameObject Ui(string name, Transform parent, params System.Type[] components)
-        {
-            GameObject go = Host.Build.Node(name, parent, true, typeof(RectTransform));
-            foreach (System.Type type in components) go.AddComponent(type);
-            return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text label = Ui(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
         }
 
         /// <summary>A uGUI button with its caption and the calls wired to its onClick.</summary>

@@ -6,6 +6,7 @@ using Parameter;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Host.Build;
+using static Host.Build;
 
 namespace Host
 {
@@ -297,20 +298,6 @@ namespace Host
             GameObject confirm = Label("Confirm", button.transform, "OK?").gameObject;
             confirm.SetActive(false);
             return confirm;
-        }
-
-        static GameObject Ui(string name, Transform parent, params System.Type[] components)
-        {
-            GameObject go = B.Node(name, parent, true, typeof(RectTransform));
-            foreach (System.Type type in components) go.AddComponent(type);
-            return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text label = Ui(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
         }
 
         static GameObject Button(string name, Transform parent, string caption)
