@@ -13,9 +13,9 @@ namespace Game.Tests
     {
         /// <summary>Starts a battle as the world map's start button does (quicker than choosing it there): the slot read
         /// by the title, the map, level, towers and weapon chosen, then the gameplay scene.</summary>
-        static void Battle(int map, BattleLevel level = BattleLevel.Normal)
+        internal static void Battle(int map, BattleLevel level = BattleLevel.Normal, bool start = true)
         {
-            World.Start();
+            if (start) World.Start();
             World.Run("wait 0.1");
             GameData.Instance.MapID = map;
             GameData.Instance.BattleLevel = level;
@@ -26,17 +26,17 @@ namespace Game.Tests
             World.Run("wait 1");
         }
 
-        static string Button(int gate) { return "click GameplayManager/Map_" + GameData.Instance.MapID + "(Clone)/StartWaveButtons/Button" + gate; }
+        internal static string Button(int gate) { return "click GameplayManager/Map_" + GameData.Instance.MapID + "(Clone)/StartWaveButtons/Button" + gate; }
 
         /// <summary>An enemy put on a gate's path the way bosses put their minions, some seconds before its end.</summary>
-        static EnemyModel Put(int id, int gate, float secondsToEnd)
+        internal static EnemyModel Put(int id, int gate, float secondsToEnd)
         {
             float speed = EnemyParameterManager.Instance.GetEnemyParameter(id, 0).speed;
             SpawnEnemy.Current.SpawnAdditionEnemy(id, LineManager.Current.GetLine(gate, 0).Length / speed - secondsToEnd, speed, gate, 0);
             return GameData.Instance.listActiveEnemy.Last();
         }
 
-        static void Kill(EnemyModel enemy) { enemy.ProcessDamage("SlowCommon", 100000, 100000, 0, 0); }
+        internal static void Kill(EnemyModel enemy) { enemy.ProcessDamage("SlowCommon", 100000, 100000, 0, 0); }
 
         [Fact]
         public void TheWorldMapsStartButtonOpensTheBattleWithItsLevelsWaveDataOnTheHud()

@@ -8,36 +8,12 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.BattleTests;
 
 namespace Game.Tests
 {
     public class EffectsTests
     {
-        /// <summary>Starts a battle as the world map's start button does (as BattleTests do).</summary>
-        static void Battle(int map, BattleLevel level = BattleLevel.Normal, bool start = true)
-        {
-            if (start) World.Start();
-            World.Run("wait 0.1");
-            GameData.Instance.MapID = map;
-            GameData.Instance.BattleLevel = level;
-            GameData.Instance.towerIdsSelected = new List<int> { 0, 1, 2, 3 };
-            GameData.Instance.WeaponId = 0;
-            Config.Instance.currentMapLevelSelected = map;
-            GameApplication.Instance.LoadScene(GameApplication.GameplaySceneName);
-            World.Run("wait 1");
-        }
-
-        static string Button(int gate) { return "click GameplayManager/Map_" + GameData.Instance.MapID + "(Clone)/StartWaveButtons/Button" + gate; }
-
-        static EnemyModel Put(int id, int gate, float secondsToEnd)
-        {
-            float speed = EnemyParameterManager.Instance.GetEnemyParameter(id, 0).speed;
-            SpawnEnemy.Current.SpawnAdditionEnemy(id, LineManager.Current.GetLine(gate, 0).Length / speed - secondsToEnd, speed, gate, 0);
-            return GameData.Instance.listActiveEnemy.Last();
-        }
-
-        static void Kill(EnemyModel enemy) { enemy.ProcessDamage("SlowCommon", 100000, 100000, 0, 0); }
-
         const string Restart = "Canvas/Popups/SettingPopup(Clone)/Group/";
 
         [Fact]

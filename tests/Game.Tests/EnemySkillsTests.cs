@@ -6,31 +6,14 @@ using Middle;
 using Parameter;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.BattleTests;
 
 namespace Game.Tests
 {
     public class EnemySkillsTests
     {
-        static void Battle(int map)
-        {
-            World.Start();
-            World.Run("wait 0.1");
-            GameData.Instance.MapID = map;
-            GameData.Instance.BattleLevel = BattleLevel.Normal;
-            GameData.Instance.towerIdsSelected = new List<int> { 0, 1, 2, 3 };
-            GameData.Instance.WeaponId = 0;
-            Config.Instance.currentMapLevelSelected = map;
-            GameApplication.Instance.LoadScene(GameApplication.GameplaySceneName);
-            World.Run("wait 1");
-        }
-
         /// <summary>An enemy put on gate 0's path some seconds before its end.</summary>
-        static EnemyModel Put(int id, float secondsToEnd, int gate = 0)
-        {
-            float speed = EnemyParameterManager.Instance.GetEnemyParameter(id, 0).speed;
-            SpawnEnemy.Current.SpawnAdditionEnemy(id, LineManager.Current.GetLine(gate, 0).Length / speed - secondsToEnd, speed, gate, 0);
-            return GameData.Instance.listActiveEnemy.Last();
-        }
+        static EnemyModel Put(int id, float secondsToEnd, int gate = 0) { return BattleTests.Put(id, gate, secondsToEnd); }
 
         static void Hit(EnemyModel enemy, int damage) { enemy.ProcessDamage("SlowCommon", damage, damage, 0, 0); }
 
