@@ -147,7 +147,8 @@ namespace Host
         }
 
         /// <summary>A tower at a level: sprite, trigger collider, model, buffs, sounds, drag-to-build, target finding and
-        /// turning, its attack (a bullet at a time, or the beam of the laser and lightning towers) and the link to other towers.</summary>
+        /// turning, its attack (a bullet at a time, along the electric tower's beam; or the beam of the laser and lightning towers)
+        /// and the link to other towers.</summary>
         static GameObject Tower(int id, int level)
         {
             Parameter.Tower parameter = TowerParameter.Instance.GetTowerParameter(id, level);
@@ -175,6 +176,8 @@ namespace Host
                     return Link(tower);
                 }
                 TowerAttackSingleTargetController attack = tower.AddComponent<TowerAttackSingleTargetController>();
+                if (id == 4) B.Set(attack, "beam", B.Add<LazerElectric>(B.Node("ElectricBeam", tower.transform), "lazer", Laser(tower.transform, barrel),
+                    "electric", B.Node("Arcs", barrel, true, typeof(LineRenderer)).AddComponent<ElectricAnimation>()));
                 B.Add<TowerGunRecoilController>(tower, "gun", gun.transform, "useFireAnimation", true);
                 Ultimate(tower, id, level, attack);
             }

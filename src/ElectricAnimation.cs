@@ -1,6 +1,7 @@
 /*
- * Electric arcs drawn from a tower to its target while the animation runs.
+ * Electric arcs drawn from a tower to its target while the animation runs: a jagged bolt that
+ * flickers, as Lighting draws it.
  */
-public class ElectricAnimation : AnimationController
+public class ElectricAnimation : Lighting
 {
 }

@@ -1,5 +1,5 @@
 /*
- * Attack of a beam tower (laser, electric, lightning): while it has a target it keeps its beam on it
+ * Attack of a beam tower (laser, lightning): while it has a target it keeps its beam on it
  * and hurts it once a reload; when the target leaves its range or dies the beam loses it and stops.
  */
 using UnityEngine;
@@ -8,20 +8,11 @@ namespace Gameplay
 {
     public class TowerAttackBeamController : TowerAttackController
     {
-        [SerializeField] private AnimationController beam;
-
-        private EnemyModel target;
         private float reloadTracking;
 
         private void Update()
         {
-            EnemyModel current = CanAttack ? finder.Targets[0] : null;
-            if (current != target)
-            {
-                target = current;
-                beam.target = current != null ? current.gameObject : null;
-                if (current != null) beam.Run();
-            }
+            EnemyModel target = Aim();
             reloadTracking -= Time.deltaTime;
             if (target != null && reloadTracking <= 0)
             {
@@ -30,12 +21,6 @@ namespace Gameplay
                 target.ProcessDamage(BuffConstants.SlowCommon, TowerModel.DamageRound, TowerModel.DamageAir, p.slowPercent, p.slowTime,
                     p.criticalStrikeChance);
             }
-        }
-
-        private void OnDisable()
-        {
-            target = null;
-            if (beam != null) beam.target = null;
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Attack of a tower that fires one bullet at a time at its current target, raising OnFireBullet
- * with the bullet and the target each time it fires.
+ * with the bullet and the target each time it fires; the electric tower's shots run along its beam.
  */
 using System;
 using UnityEngine;
@@ -26,10 +26,11 @@ namespace Gameplay
         private void Update()
         {
             reloadTracking -= Time.deltaTime;
-            if (reloadTracking <= 0 && CanAttack)
+            EnemyModel target = Aim();
+            if (reloadTracking <= 0 && target != null)
             {
                 reloadTracking = TowerModel.Reload / 1000f;
-                Fire(finder.Targets[0]);
+                Fire(target);
             }
         }
 

@@ -91,6 +91,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTeslasShotsRunAlongItsElectricBeamWhileItsTargetIsInRange()
+        {
+            Battle(4, 7);
+            TowerModel tesla = Build(0, 0);
+            EnemyModel brute = TowersTests.Put(3, 0, 18f);
+            World.Run("wait 1");
+            LineRenderer beam = tesla.transform.Find("Beam").GetComponent<LineRenderer>();
+            LineRenderer arcs = tesla.GetComponentInChildren<ElectricAnimation>().GetComponent<LineRenderer>();
+            Assert.True(beam.gameObject.activeSelf && arcs.enabled);
+            Assert.InRange(Vector3.Distance(brute.transform.position, beam.GetPosition(1)), 0f, 0.05f);   // a frame behind at most
+            float health = brute.HealthController.CurrentHealth;
+            Assert.InRange(brute.HealthController.CurrentHealthPercentage, 50f, 99f);   // a shot or two landed
+            for (int i = 0; i < 40 && beam.gameObject.activeSelf; i++) World.Run("wait 0.5");
+            Assert.False(beam.gameObject.activeSelf || arcs.enabled);   // out of range
+            health = brute.HealthController.CurrentHealth;
+            World.Run("wait 1.5");
+            Assert.Equal(health, brute.HealthController.CurrentHealth);
+        }
+
+        [Fact]
         public void TheLightningsBoltKillsItsTargetAndThenGoesOut()
         {
             Battle(12, 7);

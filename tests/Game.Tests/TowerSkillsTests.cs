@@ -50,9 +50,10 @@ namespace Game.Tests
             Built(4, 4);
             EnemyModel brute = TowersTests.Put(3, 0, 18f);
             brute.BuffsHolder.AddBuff("PerfectDefense", new Buff(true, 10, 60), BuffStackLogic.ChooseMax, BuffStackLogic.ChooseMax);
-            for (int i = 0; i < 12 && !Has(brute, BuffConstants.SlowCommon, out _); i++) World.Run("wait 0.5");
-            Assert.True(Has(brute, BuffConstants.SlowCommon, out _));
+            for (int i = 0; i < 30 && Has(brute, "PerfectDefense", out _); i++) World.Run("wait 0.5");
             Assert.False(Has(brute, "PerfectDefense", out _));
+            Assert.True(Has(brute, BuffConstants.SlowCommon, out _));
+            Assert.Contains("EffectElectricClearBuff", World.Run("show"));
         }
 
         [Fact]
