@@ -70,6 +70,25 @@ namespace Game.Tests
             Assert.False(cloud.gameObject.activeSelf);
         }
 
+        /// <summary>Checks that the tower's beam is on and ends on the target.</summary>
+        static void BeamOn(TowerModel tower, EnemyModel target)
+        {
+            LineRenderer beam = tower.transform.Find("Beam").GetComponent<LineRenderer>();
+            Assert.True(beam.gameObject.activeSelf);
+            Assert.InRange(Vector3.Distance(target.transform.position, beam.GetPosition(1)), 0f, 0.05f);   // a frame behind at most
+        }
+
+        /// <summary>Waits till the tower's beam goes off as its target leaves its range, then checks the target is hurt no more.</summary>
+        static void BeamOutOfRange(TowerModel tower, EnemyModel target, float seconds)
+        {
+            GameObject beam = tower.transform.Find("Beam").gameObject;
+            for (int i = 0; i < 40 && beam.activeSelf; i++) World.Run("wait 0.5");
+            Assert.False(beam.activeSelf);   // out of range
+            float health = target.HealthController.CurrentHealth;
+            World.Run("wait " + seconds);
+            Assert.Equal(health, target.HealthController.CurrentHealth);
+        }
+
         [Fact]
         public void TheLasersBeamHurtsItsTargetWhileInRangeAndStopsWhenItLeaves()
         {
@@ -77,17 +96,11 @@ namespace Game.Tests
             TowerModel laser = Build(0, 0);
             EnemyModel brute = TowersTests.Put(3, 0, 18f);
             World.Run("wait 1");
-            LineRenderer beam = laser.transform.Find("Beam").GetComponent<LineRenderer>();
-            Assert.True(beam.gameObject.activeSelf);
-            Assert.InRange(Vector3.Distance(brute.transform.position, beam.GetPosition(1)), 0f, 0.05f);   // a frame behind at most
+            BeamOn(laser, brute);
             float health = brute.HealthController.CurrentHealth;
             Assert.InRange(health, 300f, 390f);
-            for (int i = 0; i < 40 && beam.gameObject.activeSelf; i++) World.Run("wait 0.5");
-            Assert.False(beam.gameObject.activeSelf);   // out of range
+            BeamOutOfRange(laser, brute, 1);
             Assert.InRange(brute.HealthController.CurrentHealth, 1f, health - 100);
-            health = brute.HealthController.CurrentHealth;
-            World.Run("wait 1");
-            Assert.Equal(health, brute.HealthController.CurrentHealth);
         }
 
         [Fact]
@@ -97,17 +110,12 @@ namespace Game.Tests
             TowerModel tesla = Build(0, 0);
             EnemyModel brute = TowersTests.Put(3, 0, 18f);
             World.Run("wait 1");
-            LineRenderer beam = tesla.transform.Find("Beam").GetComponent<LineRenderer>();
+            BeamOn(tesla, brute);
             LineRenderer arcs = tesla.GetComponentInChildren<ElectricAnimation>().GetComponent<LineRenderer>();
-            Assert.True(beam.gameObject.activeSelf && arcs.enabled);
-            Assert.InRange(Vector3.Distance(brute.transform.position, beam.GetPosition(1)), 0f, 0.05f);   // a frame behind at most
-            float health = brute.HealthController.CurrentHealth;
+            Assert.True(arcs.enabled);
             Assert.InRange(brute.HealthController.CurrentHealthPercentage, 50f, 99f);   // a shot or two landed
-            for (int i = 0; i < 40 && beam.gameObject.activeSelf; i++) World.Run("wait 0.5");
-            Assert.False(beam.gameObject.activeSelf || arcs.enabled);   // out of range
-            health = brute.HealthController.CurrentHealth;
-            World.Run("wait 1.5");
-            Assert.Equal(health, brute.HealthController.CurrentHealth);
+            BeamOutOfRange(tesla, brute, 1.5f);
+            Assert.False(arcs.enabled);
         }
 
         [Fact]
