@@ -1,10 +1,11 @@
-// The host's typed commands: wait, click, press/move/release, key, show, scene, quit.
+// The host's typed commands: wait, click, press/move/release, key, set, show, scene, quit.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -47,6 +48,9 @@ namespace Host
                     Engine.Step();
                     Input.SetKey(key, false);
                     Engine.Step();
+                    break;
+                case "set":
+                    Set(words);
                     break;
                 case "show":
                     Show(arg);
@@ -128,6 +132,31 @@ namespace Host
                 pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                 pressed = null;
             }
+            Engine.Step();
+        }
+
+        /// <summary>What the player's input does to a control at the path: an InputField gets the typed text (empty when no
+        /// value follows the path) and ends its edit; a Slider is moved to the value; a Dropdown's option of that index is chosen.</summary>
+        void Set(string[] words)
+        {
+            bool typed = words.Length > 2;
+            GameObject go = Find(string.Join(" ", words.Skip(1).Take(typed ? words.Length - 2 : 1)));
+            if (go == null) return;
+            string value = typed ? words[words.Length - 1] : "";
+            Selectable control = go.GetComponent<Selectable>();
+            // As the event system does, an exception in a handler is logged and the frame goes on.
+            try
+            {
+                if (control is InputField field && field.interactable)
+                {
+                    field.text = value;
+                    field.onEndEdit.Invoke(field.text);
+                }
+                else if (control is Slider slider && slider.interactable) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+                else if (control is Dropdown dropdown && dropdown.interactable) dropdown.value = int.Parse(value, CultureInfo.InvariantCulture);
+                else output.WriteLine("nothing to set at " + go.name);
+            }
+            catch (Exception e) { Debug.LogException(e); }
             Engine.Step();
         }
 

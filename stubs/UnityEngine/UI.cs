@@ -192,9 +192,28 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [SerializeField] string m_Text = "";
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
-        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        [SerializeField] string m_Text = "";
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+
+        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
+        /// <summary>A new text raises onValueChanged.</summary>
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                string v = value ?? "";
+                if (v == m_Text) return;
+                m_Text = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
     }
 
     public class Dropdown : Selectable

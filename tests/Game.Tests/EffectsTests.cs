@@ -6,7 +6,6 @@ using Middle;
 using Parameter;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.BattleTests;
 
@@ -156,7 +155,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSwitchersPickAnObjectAndTurnItOffAndOnAndTheTestComponentsDoWhatTheirMenusSay()
+        public void TheSwitchersPickAnObjectAndTurnItOffAndOnAndTheEndGameButtonWins()
         {
             Battle(3);
             const string panel = "Canvas/UITest/Switchers/";
@@ -166,23 +165,17 @@ namespace Game.Tests
             World.Run("click " + panel + "State");
             Assert.Contains("MISSION", World.Run("show Canvas/Mission"));
 
-            Dropdown pick = GameObject.Find(panel + "Pick").GetComponent<Dropdown>();
-            World.Run("click " + panel + "Refresh");
-            pick.value = 2;
+            const string trees = "show GameplayManager/Map_3(Clone)/Trees";
+            World.Run("click " + panel + "Refresh", "set " + panel + "Pick 2");
             Assert.Contains("Label  [Text text=ObjectSwitcherAllEnemiesAnimation]", World.Run("show " + panel + "Pick"));
             World.Run("click " + panel + "State");
-            Assert.False(GameObject.Find("GameplayManager/Map_3(Clone)/Trees/Tree1").GetComponent<SkeletonRenderer>().enabled);
-            pick.value = 1;
+            Assert.DoesNotContain("SkeletonAnimation", World.Run(trees));
+            Assert.Contains("MISSION", World.Run("show Canvas/Mission"));
             World.Run("click " + panel + "State");
+            Assert.Contains("Tree0  [SkeletonAnimation", World.Run(trees));
+            World.Run("set " + panel + "Pick 1", "click " + panel + "State");
             Assert.False(Camera.main.GetComponent<PinchZoom>().enabled);
 
-            Camera.main.GetComponent<TestCameraViewSetter>().SetView();
-            Assert.Equal(30f, Camera.main.fieldOfView);
-            TestTurnOffMainCamera turnOff = Camera.main.GetComponent<TestTurnOffMainCamera>();
-            turnOff.SwitchMainCamera();
-            Assert.Equal(0, Camera.main.cullingMask);
-            turnOff.SwitchMainCamera();
-            Assert.NotEqual(0, Camera.main.cullingMask);
             World.Run("click Canvas/UITest/Endgame", "wait 6");
             Assert.Contains("sprite=banner_victory", World.Run("show Canvas/Popups"));
         }

@@ -174,9 +174,7 @@ namespace Game.Tests
             Assert.True(TestConfig.Instance.Autowaving);
             World.Run("wait 1", "click Canvas/StartScreen/Test", "click Canvas/TestPanel/DisableAutowaving", "click Canvas/TestPanel/UnlockUlti2");
             Assert.True(ReadWriteData.Instance.ReadDataUnlockUlti2(14));
-            Get<Slider>("Canvas/TestPanel/NumberTowerCanBuy").value = 4.7f;
-            Get<InputField>("Canvas/TestPanel/Star").text = "12";
-            World.Run("click Canvas/TestPanel/Close");
+            World.Run("set Canvas/TestPanel/NumberTowerCanBuy 4.7", "set Canvas/TestPanel/Star 12", "click Canvas/TestPanel/Close");
             Assert.Null(GameObject.Find("Canvas/TestPanel"));
             Assert.Equal(4, TestConfig.Instance.NumberTowerCanBuy);
             Assert.Equal(12, TestConfig.Instance.starsNumber);
@@ -189,8 +187,7 @@ namespace Game.Tests
             Assert.Contains("DisableAutowaving  [Toggle isOn=True", shown);
             Assert.Contains("UnlockUlti2  [Toggle isOn=True", shown);
 
-            Get<InputField>("Canvas/TestPanel/Gem").text = "";
-            Get<Slider>("Canvas/TestPanel/NumberTowerCanBuy").value = 2;
+            World.Run("set Canvas/TestPanel/Gem", "set Canvas/TestPanel/NumberTowerCanBuy 2");
             Assert.Contains("FormatException", World.Errors(() => World.Run("click Canvas/TestPanel/Close")));
             Assert.NotNull(GameObject.Find("Canvas/TestPanel"));
             Assert.Equal(4, PlayerPrefs.GetInt("TESTnumberTowerCanBuy"));
