@@ -34,19 +34,19 @@ public class TestConfig : Singleton<TestConfig>
     public bool UnlockAllUlti2
     {
         get
-        { return true; }
+        { return unlockAllUlti2; }
         set { unlockAllUlti2 = value; }
     }
     public bool UiTest
     {
         get
-        { return true; }
+        { return uiTest; }
         set { uiTest = value; }
     }
     public bool ViewBloodNumber
     {
         get
-        { return true; }
+        { return viewBloodNumber; }
         set { viewBloodNumber = value; }
     }
     /// <summary>

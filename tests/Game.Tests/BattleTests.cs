@@ -15,7 +15,11 @@ namespace Game.Tests
         /// by the title, the map, level, towers and weapon chosen, then the gameplay scene.</summary>
         internal static void Battle(int map, BattleLevel level = BattleLevel.Normal, bool start = true)
         {
-            if (start) World.Start();
+            if (start)
+            {
+                World.Start();
+                TestPanel("UiTest");
+            }
             World.Run("wait 0.1");
             GameData.Instance.MapID = map;
             GameData.Instance.BattleLevel = level;
@@ -24,6 +28,13 @@ namespace Game.Tests
             Config.Instance.currentMapLevelSelected = map;
             GameApplication.Instance.LoadScene(GameApplication.GameplaySceneName);
             World.Run("wait 1");
+        }
+
+        /// <summary>On the title, in the TEST panel: flips the named switches (UiTest: battles show the UITest buttons) and closes it.</summary>
+        internal static void TestPanel(params string[] switches)
+        {
+            World.Run("wait 0.1", "click Canvas/StartScreen/Test");
+            World.Run(switches.Select(s => "click Canvas/TestPanel/" + s).Append("click Canvas/TestPanel/Close").ToArray());
         }
 
         internal static string Button(int gate) { return "click GameplayManager/Map_" + GameData.Instance.MapID + "(Clone)/StartWaveButtons/Button" + gate; }
@@ -148,7 +159,9 @@ namespace Game.Tests
         [Fact]
         public void AnEnemyOutOfHealthDiesForItsBounty()
         {
-            Battle(1);
+            World.Start();
+            TestPanel("ViewEnemyBlood");
+            Battle(1, start: false);
             List<EnemyModel> died = new List<EnemyModel>();
             EnemyModel.OnEnemyDied += died.Add;
             World.Run(Button(0));

@@ -18,8 +18,8 @@ namespace Game.Tests
         const string NextWave = "click Canvas/UITest/NextWave", Result = "Canvas/Popups/EndlessResultPopup(Clone)/";
 
         /// <summary>World.Start twice: closing a previous test's battle runs OnDestroy handlers (TutorialUpgradeTower's) that
-        /// make a new GameplayManager, and with it an EndlessModeManager, after the game state was forgotten.</summary>
-        static void Start() { World.Start(); World.Start(); }
+        /// make a new GameplayManager, and with it an EndlessModeManager, after the game state was forgotten. Then UiTest on.</summary>
+        static void Start() { World.Start(); World.Start(); BattleTests.TestPanel("UiTest"); }
 
         /// <summary>Starts a battle as the world map's start button does, in endless mode or not.</summary>
         static void Battle(int map, bool endless, BattleLevel level = BattleLevel.Normal)

@@ -194,6 +194,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDeveloperPanelsGemsReachTheWorldMapAndABattleShowsNoTestButtonsWithUiTestOff()
+        {
+            World.Start();
+            World.Run("wait 1", "click Canvas/StartScreen/Test", "set Canvas/TestPanel/Gem 500", "click Canvas/TestPanel/Close", "click Canvas/StartScreen/Start", "wait 2");
+            Assert.Contains("Text  [UILabel text=500]", World.Run("show UIRoot/GemCount"));
+            BattleTests.Battle(1, start: false);
+            Assert.Contains("no active object", World.Run("show Canvas/UITest"));
+        }
+
+        [Fact]
         public void APopupClosesOnAClickPressedAndReleasedOutsideItsArea()
         {
             World.Start();
