@@ -148,6 +148,7 @@ namespace Host
                 dispatcher.AddPersistentCall(buyButton, "SetActive", !purchased);
                 dispatcher.AddPersistentCall(owned, "SetActive", purchased);
             }
+            if (item is ShopItemMapTheme) Dispatcher(item, "onSetContentPurchased").AddPersistentCall(item, "RefreshMapTheme");
             return go;
         }
 

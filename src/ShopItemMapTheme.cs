@@ -22,7 +22,12 @@ public class ShopItemMapTheme : ShopItem
 
     public void RefreshMapTheme()
     {
-        SingletonMonoBehaviour<WorldMap.UIRootController>.Instance.RefreshMapTheme();
+        // The shop also opens in the title, which has no map view to refresh (the singleton would make an empty one).
+        WorldMap.UIRootController mapView = FindObjectOfType<WorldMap.UIRootController>();
+        if (mapView != null)
+        {
+            mapView.RefreshMapTheme();
+        }
     }
 
     public void ProcessThisItemWithCondition()

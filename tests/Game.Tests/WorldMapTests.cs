@@ -13,6 +13,7 @@ namespace Game.Tests
     public class WorldMapTests
     {
         const string Menu = "UIRoot/MainMenu(Clone)/", Maps = "UIRoot/ViewMap/Maps/", Popup = "UIRoot/MapLevel(Clone)/";
+        const string Shop = "ApplicationEntry/Shop/", Message = "ApplicationEntry/MessagePopup/";
 
         /// <summary>A first run with slot 0 loaded; the action prepares the save before the world map loads straight away.</summary>
         static void Enter(Action save = null)
@@ -113,12 +114,34 @@ namespace Game.Tests
             Assert.True(Shown(Maps + "Theme0/Map (3)/Lock"));  // still locked in the save
             Assert.True(Shown(Maps + "Theme0/Map (6)/Lock"));
 
+            // A theme is bought in the shop its Unlock button opens: too few gems change nothing; once bought, its maps
+            // show with their locks as soon as the shop closes.
             Assert.True(Shown(Maps + "Theme1/Locked/Unlock"));
             Assert.False(Shown(Maps + "Theme1/Map (11)"));
-            UserData.Instance.SetMapThemeLockStatus(1);
-            UIRootController.Instance.RefreshMapTheme();
-            Assert.True(Shown(Maps + "Theme1/Open") && Shown(Maps + "Theme1/Map (11)"));
+            Config.Instance.NumberDiamond = 399;
+            const string buy = "click " + Shop + "Pages/Map/MapTheme1/Buy";
+            World.Run("click " + Maps + "Theme1/Locked/Unlock", buy, "click " + Message + "Yes", "click " + Message + "No", "click " + Shop + "Close");
+            Assert.True(Shown(Maps + "Theme1/Locked"));
+            World.Run("click " + Maps + "Theme1/Locked/Unlock", "click " + Shop + "Tabs/Gem", "click " + Shop + "Pages/Gem/FreeGems", "click " + Message + "Ok",
+                "click " + Shop + "Tabs/Map", buy, "click " + Message + "Yes", "click " + Shop + "Close");
+            Assert.Equal(49, Config.Instance.NumberDiamond);
+            Assert.True(Shown(Maps + "Theme1/Open") && Shown(Maps + "Theme1/Map (11)/Lock"));
+            Assert.False(Shown(Maps + "Theme1/Locked"));
             Assert.True(Shown(Maps + "Theme2/Locked"));
+        }
+
+        [Fact]
+        public void AThemeBoughtInTheTitleMakesNoMapViewThereAndOpensOnTheMap()
+        {
+            World.Start();
+            Config.Instance.NumberDiamond = 400;
+            const string open = "click DailyBonus/Panel/Double", map = "click " + Shop + "Tabs/Map", close = "click " + Shop + "Close";
+            string errors = World.Errors(() => World.Run(open, map, "click " + Shop + "Pages/Map/MapTheme1/Buy", "click " + Message + "Yes", close, "wait 1",
+                open, map, close, "wait 1"));
+            Assert.Equal("", errors);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIRootController>());
+            World.Run("click Canvas/StartScreen/Start", "wait 2", "click " + Menu + "Campaign");
+            Assert.True(Shown(Maps + "Theme1/Open") && Shown(Maps + "Theme1/Map (11)"));
         }
 
         [Fact]
