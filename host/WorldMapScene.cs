@@ -146,8 +146,14 @@ namespace Host
         {
             GameObject go = B.Node("LeaderboardSelect", null, false);
             GameObject scroll = B.Node("Scroll", go.transform, true, typeof(UIPanel), typeof(UIScrollView));
+            // A board per endless mission and difficulty, under the ids the endless result posts to (GameData.GetLeaderboardID).
             for (int i = 1; i <= 2; i++)
-                B.Add<ButtonLeaderBoardController>(B.Node("Mission" + i, scroll.transform), "leaderboardID", "endless_mission_" + i);
+            {
+                GameObject mission = B.Node("Mission" + i, scroll.transform);
+                foreach (string level in new[] { "Normal", "Hard", "Nightmare" })
+                    B.Add<ButtonLeaderBoardController>(Label(mission.transform, level, level.ToUpper()).gameObject,
+                        "leaderboardID", "leaderboard_" + level.ToLower() + (i == 2 ? "_2" : ""));
+            }
             LeaderboardSelectPopupController popup = B.Add<LeaderboardSelectPopupController>(go, "scrollView", scroll.GetComponent<UIScrollView>(),
                 "background", Sprite(go.transform, "Background", ""), "endlessBG1", "endlessBG1", "endlessBG2", "endlessBG2",
                 "missionName", Label(go.transform, "MissionName", ""), "scrollviewMinX", -12f, "scrollviewMaxX", 0f);

@@ -35,6 +35,15 @@ namespace Game.Tests
             World.Run("wait 1");
         }
 
+        /// <summary>In the world map's endless menu, as a first-time player: a mission's start button, the level, the Gatling
+        /// and the atomic bomb, then Start.</summary>
+        internal static void FromTheEndlessMenu(int mission, string level = "Normal")
+        {
+            const string popup = "click UIRoot/MapLevel(Clone)/";
+            World.Run("click UIRoot/EndlessMenu(Clone)/Endless" + mission + "/Start", "wait 1", popup + "Levels/" + level,
+                popup + "Loadout/Towers/Gatling", popup + "Loadout/Weapons/AtomicBomb", "wait 1", popup + "Start", "wait 2");
+        }
+
         static EnemyModel Put(int id, int gate, float secondsToEnd)
         {
             float speed = EnemyParameterManager.Instance.GetEnemyParameter(id, 0).speed;
@@ -78,9 +87,8 @@ namespace Game.Tests
             Data.ReadWriteData.Instance.ReadSlotData(0);
             UserData.Instance.SetMapStatus(9, 3);
             Engine.LoadSceneNow("worldmap");
-            const string popup = "click UIRoot/MapLevel(Clone)/";
-            World.Run("wait 1", "click UIRoot/MainMenu(Clone)/Endless", "wait 1", "click UIRoot/EndlessMenu(Clone)/Endless1/Start", "wait 1",
-                popup + "Loadout/Towers/Gatling", popup + "Loadout/Weapons/AtomicBomb", "wait 1", popup + "Start", "wait 2");
+            World.Run("wait 1", "click UIRoot/MainMenu(Clone)/Endless", "wait 1");
+            FromTheEndlessMenu(1);
             Assert.Contains("ENDLESS MISSION 01", World.Run("show Canvas/Mission"));
             Assert.Equal(4, GameData.Instance.TotalWave);
 

@@ -1,10 +1,12 @@
 // The world map scene (issue 7's jobs): boot, mode choice, map list, map selection and difficulty, endless menu, settings, back navigation, rate.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Data;
-using GALDETRO.Core.PlatformSpecific;
 using Middle;
 using UnityEngine;
+using UnityEngine.UI;
 using WorldMap;
 using Xunit;
 
@@ -13,7 +15,7 @@ namespace Game.Tests
     public class WorldMapTests
     {
         const string Menu = "UIRoot/MainMenu(Clone)/", Maps = "UIRoot/ViewMap/Maps/", Popup = "UIRoot/MapLevel(Clone)/";
-        const string Shop = "ApplicationEntry/Shop/", Message = "ApplicationEntry/MessagePopup/";
+        const string Shop = "ApplicationEntry/Shop/", Message = "ApplicationEntry/MessagePopup/", Leaderboard = "UIRoot/LeaderboardSelect(Clone)/";
 
         /// <summary>A first run with slot 0 loaded; the action prepares the save before the world map loads straight away.</summary>
         static void Enter(Action save = null)
@@ -45,6 +47,13 @@ namespace Game.Tests
             try { World.Run(lines); }
             finally { Console.SetOut(old); }
             return log.ToString();
+        }
+
+        /// <summary>The scores a leaderboard button of the popup shows, best first (the services outlive a test, as the real boards do).</summary>
+        static List<int> Scores(string button)
+        {
+            string shown = Log("click " + Leaderboard + "Scroll/" + button).Split('\n').First(l => l.StartsWith("[Leaderboard]")).Trim();
+            return shown.Substring(shown.IndexOf(':') + 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
         }
 
         [Fact]
@@ -193,7 +202,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EndlessMapsOpenWithTheirCampaignMapAndTheLeaderboardsShowScores()
+        public void EndlessMapsOpenWithTheirCampaignMapAndTheLeaderboardsShowTheScoresPosted()
         {
             Enter();
             World.Run("click " + Menu + "Endless");
@@ -208,15 +217,23 @@ namespace Game.Tests
             World.Run("click UIRoot/EndlessMenu(Clone)/Endless1/Start");
             Assert.Equal("Crater", Text(Popup + "Name"));
             World.Run("click " + Popup + "Close", "click UIRoot/EndlessMenu(Clone)/Leaderboard");
-
-            Assert.Equal("ENDLESS MISSION 1", Text("UIRoot/LeaderboardSelect(Clone)/MissionName"));
+            Assert.Equal("ENDLESS MISSION 1", Text(Leaderboard + "MissionName"));
             Assert.False(Shown("UIRoot/EndlessMenu(Clone)"));
-            PlatformSpecificServicesProvider.Services.LeaderBoard.UpdateScore("endless_mission_2", 50);
-            PlatformSpecificServicesProvider.Services.LeaderBoard.UpdateScore("endless_mission_2", 120);
-            Assert.Contains("endless_mission_2: 120, 50", Log("click UIRoot/LeaderboardSelect(Clone)/Scroll/Mission2"));
-            World.Run("click UIRoot/LeaderboardSelect(Clone)/Close");
+            string[] boards = { "Mission1/Hard", "Mission1/Nightmare", "Mission2/Nightmare" };
+            List<int>[] before = boards.Select(Scores).ToArray();
+            World.Run("click " + Leaderboard + "Close");
             Assert.True(Shown("UIRoot/EndlessMenu(Clone)/Endless1"));
-            World.Run("click UIRoot/EndlessMenu(Clone)/Back");
+
+            // A battle on Nightmare lost by letting the waves through: its result goes to that mission's and level's board alone.
+            EndlessTests.FromTheEndlessMenu(1, "Nightmare");
+            for (int i = 0; i < 10; i++) World.Run(BattleTests.Button(0), "wait 5");
+            World.Run("wait 5");
+            int waves = int.Parse(GameObject.Find("Canvas/Popups/EndlessResultPopup(Clone)/Waves").GetComponent<Text>().text);
+            World.Run("click Canvas/Popups/EndlessResultPopup(Clone)/Continue", "wait 2", "click " + Menu + "Endless", "click UIRoot/EndlessMenu(Clone)/Leaderboard");
+            Assert.Equal(before[1].Append(waves).OrderByDescending(s => s), Scores(boards[1]));
+            Assert.Equal(before[0], Scores(boards[0]));
+            Assert.Equal(before[2], Scores(boards[2]));
+            World.Run("click " + Leaderboard + "Close", "click UIRoot/EndlessMenu(Clone)/Back");
             Assert.True(Shown(Menu + "Endless"));
         }
 
