@@ -340,7 +340,8 @@ namespace Host
         {
             GameObject button = Button(name, parent, null);
             GameObject off = Ui("Off", button.transform, typeof(Image));
-            Wire(button, B.Add<T>(button, "statusText", Label("Status", button.transform, ""), "imageOff", off.GetComponent<Image>(),
+            Wire(button, B.Add<T>(button, "settingVariable", System.Enum.Parse<SettingButton.SettingVariable>(name),
+                "statusText", Label("Status", button.transform, ""), "imageOff", off.GetComponent<Image>(),
                 "imageOn", Ui("On", button.transform, typeof(Image)).GetComponent<Image>()), "OnClick");
         }
 

@@ -75,7 +75,9 @@ namespace Game.Tests
 
             World.Run("click Canvas/Setting", "wait 1");
             Assert.Contains("volume=0]", World.Run(ambience));
-            World.Run("click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Music", "click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Sound", "wait 1");
+            World.Run("click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Sound", "wait 1");
+            Assert.Contains("volume=1]", World.Run("show gameplay_music(Clone)"));
+            World.Run("click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Music", "wait 1");
             Assert.Contains("volume=0]", World.Run("show gameplay_music(Clone)"));
             World.Run("click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Resume", "wait 1.5", Button(1));
             Assert.Contains("volume=0]", World.Run(ambience));
