@@ -1,6 +1,6 @@
 /*
- * Pooled special weapon effect that pushes itself back to SpawnSpecialWeaponEffectController, and
- * does so every frame while GameData's restart flag is set.
+ * Pooled special weapon effect that hides and pushes itself back to SpawnSpecialWeaponEffectController,
+ * once when its time is up or when a restart finds it still shown.
  */
 using UnityEngine;
 using Gameplay;
@@ -8,6 +8,8 @@ public class PoolMemberSpecialWeaponEffectController : MonoBehaviour
 {
     public void ReturnPool()
     {
+        if (!gameObject.activeSelf) return;
+        gameObject.SetActive(false);
         SingletonMonoBehaviour<SpawnSpecialWeaponEffectController>.Instance.Push(this);
     }
     private void Update()

@@ -37,6 +37,7 @@ public class SpawnSpecialWeaponEffectController : SingletonMonoBehaviour<SpawnSp
                 int t = poolEffectExplosion.Count - 1;
                 returnVal = poolEffectExplosion[t].gameObject;
                 poolEffectExplosion.RemoveAt(t);
+                returnVal.SetActive(true);
             }
             returnVal.gameObject.transform.parent = transform;
            

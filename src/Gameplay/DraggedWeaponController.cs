@@ -116,7 +116,7 @@ namespace Gameplay
             return enemies;
         }
 
-        /// <summary>Shows the weapon's explosion at the position; the effect goes back to its pool after a second.</summary>
+        /// <summary>Shows the weapon's explosion at the position; the effect hides and goes back to its pool after a second.</summary>
         public static GameObject ShowExplosion(SpecialWeaponType type, Vector3 position)
         {
             SpawnSpecialWeaponEffectController effects = SingletonMonoBehaviour<SpawnSpecialWeaponEffectController>.Instance;

@@ -97,10 +97,24 @@ namespace Game.Tests
             World.Run("wait 1.1");
             Assert.Equal(300f, near.HealthController.CurrentHealth);
             Assert.Equal(800f, far.HealthController.CurrentHealth);
-            Assert.Contains("AtomicExplosion(Clone)", World.Run("show Pools/SpecialWeaponEffects"));
+            GameObject explosion = GameObject.Find("Pools/SpecialWeaponEffects/AtomicExplosion(Clone)");
             Assert.Contains("no active object", World.Run("show AtomicBomb(Clone)"));
             World.Run("wait 5.5");
             Assert.Contains("Percent  [Text text=11%]", Weapon());
+            Assert.False(explosion.activeSelf);
+
+            // After a restart the next drop shows the same explosion; a restart while it shows hides it at once, and its
+            // pending return does not list it twice.
+            const string popup = "click Canvas/Popups/SettingPopup(Clone)/Group/";
+            string[] restart = { "click Canvas/Setting", "wait 1", popup + "Normal/Restart", popup + "Confirm/Yes", "wait 0.7" };
+            World.Run(restart.Concat(new[] { "wait 2.3", "click GameplayManager/Map_1(Clone)/StartWaveButtons/Button0", "wait 60" }).ToArray());
+            Drop(Vector3.zero);
+            World.Run("wait 1.1");
+            Assert.True(explosion.activeSelf);
+            World.Run(restart);
+            Assert.False(explosion.activeSelf);
+            World.Run("wait 1");
+            Assert.Same(explosion, SpawnSpecialWeaponEffectController.Instance.poolEffectExplosion.Single().gameObject);
         }
 
         [Fact]
@@ -119,7 +133,7 @@ namespace Game.Tests
             Assert.Equal(600f, tank.HealthController.CurrentHealth);
             Assert.Equal(800f, other.HealthController.CurrentHealth);
             Assert.Null(GameObject.Find("Pools/Mines/Mine(Clone)"));
-            Assert.Contains("MineExplosion(Clone)", World.Run("show Pools/SpecialWeaponEffects"));
+            Assert.Equal("MineExplosion(Clone)", SpawnSpecialWeaponEffectController.Instance.poolEffectExplosion.Single().name);   // shown, then back
         }
 
         [Fact]
