@@ -72,7 +72,7 @@ namespace DG.Tweening
             float from = at;
             at = to;
             bool forward = to >= from;
-            for (int n = 0; n < parts.Count; n++)
+            for (int n = 0; n < parts.Count && active; n++)
             {
                 Part p = parts[forward ? n : parts.Count - 1 - n];
                 if (p.tween == null)

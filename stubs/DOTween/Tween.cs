@@ -88,10 +88,12 @@ namespace DG.Tweening
             for (int k = LoopAt(from); k < LoopAt(to); k++)
             {
                 Render(k, duration);
+                if (!active) return;
                 Call(onStepComplete);
             }
             int loop = LoopAt(to);
             Render(loop, to - loop * duration);
+            if (!active) return;
             Call(onUpdate);
             bool wasCompleted = completed;
             completed = to >= FullDuration;

@@ -6,7 +6,7 @@ namespace DG.Tweening
     /// <summary>
     /// Built from a set-up function that reads the start value and returns the setter for an eased
     /// progress (0 = start, 1 = end; may overshoot for Back/Elastic, and counts up per loop when Incremental).
-    /// A tweener whose target was destroyed leaves it alone.
+    /// A tweener whose target was destroyed is killed, with the Sequence that holds it, as DOTween's safe mode does.
     /// </summary>
     public class Tweener : Tween
     {
@@ -29,7 +29,13 @@ namespace DG.Tweening
 
         internal override void Render(int loop, float position)
         {
-            if (target is UnityEngine.Object o && o == null) return;
+            if (target is UnityEngine.Object o && o == null)
+            {
+                Tween root = this;
+                while (root.parent != null) root = root.parent;
+                root.Kill(false);
+                return;
+            }
             float t = duration > 0 ? position / duration : 1;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
             float value = Easing.Evaluate(ease, t);

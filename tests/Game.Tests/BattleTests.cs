@@ -211,6 +211,21 @@ namespace Game.Tests
             Assert.Equal("worldmap", World.Run("scene").Trim());
         }
 
+        [Fact]
+        public void LeavingAWonBattleWhileItsStarsDropLogsNoErrorAndTheTitleWorks()
+        {
+            Battle(1);
+            string errors = World.Errors(() =>
+            {
+                World.Run("click Canvas/UITest/NextWave", "click Canvas/UITest/NextWave", "click Canvas/UITest/NextWave", "wait 8");
+                foreach (EnemyModel enemy in GameData.Instance.listActiveEnemy.ToArray()) Kill(enemy);
+                World.Run("wait 5.5", "click Canvas/Popups/EndGamePopup(Clone)/Home", "wait 5", "click Canvas/StartScreen/Start", "wait 2");
+            });
+
+            Assert.Empty(errors);
+            Assert.Contains("Campaign", World.Run("show UIRoot/MainMenu(Clone)"));
+        }
+
         [Theory]
         [InlineData(0, 100, 3)]
         [InlineData(0, 95, 2)]
