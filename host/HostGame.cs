@@ -18,18 +18,17 @@ namespace Host
             Engine.RegisterScene("mainmenu", () => { Boot(); ServicesHost.Boot(); MainMenuScene.Build(); ServicesHost.MainMenu(); });
             Engine.RegisterScene("worldmap", () => { Boot(); ServicesHost.Boot(); WorldMapScene.Build(); ServicesHost.WorldMap(); });
             Engine.RegisterScene("gameplay", () => { Boot(); ServicesHost.Boot(); GameplayScene.Build(); });
+            new GameObject("Boot").AddComponent<ReadDataWorldMapAndConfig>();
             Engine.LoadSceneNow("mainmenu");
             Engine.Broadcast("OnApplicationFocus", true);
         }
 
-        /// <summary>The boot object that reads the tables; it is made once and kept across scenes.</summary>
+        /// <summary>Each scene's own object that reads the unit tables when the scene loads, so that they take the upgrades
+        /// chosen before it. The config and world map tables are read once, at the start (the map table read twice would
+        /// list each area twice).</summary>
         static void Boot()
         {
-            if (Object.FindObjectOfType<ReadDataUnit>() != null) return;
-            GameObject data = new GameObject("Data");
-            Object.DontDestroyOnLoad(data);
-            data.AddComponent<ReadDataWorldMapAndConfig>();
-            data.AddComponent<ReadDataUnit>();
+            new GameObject("Data").AddComponent<ReadDataUnit>();
         }
     }
 }

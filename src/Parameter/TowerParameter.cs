@@ -23,7 +23,8 @@ namespace Parameter
             levels[tower.level] = tower;
         }
 
-        /// <summary>Applies the global upgrades again after the player changes them.</summary>
+        /// <summary>Called after the player changes the global upgrades. None of them changes a tower's values, so it does
+        /// nothing: the upgrades are read where they act, and the kill-gold bonus when a scene reads the enemy table.</summary>
         public void RefreshParameter()
         {
         }

@@ -1,6 +1,7 @@
 // The world map's global upgrades and wiki (issue 9's jobs): tiers from the stars, choosing and keeping an option and its buff,
 // reset, the upgrade tutorial, and the wiki's tabs, lists and content.
 using Data;
+using Gameplay;
 using Middle;
 using Parameter;
 using UnityEngine;
@@ -122,6 +123,39 @@ namespace Game.Tests
             World.Restart();
             ReadWriteData.Instance.ReadSlotData(0);
             Assert.Equal(0, Progress().StarsSpent + Progress().Tiers[0].Option2Level);
+        }
+
+        /// <summary>From the world map to a battle on map 2 (Normal, the loadout's clicks given): the gold a Scout killed there pays.</summary>
+        static int KillGoldInABattle(params string[] loadout)
+        {
+            const string map = "click UIRoot/ViewMap/Maps/Theme0/Map (2)", popup = "click UIRoot/MapLevel(Clone)/";
+            World.Run("click UIRoot/MainMenu(Clone)/Campaign", map, "wait 1", map, "wait 1", popup + "Levels/Normal");
+            foreach (string item in loadout) World.Run(popup + "Loadout/" + item);
+            World.Run(popup + "Start", "wait 2");
+            int money = GameData.Instance.Money;
+            BattleTests.Kill(BattleTests.Put(0, 0, 5f));
+            World.Run("wait 0.5");
+            return GameData.Instance.Money - money;
+        }
+
+        static string Slots() { return PlayerPrefs.GetString("slot_0") + PlayerPrefs.GetString("slot_1") + PlayerPrefs.GetString("slot_2"); }
+
+        [Fact]
+        public void BountyPaysFromTheNextBattleAndAResetTakesItBackWithTheSlotsKept()
+        {
+            OpenUpgrades(5, 5);
+            Buy("Tier1/Option1", 2);
+            World.Run("click " + Popup + "Close");
+            string slots = Slots();
+
+            Assert.Equal(5 + 2, KillGoldInABattle("Towers/Gatling", "Weapons/AtomicBomb"));
+            Assert.Equal(slots, Slots());   // the scene's reading of the tables leaves the save slots as they were
+
+            const string setting = "click Canvas/Popups/SettingPopup(Clone)/Group/";
+            World.Run("click Canvas/Setting", "wait 1", setting + "Normal/Quit", setting + "Confirm/Yes", "wait 3");
+            Config.Instance.NumberDiamond = 20;
+            World.Run("click UIRoot/Upgrade", "click " + Popup + "Reset", "click " + Popup + "Close");
+            Assert.Equal(5, KillGoldInABattle("Weapons/AtomicBomb"));
         }
 
         [Fact]
