@@ -267,6 +267,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BossesFiveToSevenEndTheLastWaveOfMissions17To19OnEveryLevel()
+        {
+            World.Start();
+            for (int boss = 19; boss <= 21; boss++)
+            {
+                foreach (BattleLevel level in new[] { BattleLevel.Normal, BattleLevel.Hard, BattleLevel.Nightmare })
+                {
+                    Battle(boss - 3, level, false);
+                    Assert.Equal(boss, GameData.Instance.GetListEnemyWithWave(GameData.Instance.TotalWave - 1).Last().id);
+                }
+            }
+        }
+
+        [Fact]
         public void ABossThatDiesPaysShakesTheCameraAndPlaysItsSounds()
         {
             Battle(1);
