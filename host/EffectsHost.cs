@@ -56,7 +56,7 @@ namespace Host
             GameObject edges = Ui("BlurEdges", canvas);
             B.Add<BlurEdgeController>(edges, "topEdge", Ui("Top", edges.transform, typeof(Image)).GetComponent<Image>(),
                 "bottomEdge", Ui("Bottom", edges.transform, typeof(Image)).GetComponent<Image>());
-            Tutorials(System.Linq.Enumerable.First(Engine.Roots(), root => root.name == "GameplayUIRoot").transform);
+            Tutorials(System.Linq.Enumerable.First(Engine.Roots(), root => root.name == "TutorialCanvas").transform);
             Resources.Load<GameObject>(Prefabs + "GameplayVideoPopup" + Extended);
             DeveloperTools(canvas.Find("UITest"));
         }

@@ -47,6 +47,7 @@ namespace Host
             Engine.RegisterAsset(Prefabs + "SettingPopup", SettingPopup);
             Engine.RegisterAsset(Prefabs + "EndGamePopup", EndGamePopup);
             Engine.RegisterAsset(Prefabs + "EndGameVideoPopup", EndGameVideoPopup);
+            Engine.RegisterAsset(Prefabs + "GameplayTutorial", GameplayTutorial);
             Engine.RegisterAsset(Prefabs + "GameplayVideoPopup", () =>
             {
                 GameObject popup = Ui("GameplayVideoPopup", null);
@@ -75,7 +76,11 @@ namespace Host
             B.Add<PinchZoom>(cameraObject, "widthBG", 12.8f, "heightBG", 9.6f);
 
             GameObject uiRoot = B.Node("GameplayUIRoot", null, false);
-            GameplayUIRootController uiRootController = uiRoot.AddComponent<GameplayUIRootController>();
+            GameplayUIRootController uiRootController = B.Add<GameplayUIRootController>(uiRoot,
+                "gameplayTutorial", Resources.Load<GameObject>(Prefabs + "GameplayTutorial"), "delayTimeOpenTutorial", 2f);
+            // The first map's hints (EffectsHost) stay on after the tutorial popup hides the UI root; made before the
+            // manager, which they leave when destroyed.
+            Ui("TutorialCanvas", null, typeof(Canvas));
             GameObject manager = B.Node("GameplayManager");
             B.Add<GameplayManager>(manager, "gameplayUIRootController", uiRootController,
                 "gameplayReward_Life", 5, "gameplayReward_Money", 200, "endgameRewardAmount", 10);
@@ -375,6 +380,16 @@ namespace Host
                 "continueButton", continueButton.AddComponent<ContinueButtonController>(),
                 "facebookButton", share.AddComponent<ButtonController>(), "facebookButtonOutline", Ui("ShareOutline", p),
                 "diamondText", Label("Diamonds", p, ""), "lstStar", stars, "listStarImpactEffect", impacts);
+            return popup;
+        }
+
+        /// <summary>The first battle's tutorial popup (an NGUI one): how to play, and its close button.</summary>
+        static GameObject GameplayTutorial()
+        {
+            GameObject popup = B.Node("GameplayTutorial", null, false);
+            GameplayTutorialPopupController controller = popup.AddComponent<GameplayTutorialPopupController>();
+            WorldMapScene.Label(popup.transform, "Text", "Enemies come along the roads. Drag towers from the bar beside them to stop the enemies.");
+            WorldMapScene.Button(popup.transform, "Close", controller, "Close");
             return popup;
         }
 

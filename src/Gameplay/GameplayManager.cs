@@ -235,6 +235,7 @@ namespace Gameplay
             if (gameplayUIRootController.CheckConditionOpenTutorial())
             {
                 gameplayUIRootController.gameObject.SetActive(true);
+                gameplayUIRootController.openPanelTutWithCondidion();
             }
         }
 

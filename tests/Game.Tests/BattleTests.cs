@@ -246,7 +246,7 @@ namespace Game.Tests
         [InlineData(null)]
         public void AtNoLivesTheReviveCountdownOffersAVideoElseTheDefeatPopupOpens(string button)
         {
-            Battle(0);
+            Battle(0, BattleLevel.Hard);
             Put(15, 0, 0.3f);
             World.Run("wait 1");
             Assert.Contains("Countdown  [Text text=4]", World.Run("show PopupCanvas"));

@@ -13,7 +13,7 @@ namespace Game.Tests
 {
     public class EffectsTests
     {
-        const string Restart = "Canvas/Popups/SettingPopup(Clone)/Group/";
+        const string Restart = "Canvas/Popups/SettingPopup(Clone)/Group/", TutorialPopup = "GameplayUIRoot/GameplayTutorial(Clone)";
 
         [Fact]
         public void AnEnemysDeathLeavesAPooledExplosionAndAFadingSmudgeThatAreReused()
@@ -88,10 +88,11 @@ namespace Game.Tests
         public void OnTheFirstMapTheHintsLeadFromBuildingToUpgradingToStartingTheWave()
         {
             Battle(0);
-            const string hints = "GameplayUIRoot/TutorialUpgradeTower", start = "GameplayManager/Map_0(Clone)/StartWaveButtons/StartWaveTutorial";
-            Assert.Contains("Tap a build spot", World.Run("show GameplayUIRoot/TutorialBuildTower"));
+            World.Run("wait 1.2", "click " + TutorialPopup + "/Close");
+            const string hints = "TutorialCanvas/TutorialUpgradeTower", start = "GameplayManager/Map_0(Clone)/StartWaveButtons/StartWaveTutorial";
+            Assert.Contains("Tap a build spot", World.Run("show TutorialCanvas/TutorialBuildTower"));
             World.Run("press Canvas/TowerBar/Slot0", "move 0 -1", "wait 0.1", "release", "wait 1.5");
-            Assert.Contains("no active object", World.Run("show GameplayUIRoot/TutorialBuildTower"));
+            Assert.Contains("no active object", World.Run("show TutorialCanvas/TutorialBuildTower"));
             TowerModel tower = GameData.Instance.ListActiveTower.Single();
             Assert.Equal((Vector3)tower.CachedPosition, GameObject.Find(hints + "/TapOnTower").transform.position);
             Assert.False(CanvasController.Instance.groupChooseController.isIn);
@@ -113,6 +114,33 @@ namespace Game.Tests
             Assert.Contains("no active object", World.Run("show " + hints + "/TapOnTower"));
         }
 
+        [Fact]
+        public void TheFirstBattlesTutorialPopupOpensAfterItsDelayPausesUntilClosedAndNotAfterARestart()
+        {
+            Battle(0);
+            Assert.Contains("no active object", World.Run("show " + TutorialPopup));
+            World.Run("wait 1.2");
+            Assert.Contains("Close", World.Run("show " + TutorialPopup));
+            Assert.True(GameData.Instance.IsPause);
+            World.Run("wait 3");
+            Assert.True(GameData.Instance.IsPause && Time.timeScale < 0.01f);
+            World.Run("click " + TutorialPopup + "/Close");
+            Assert.False(GameData.Instance.IsPause);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Contains("no active object", World.Run("show GameplayUIRoot"));
+
+            World.Run("click Canvas/Setting", "wait 1", "click " + Restart + "Normal/Restart", "click " + Restart + "Confirm/Yes", "wait 5");
+            Assert.Contains("no active object", World.Run("show GameplayUIRoot"));
+            Assert.False(GameData.Instance.IsPause);
+            foreach (int map in new[] { 0, 1 })
+            {
+                Battle(map, map == 0 ? BattleLevel.Hard : BattleLevel.Normal, false);
+                World.Run("wait 3");
+                Assert.Contains("no active object", World.Run("show GameplayUIRoot"));
+                Assert.False(GameData.Instance.IsPause);
+            }
+        }
+
         [Theory]
         [InlineData(0, BattleLevel.Hard, false)]
         [InlineData(1, BattleLevel.Normal, false)]
@@ -126,9 +154,10 @@ namespace Game.Tests
                 UserData.Instance.SetMapStatus(0, MapStatus.OneStar);
             }
             Battle(map, level, false);
-            Assert.Contains("no active object", World.Run("show GameplayUIRoot/TutorialBuildTower"));
+            if (map == 0 && level == BattleLevel.Normal) World.Run("wait 1.2", "click " + TutorialPopup + "/Close");
+            Assert.Contains("no active object", World.Run("show TutorialCanvas/TutorialBuildTower"));
             World.Run("press Canvas/TowerBar/Slot0", "move 0 -1", "wait 0.1", "release", "wait 1.5");
-            Assert.Contains("no active object", World.Run("show GameplayUIRoot/TutorialUpgradeTower/TapOnTower"));
+            Assert.Contains("no active object", World.Run("show TutorialCanvas/TutorialUpgradeTower/TapOnTower"));
             World.Run(Button(0));
             Assert.Equal(1, GameData.Instance.CurrentWave);
         }
