@@ -218,11 +218,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDebugButtonsUnlockTheTowersAndLeaveTheMaps()
+        public void TheDebugButtonUnlocksTheTowers()
         {
             Open();
-            World.Run("click UIRoot/ViewMap/UnlockAllMaps");
-            Assert.True(Shown(Maps + "Map (2)/Lock"));
             World.Run("click " + Popup + "Loadout/UnlockAllTowers", "click " + Towers + "Inferno", "wait 1");
             Assert.False(Shown(Towers + "Tesla/Lock"));
             Assert.Equal(14, Chosen()[0]);

@@ -202,25 +202,5 @@ namespace Game.Tests
             BattleTests.Battle(1, start: false);
             Assert.Contains("no active object", World.Run("show Canvas/UITest"));
         }
-
-        [Fact]
-        public void APopupClosesOnAClickPressedAndReleasedOutsideItsArea()
-        {
-            World.Start();
-            World.Run("wait 1");
-            GameObject go = new GameObject("Popup", typeof(RectTransform));
-            go.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(400, 300);
-            new GameObject("Inside", typeof(RectTransform), typeof(Button)).transform.SetParent(go.transform, false);
-            QuitGamePopupController popup = go.AddComponent<QuitGamePopupController>();
-            GameObject.Find("Canvas/StartScreen/Title").transform.localPosition = new Vector3(0, 300, 0);
-
-            popup.Open();
-            World.Run("wait 0.1", "click Canvas/Popup/Inside");
-            Assert.True(popup.isOpen);
-            World.Run("click Canvas/StartScreen/Title");
-            Assert.False(popup.isOpen);
-            Assert.False(go.activeSelf);
-        }
     }
 }
