@@ -8,16 +8,25 @@ namespace Game.Tests
 {
     public class TowerSkillsTests
     {
-        /// <summary>A battle with one tower dragged from the bar and built, then upgraded (paid) to the given level.</summary>
+        /// <summary>A battle with one tower dragged from the bar and built, then upgraded through its popup to the given level:
+        /// the upgrade button up to level 2, then the ultimate branch (the second one unlocked by the TEST panel), with the UI test's money.</summary>
         static TowerModel Built(int id, int level, float x = 0, float y = -1.5f)
         {
-            TowersTests.Battle(1, id, 13, 7);
-            GameData.Instance.Money = 5000;
+            TowersTests.Battle(level == 4 ? new[] { "UiTest", "UnlockUlti2" } : new[] { "UiTest" }, 1, id, 13, 7);
+            World.Run("click Canvas/UITest/GetMoreMoney");
             TowersTests.Drag(0, x, y);
             World.Run("wait 1.1");
-            if (level > 0) GameData.Instance.ListActiveTower.Single().Upgrade(level);
+            for (int next = 1; next <= level; next++)
+                if (next < 3 || next == level) Upgrade(next < 3 ? "Upgrade" : "Ultimate" + (next - 2));
             World.Run("wait 1.6");
             return GameData.Instance.ListActiveTower.Single();
+        }
+
+        /// <summary>Taps the battle's only tower and clicks a button of its popup twice (show, then confirm); the new tower is built.</summary>
+        internal static void Upgrade(string button)
+        {
+            TowersTests.Tap(GameData.Instance.ListActiveTower.Single());
+            World.Run(TowersTests.Panel + button, TowersTests.Panel + button, "wait 1.6");
         }
 
         static bool Has(EnemyModel enemy, string key, out float value) { return enemy.BuffsHolder.TryGetBuffValue(key, out value); }

@@ -12,10 +12,14 @@ namespace Game.Tests
     public class TowersTests
     {
         /// <summary>A battle started the quick way BattleTests uses, with the given towers in the bar.</summary>
-        internal static void Battle(int map, params int[] towers)
+        internal static void Battle(int map, params int[] towers) { Battle(new string[0], map, towers); }
+
+        /// <summary>The same, with the named switches of the title's TEST panel flipped first.</summary>
+        internal static void Battle(string[] switches, int map, params int[] towers)
         {
             Engine.Reset();   // the last test's teardown makes a GameplayManager (notes M19) that World.Start would keep as the singleton
             World.Start();
+            if (switches.Length > 0) BattleTests.TestPanel(switches);
             World.Run("wait 0.1");
             GameData.Instance.MapID = map;
             GameData.Instance.BattleLevel = BattleLevel.Normal;
@@ -43,9 +47,9 @@ namespace Game.Tests
         static TowerModel Tower() { return GameData.Instance.ListActiveTower.Last(); }
 
         /// <summary>Taps the tower and keeps the finger over its popup.</summary>
-        static string Tap(TowerModel tower) { return World.Run("click " + tower.name, "move 4.5 -1", "show Canvas/UpgradeTowerPopup"); }
+        internal static string Tap(TowerModel tower) { return World.Run("click " + tower.name, "move 4.5 -1", "show Canvas/UpgradeTowerPopup"); }
 
-        const string Panel = "click Canvas/UpgradeTowerPopup/Panel/";
+        internal const string Panel = "click Canvas/UpgradeTowerPopup/Panel/";
 
         [Fact]
         public void TheBarShowsEachChosenTowersPriceAndIconGreyedWhenMoneyIsShort()
