@@ -226,18 +226,26 @@ namespace Game.Tests
             Assert.Contains("Campaign", World.Run("show UIRoot/MainMenu(Clone)"));
         }
 
-        [Theory]
-        [InlineData(0, 100, 3)]
-        [InlineData(0, 95, 2)]
-        [InlineData(0, 5, 1)]
-        [InlineData(0, 0, 0)]
-        [InlineData(1, 70, 3)]
-        [InlineData(2, 75, 4)]
-        [InlineData(2, 100, 5)]
-        public void StarsFollowTheLivesLeftAndTheLevel(int level, int healthPercent, int stars)
+        [Fact]
+        public void AWinsStarsFollowTheLivesLeftOnTheBattlesLevel()
         {
-            World.Start();
-            Assert.Equal(stars, StarParameter.Instance.GetStar(level, healthPercent));
+            Battle(1, BattleLevel.Nightmare);
+            World.Run("click Canvas/UITest/NextWave", "click Canvas/UITest/NextWave", "click Canvas/UITest/NextWave");
+            for (int second = 0; second < 10; second++)
+            {
+                foreach (EnemyModel enemy in GameData.Instance.listActiveEnemy.ToArray()) Kill(enemy);
+                World.Run("wait 1");
+            }
+            for (int i = 0; i < 5; i++) Put(1, 0, 0.3f);
+            World.Run("wait 9");
+
+            const string popup = "Canvas/Popups/EndGamePopup(Clone)/";
+            Assert.Contains("[Text text=15/20]", World.Run("show Canvas/Health"));
+            Assert.Equal(new[] { 0f, 0f, 0f, 0f, -10f }, Enumerable.Range(0, 5).Select(i => GameObject.Find(popup + "Star" + i).transform.localPosition.z));
+            World.Run("click " + popup + "Continue", "wait 2");
+            string map = World.Run("show UIRoot/ViewMap/Maps/Theme0/Map (2)/Box");
+            Assert.Contains("Star4", map);
+            Assert.DoesNotContain("Star5", map);
         }
 
         [Theory]

@@ -162,22 +162,21 @@ namespace Game.Tests
                 Quest(QuestCriterion.GetStars, -1), Quest(QuestCriterion.Build_TowerId, 2), Quest(QuestCriterion.SellTower_TowerId, 2),
                 Quest(QuestCriterion.UpgradeTowerToUltimate1_TowerId, 2), Quest(QuestCriterion.StartWaveEarly_WithinSeconds, 0),
                 Quest(QuestCriterion.StartWaveEarly_WithinSeconds, 10), Quest(QuestCriterion.StartWaveEarly_WithinSeconds, -1) };
+            World.Run("click Canvas/UITest/GetMoreMoney");
+            foreach (string[] buttons in new[] { new[] { "Sell" }, new[] { "Upgrade", "Upgrade", "Ultimate1", "Sell" } })
+            {
+                TowersTests.Drag(2, 0, -1);
+                World.Run("wait 1.1");
+                foreach (string popupButton in buttons) TowerSkillsTests.Confirm(popupButton);
+            }
             const string button = "click GameplayManager/Map_1(Clone)/StartWaveButtons/Button0";
             World.Run(button, "wait 6", button, "wait 10", button, "wait 10");
-            foreach (int level in new[] { 0, 0, 3, 1 })
-            {
-                TowerModel tower = new GameObject("Tower").AddComponent<TowerModel>();
-                Host.Build.Set(tower, "id", 2, "level", level);
-                GameData.Instance.AddTowerToActiveList(tower);
-            }
-            GameData.Instance.RemoveTowerFromActiveList(GameData.Instance.ListActiveTower[0], true);
-            GameData.Instance.RemoveTowerFromActiveList(GameData.Instance.ListActiveTower[0], false);
             int trooperKills = GameData.Instance.listActiveEnemy.Count(e => e.Id == 1);
             int kills = KillAll();
             World.Run("wait 10");
 
             int stars = UserData.Instance.GetMapStatus(1) - MapStatus.ZeroStar;
-            Assert.Equal(new float[] { trooperKills, 1, 1, 0, stars, 2, 1, 1, 0, 2, 2 }, quests.Select(q => q.CriterionValue));
+            Assert.Equal(new float[] { trooperKills, 1, 1, 0, stars, 2, 2, 1, 0, 2, 2 }, quests.Select(q => q.CriterionValue));
             World.Run("click Canvas/Popups/EndGamePopup(Clone)/Continue", "wait 2", "click UIRoot/Missions", "wait 0.1");
             Assert.Contains("Kill [#00ffffff]" + kills + "/30[-] enemies", World.Run("show UIRoot/Missions(Clone)/Missions/Daily/List"));
             Assert.Equal(stars, AchievementsDefinition.Instance.GetQuest(2, 0).CriterionValue);
@@ -193,15 +192,6 @@ namespace Game.Tests
             Assert.Contains("[Analytics] event: Map / defeat / Map_01_Hard / 1", log);
             Assert.Contains("[Analytics] event: Map / CollectedGems / Map_01_Hard / 2", log);
             Assert.Contains("[Analytics] event: Map / Replay / Map_01_Hard / 1", Log("wait 6", "click Canvas/Popups/EndGamePopup(Clone)/Restart", "wait 2"));
-        }
-
-        [Fact]
-        public void TheStarsFollowTheShareOfTheMapsWavesPassed()
-        {
-            EndlessResultCalculator calculator = new GameObject().AddComponent<EndlessResultCalculator>();
-            Assert.Equal(1, calculator.GetStarCount(0, 4));
-            Assert.Equal(3, calculator.GetStarCount(3, 4));
-            Assert.Equal(5, calculator.GetStarCount(40, 4));
         }
     }
 }

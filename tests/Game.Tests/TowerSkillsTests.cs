@@ -17,13 +17,14 @@ namespace Game.Tests
             TowersTests.Drag(0, x, y);
             World.Run("wait 1.1");
             for (int next = 1; next <= level; next++)
-                if (next < 3 || next == level) Upgrade(next < 3 ? "Upgrade" : "Ultimate" + (next - 2));
+                if (next < 3 || next == level) Confirm(next < 3 ? "Upgrade" : "Ultimate" + (next - 2));
             World.Run("wait 1.6");
             return GameData.Instance.ListActiveTower.Single();
         }
 
-        /// <summary>Taps the battle's only tower and clicks a button of its popup twice (show, then confirm); the new tower is built.</summary>
-        internal static void Upgrade(string button)
+        /// <summary>Taps the battle's only tower and clicks a button of its popup twice (the first click shows or asks, the
+        /// second confirms), then waits for an upgraded tower to be built.</summary>
+        internal static void Confirm(string button)
         {
             TowersTests.Tap(GameData.Instance.ListActiveTower.Single());
             World.Run(TowersTests.Panel + button, TowersTests.Panel + button, "wait 1.6");
