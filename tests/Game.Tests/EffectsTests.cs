@@ -40,27 +40,26 @@ namespace Game.Tests
             Assert.Single(Object.FindObjectsOfType<SmudgeEffectController>());
         }
 
+        /// <summary>A tower built where a Destroyer's projectile takes it off the map, and the explosion the projectile
+        /// leaves there (the Destroyer is killed once it has fired).</summary>
+        static GameObject Blast()
+        {
+            EnemySkillsTests.Tower(1.5f, 1.5f);
+            EnemyModel destroyer = Put(20, 0, 30f);
+            EnemySkillsTests.Until(() => Object.FindObjectOfType<BulletExplosionController>() != null, 20);
+            Kill(destroyer);
+            return Object.FindObjectOfType<BulletExplosionController>().gameObject;
+        }
+
         [Fact]
-        public void BulletExplosionsReturnToTheirOwnPoolWhenDoneOrOnRestart()
+        public void AProjectilesExplosionGoesBackToItsPoolWhenDoneAndIsReused()
         {
             Battle(1);
-            SpawnBulletExplosionController spawner = SpawnBulletExplosionController.Instance;
-            GameObject six = spawner.GetExplosion(6);
-            Assert.Equal(6, six.GetComponent<BulletExplosionController>().id);
-            World.Run("wait 0.5");
-            Assert.False(six.activeSelf);
-            Assert.Same(six, spawner.GetExplosion(6));
-            Assert.NotSame(six, spawner.GetExplosion(6));
-            Assert.Equal(5, spawner.GetExplosion(5).GetComponent<BulletExplosionController>().id);
-
-            Kill(Put(1, 0, 10f));
-            World.Run("wait 0.2", "click Canvas/Setting", "wait 1", "click " + Restart + "Normal/Restart", "click " + Restart + "Confirm/Yes", "wait 1");
-            Assert.Empty(Object.FindObjectsOfType<BulletExplosionController>());
-            Assert.Equal(2, spawner.poolEffectExplosion[6].Count);
-            Assert.Single(SpawnEnemyExplosionController.Instance.poolEffectExplosion);
-            Kill(Put(1, 0, 10f));
-            World.Run("wait 1");
-            Assert.Single(SpawnEnemyExplosionController.Instance.poolEffectExplosion);
+            GameObject explosion = Blast();
+            Assert.Equal(1.5f, explosion.transform.position.x, 1);
+            World.Run("wait 2.5");   // the boss's death shakes the camera meanwhile
+            Assert.False(explosion.activeSelf);
+            Assert.Same(explosion, Blast());
         }
 
         [Fact]

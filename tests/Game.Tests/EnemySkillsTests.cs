@@ -18,7 +18,7 @@ namespace Game.Tests
         static void Hit(EnemyModel enemy, int damage) { enemy.ProcessDamage("SlowCommon", damage, damage, 0, 0); }
 
         /// <summary>Drags the bar's first tower to a point (it lands 0.8 above the finger) and waits for it to be built.</summary>
-        static TowerModel Tower(float x, float y)
+        internal static TowerModel Tower(float x, float y)
         {
             World.Run("press Canvas/TowerBar/Slot0", "move " + x + " " + (y - 0.8f), "wait 0.1", "release", "wait 3");
             return GameData.Instance.ListActiveTower.Last();
@@ -151,7 +151,7 @@ namespace Game.Tests
         }
 
         /// <summary>Waits up to some seconds for a condition; the seconds it took.</summary>
-        static float Until(System.Func<bool> condition, float most)
+        internal static float Until(System.Func<bool> condition, float most)
         {
             float seconds = 0;
             for (; seconds < most && !condition(); seconds += 0.1f) World.Run("wait 0.1");
