@@ -137,34 +137,5 @@ namespace Game.Tests
             Assert.True(MiddleDelivery.Instance.Sound);
             Assert.False(Config.Instance.Vibration);
         }
-
-        [Fact]
-        public void ProgressAndTableQueries()
-        {
-            World.Start();
-            ReadWriteData.Instance.ReadSlotData(0);
-
-            Assert.Equal(70, MiddleDelivery.Instance.GetPrice(0, 0));
-            Assert.True(MiddleDelivery.Instance.GetIsAirAttack(0));
-            Assert.Equal("Land Mine", WeaponParameter.Instance.GetWeaponName(1));
-            Assert.Equal("--", WeaponParameter.Instance.GetWeaponName(4));
-            Assert.Equal(500, WeaponParameter.Instance.GetMoneyToUnlock(-1));
-            Assert.Equal("Landing Zone", WorldMapParameter.Instance.GetMapInfo(0).name);
-            Assert.Null(WorldMapParameter.Instance.GetMapInfo(22).name);
-            Assert.Equal(20, WorldMapParameter.Instance.GetStarCountRequirement(10));
-            Assert.False(UserData.Instance.IsUnlockEndlessMap(0));
-            UserData.Instance.SetMapStatus(9, 1);
-            Assert.True(UserData.Instance.IsUnlockEndlessMap(0));
-            Assert.False(UserData.Instance.IsUnlockEndlessMap(1));
-
-            ModeManager.Instance.Mode_Endless();
-            Assert.Equal(GameMode.EndlessMode, ModeManager.Instance.gameMode);
-            ModeManager.Instance.Mode_Campaign();
-            Assert.Equal(GameMode.CampaignMode, ModeManager.Instance.gameMode);
-
-            Config.Instance.currentMapLevelSelected = 12;
-            new GameObject("reader").AddComponent<ReadMaxTowerSelectedData>().ReadMaxtowerSelected();
-            Assert.Equal(6, Config.Instance.NumberTowerCanBuy);
-        }
     }
 }

@@ -154,6 +154,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSecondAreasMapsOpenOnlyWithTheStarsTheyRequire()
+        {
+            Enter(() =>
+            {
+                UserData.Instance.SetMapThemeLockStatus(1);
+                for (int map = 0; map < 10; map++) UserData.Instance.SetMapStatus(map, 1);
+            });
+            const string map11 = "click " + Maps + "Theme1/Map (11)";
+            World.Run("click " + Menu + "Campaign", map11, "wait 1", map11, "wait 1");
+            Assert.Equal("10/10", Text("UIRoot/StarCount"));
+            Assert.False(Shown(Maps + "Theme1/Map (11)/Anchor/SelectedMap") || Shown(Popup + "Name"));
+
+            for (int map = 0; map < 10; map++) UserData.Instance.SetMapStatus(map, 2);
+            Reload();
+            World.Run("click " + Menu + "Campaign", map11, "wait 1", map11, "wait 1");
+            Assert.Equal("20/20", Text("UIRoot/StarCount"));
+            Assert.Equal("Ice Field", Text(Popup + "Name"));
+        }
+
+        [Fact]
         public void SelectingAMapOpensItsPopupAndTheDifficultyIsKeptPerSlot()
         {
             Enter(() => UserData.Instance.SetMapStatus(0, 3));
