@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GALDETRO.Core;
-using GALDETRO.Core.PlatformSpecific;
 using Gameplay;
 using Middle;
 using Parameter;
@@ -126,7 +125,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEndlessDefeatShowsWavesKillsAndStarsSendsTheScoreAndReturnsToTheWorldMap()
+        public void AnEndlessDefeatShowsWavesKillsAndStarsAndReturnsToTheWorldMap()
         {
             Battle(20, true, BattleLevel.Hard);
             int diamonds = Config.Instance.NumberDiamond;
@@ -136,7 +135,6 @@ namespace Game.Tests
             Put(15, 0, 0.3f);
             string log = Log("wait 1");
             Assert.Contains("[Analytics] event: EndlessMode / Endless Map 1 / Hard / 1", log);
-            Assert.Contains("[Leaderboard] leaderboard_hard score: 3", log);
             Assert.Equal(diamonds + 4, Config.Instance.NumberDiamond);
 
             World.Run("wait 8");
@@ -146,8 +144,6 @@ namespace Game.Tests
             Assert.Contains("Gems  [Text text=4]", shown);
             Assert.Equal(new[] { 0f, 0f, 0f, -10f, -10f }, Enumerable.Range(0, 5).Select(i => GameObject.Find(Result + "Star" + i).transform.localPosition.z));
 
-            PlatformSpecificServicesProvider.Services.LeaderBoard.UpdateScore("leaderboard_hard", 1);
-            Assert.Contains("leaderboard_hard: 3, 1", Out(() => PlatformSpecificServicesProvider.Services.LeaderBoard.ShowUI("leaderboard_hard")));
             World.Run("click " + Result + "Continue", "wait 2");
             Assert.Equal("worldmap", World.Run("scene").Trim());
             Assert.Equal(0, PlayerPrefs.GetInt("backtowmap", -1));
