@@ -88,7 +88,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HellfireStartsFromThePopupWhenChargedUsesItsReloadAndDamageThenRecharges()
+        public void HellfireStartsFromThePopupWhenChargedWithItsSoundUsesItsReloadAndDamageThenRecharges()
         {
             TowerModel tower = Built(0, 0);
             string popup = World.Run("click " + tower.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "show Canvas/UpgradeTowerPopup/Panel/Hellfire");
@@ -99,6 +99,7 @@ namespace Game.Tests
             Assert.Contains("Ready", popup);
             World.Run("click Canvas/UpgradeTowerPopup/Panel/Hellfire");
             Assert.True(tower.isUsingHellFire);
+            Assert.Contains("sfx_tower_hellfire  [AudioSource isPlaying=True volume=1]", World.Run("show SoundFxManager"));
             Assert.Equal(200, tower.Reload);
             Assert.Equal(18, tower.DamageRound);
             World.Run("wait 5");

@@ -51,6 +51,12 @@ namespace Game.Tests
 
         internal const string Panel = "click Canvas/UpgradeTowerPopup/Panel/";
 
+        /// <summary>How many of the tower sound manager's sources play the clip at the volume.</summary>
+        static int Playing(string clip, string volume)
+        {
+            return World.Run("show SoundFxManager").Split(clip + "  [AudioSource isPlaying=True volume=" + volume + "]").Length - 1;
+        }
+
         [Fact]
         public void TheBarShowsEachChosenTowersPriceAndIconGreyedWhenMoneyIsShort()
         {
@@ -215,6 +221,24 @@ namespace Game.Tests
             World.Run("move 0 2", "click Canvas/Money", "wait 0.1");
             Assert.False(UpgradeTowerPopupController.Current.isOpen);
             Assert.NotEqual(Tower().transform.position, GameObject.Find("TowerRange(Clone)").transform.position);
+        }
+
+        [Fact]
+        public void TheTowersPlaceDeniedAndUpgradeSoundsPlayOnceEachAndAtVolumeZeroWithSoundOff()
+        {
+            Battle(1, 0, 2, 7);
+            Drag(0, 0, -1);
+            Assert.Equal(1, Playing("sfx_tower_place", "1"));
+            Drag(0, -4.5f, -2.3f);
+            Assert.Equal(1, Playing("sfx_tower_denied", "1"));
+            World.Run("wait 1.1");
+            Tap(Tower());
+            World.Run(Panel + "Upgrade", Panel + "Upgrade");
+            Assert.Equal(1, Playing("sfx_tower_upgrade", "1"));
+            World.Run("move 0 2", "click Canvas/Setting", "wait 1", "click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Sound",
+                "click Canvas/Popups/SettingPopup(Clone)/Group/Normal/Resume", "wait 1.5");
+            Drag(0, 1.5f, -1);
+            Assert.Equal(1, Playing("sfx_tower_place", "0"));
         }
     }
 }
