@@ -57,7 +57,8 @@ namespace Gameplay
             this.buffKey = buffKey;
             this.damageRound = damageRound;
             this.damageAir = damageAir;
-            slowPercentEnemy = slowPercent;
+            // A freeze holds its enemy: the Freeze buff at full strength, whatever slow the caller gives.
+            slowPercentEnemy = buffKey == BuffConstants.Freeze ? 100 : slowPercent;
             this.speed = speed;
             this.attackRange = attackRange;
             enemyAttacking = target;

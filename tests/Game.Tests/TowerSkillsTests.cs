@@ -76,6 +76,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFrostsFreezeArrowHoldsItsEnemyForItsTimeThenLetsItWalkOnUnlikeItsFirstUltimate()
+        {
+            foreach (int level in new[] { 3, 4 })
+            {
+                Built(1, level);
+                EnemyModel brute = TowersTests.Put(3, 0, 18f);
+                Vector3[] path = Enumerable.Range(0, 40).Select(_ => { World.Run("wait 0.25"); return brute.transform.position; }).ToArray();
+                int still = path.Zip(path.Skip(1), (a, b) => a == b).Count(same => same);
+                Assert.InRange(still, level == 4 ? 7 : 0, level == 4 ? 8 : 0);   // the arrow holds it for 2 s (8 steps of 0.25 s)
+                Assert.NotEqual(path[38], path[39]);
+            }
+        }
+
+        [Fact]
         public void TheRepairTowerClearsItsNeighboursNegativeBuffsOnItsReload()
         {
             TowerModel gatling = Built(0, 0);
