@@ -51,6 +51,13 @@ namespace Game.Tests
 
         internal const string Panel = "click Canvas/UpgradeTowerPopup/Panel/";
 
+        /// <summary>The drawn radius of the tapped tower's range circle, in world units.</summary>
+        static float RangeRadius()
+        {
+            GameObject circle = GameObject.Find("TowerRange(Clone)/RangeAttackMax");
+            return circle.transform.localScale.x * circle.GetComponent<SpriteRenderer>().sprite.bounds.size.x / 2;
+        }
+
         /// <summary>How many of the tower sound manager's sources play the clip at the volume.</summary>
         static int Playing(string clip, string volume)
         {
@@ -221,6 +228,19 @@ namespace Game.Tests
             World.Run("move 0 2", "click Canvas/Money", "wait 0.1");
             Assert.False(UpgradeTowerPopupController.Current.isOpen);
             Assert.NotEqual(Tower().transform.position, GameObject.Find("TowerRange(Clone)").transform.position);
+        }
+
+        [Fact]
+        public void TheRangeCircleShowsTheTappedTowersRange()
+        {
+            Battle(1, 0, 2, 7);
+            Drag(0, 0, -1);
+            Drag(1, 1.5f, -1);
+            World.Run("wait 1.1");
+            Tap(GameData.Instance.ListActiveTower[0]);
+            Assert.Equal(2.2f, RangeRadius(), 3);
+            Tap(GameData.Instance.ListActiveTower[1]);
+            Assert.Equal(2.5f, RangeRadius(), 3);
         }
 
         [Fact]
