@@ -146,7 +146,7 @@ namespace Host
             warning.SetActive(false);
         }
 
-        /// <summary>A tower at a level: sprite, trigger collider, model, buffs, sounds, drag-to-build, target finding and
+        /// <summary>A tower at a level: sprite, trigger collider, model, buffs, hellfire marker, sounds, drag-to-build, target finding and
         /// turning, its attack (a bullet at a time, along the electric tower's beam; or the beam of the laser and lightning towers)
         /// and the link to other towers.</summary>
         static GameObject Tower(int id, int level)
@@ -160,8 +160,10 @@ namespace Host
             barrel.localPosition = new Vector3(0, -0.3f);
             GameObject size = Circle("Size", tower.transform);
             size.SetActive(false);
+            GameObject hellfire = B.Node("Hellfire", tower.transform, false);
+            Art("Mark", hellfire.transform, "hellfire_mark", 100);
             B.Add<TowerModel>(tower, "id", id, "level", level, "buffsHolder", tower.AddComponent<BuffsHolder>(), "gun", gun.transform,
-                "gunBarrel", barrel, "sizeObject", size);
+                "gunBarrel", barrel, "sizeObject", size, "hellfireMarker", hellfire.AddComponent<HellfireController>());
             B.Add<TowerSoundController>(tower, "upgradeStartSfxPrefab", Sfx("Upgrade"), "hellfireStartSfxPrefab", Sfx("Hellfire"),
                 "placeSfxPrefab", Sfx("Place"), "deniedSfxPrefab", Sfx("Denied"), "attackEfxPrefab", new[] { Sfx("Fire") });
             B.Add<BuyTower>(tower, "chassisSprite", tower.GetComponent<SpriteRenderer>(), "gunSprite", gun.GetComponent<SpriteRenderer>());

@@ -47,6 +47,10 @@ namespace Gameplay
         [SerializeField]
         private GameObject sizeObject;
 
+        /// <summary>The marker on the map: green once hellfire is charged, red while it runs, hidden otherwise.</summary>
+        [SerializeField]
+        private HellfireController hellfireMarker;
+
         public bool isUsingHellFire;
         public bool isConnectedToOtherTower;
         public TowerModel connectedTower;
@@ -138,6 +142,10 @@ namespace Gameplay
             if (IsBuilt && !isUsingHellFire)
             {
                 hellFireCharge += Time.deltaTime;
+                if (CanHellFire && !hellfireMarker.gameObject.activeSelf)
+                {
+                    hellfireMarker.CanHellFire();
+                }
             }
         }
 
@@ -221,6 +229,7 @@ namespace Gameplay
         {
             isUsingHellFire = true;
             GetComponent<TowerSoundController>().HellfireStart();
+            hellfireMarker.RunHellFire();
             foreach (TowerController controller in controllers)
             {
                 controller.OnHellFireStart();
@@ -236,6 +245,7 @@ namespace Gameplay
         {
             isUsingHellFire = false;
             hellFireCharge = 0;
+            hellfireMarker.Stop();
             foreach (TowerController controller in controllers)
             {
                 controller.OnHellFireFinish();
@@ -298,6 +308,7 @@ namespace Gameplay
                 GameData.Instance.RemoveTowerFromActiveList(this, isSold);
             }
             isUsingHellFire = false;
+            hellfireMarker.Stop();
             buffsHolder.ResetBuffs();
             GameplayManager.Instance.towerRange.GetComponent<TowerRangeController>().HideRange(gameObject);
             SpawnTower.Current.Push(this, Id, Level);

@@ -102,23 +102,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HellfireStartsFromThePopupWhenChargedWithItsSoundUsesItsReloadAndDamageThenRecharges()
+        public void HellfireStartsFromThePopupWhenChargedWithItsSoundAndMarkerUsesItsReloadAndDamageThenRecharges()
         {
             TowerModel tower = Built(0, 0);
             string popup = World.Run("click " + tower.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "show Canvas/UpgradeTowerPopup/Panel/Hellfire");
             Assert.DoesNotContain("Ready", popup);
             Assert.False(tower.isUsingHellFire);
+            Assert.Contains("no active object", World.Run("show " + tower.name + "/Hellfire"));
             World.Run("move 0 2", "click Canvas/Money", "wait 19");
             popup = World.Run("click " + tower.name, "move 4.5 -1", "show Canvas/UpgradeTowerPopup/Panel/Hellfire");
             Assert.Contains("Ready", popup);
+            SpriteRenderer marker = tower.transform.Find("Hellfire/Mark").GetComponent<SpriteRenderer>();
+            Assert.True(marker.gameObject.activeInHierarchy);
+            Assert.Equal(Color.green, marker.color);
             World.Run("click Canvas/UpgradeTowerPopup/Panel/Hellfire");
             Assert.True(tower.isUsingHellFire);
+            Assert.Equal(Color.red, marker.color);
             Assert.Contains("sfx_tower_hellfire  [AudioSource isPlaying=True volume=1]", World.Run("show SoundFxManager"));
             Assert.Equal(200, tower.Reload);
             Assert.Equal(18, tower.DamageRound);
             World.Run("wait 5");
             Assert.False(tower.isUsingHellFire);
             Assert.Equal(12, tower.DamageRound);
+            Assert.False(marker.gameObject.activeInHierarchy);
             Assert.InRange(tower.HellFirePercent, 0f, 5f);
         }
     }
