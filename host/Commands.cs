@@ -1,4 +1,4 @@
-// The host's typed commands: wait, click, press/move/release, key, set, show, scene, quit.
+// The host's typed commands: wait, click, press/move/release, pinch, key, set, show, scene, quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -11,7 +11,7 @@ namespace Host
 {
     public class Commands
     {
-        static readonly string[] shownMembers = { "text", "spriteName", "sprite", "isOn", "fillAmount", "value", "interactable", "isEnabled", "isPlaying", "volume", "AnimationName" };
+        static readonly string[] shownMembers = { "text", "spriteName", "sprite", "isOn", "fillAmount", "value", "interactable", "isEnabled", "isPlaying", "volume", "AnimationName", "fieldOfView" };
         readonly TextWriter output;
         GameObject pressed;
 
@@ -41,6 +41,9 @@ namespace Host
                     break;
                 case "release":
                     Release();
+                    break;
+                case "pinch":
+                    Pinch(words);
                     break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
@@ -133,6 +136,26 @@ namespace Host
                 pressed = null;
             }
             Engine.Step();
+        }
+
+        /// <summary>Two fingers put on the screen at world points X1 Y1 and X2 Y2, moved apart by D (together when negative)
+        /// along the line between them over a few frames, then lifted.</summary>
+        void Pinch(string[] words)
+        {
+            const int frames = 10;
+            float[] v = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+            Vector3 a = new Vector3(v[0], v[1], 0f), b = new Vector3(v[2], v[3], 0f), apart = (b - a).normalized * v[4] / 2f;
+            Vector2[] from = { ScreenPoint(a), ScreenPoint(b) };
+            Vector2[] step = { ((Vector2)ScreenPoint(a - apart) - from[0]) / frames, ((Vector2)ScreenPoint(b + apart) - from[1]) / frames };
+            for (int i = 0; i <= frames + 1; i++)
+            {
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
+                int done = Math.Min(i, frames);
+                Input.SetTouches(Enumerable.Range(0, 2).Select(f => new Touch { position = from[f] + step[f] * done,
+                    deltaPosition = phase == TouchPhase.Moved ? step[f] : Vector2.zero, phase = phase }).ToArray());
+                Engine.Step();
+            }
+            Input.SetTouches();
         }
 
         /// <summary>What the player's input does to a control at the path: an InputField gets the typed text (empty when no

@@ -358,13 +358,15 @@ namespace Game.Tests
             Transform camera = Camera.main.transform;
             World.Run("press GameplayManager/Map_1(Clone)/Background", "move 0 1", "move 0 2");
             Assert.Equal(-1.26f, camera.position.y, 2);
-            World.Run("release", "wait 0.1");
-            Input.SetTouches(new Touch { position = new Vector2(600, 360), deltaPosition = new Vector2(100, 0), phase = TouchPhase.Moved },
-                new Touch { position = new Vector2(700, 360), deltaPosition = new Vector2(-100, 0), phase = TouchPhase.Moved });
-            World.Run("wait 0.02");
-            Input.SetTouches();
-            Assert.Equal(-7.5f, camera.position.z, 2);
+            Camera view = Camera.main;
+            Assert.Contains("Text  [Text text=-", World.Run("release", "pinch -1 0 1 0 0.5", "wait 0.1", "show Canvas/UITest/Zoom"));
+            Assert.InRange(view.fieldOfView, 30.5f, 38.5f);   // zoomed in from the scene's 39
             Assert.Equal(-1.26f, camera.position.y, 2);
+            World.Run("pinch -1 0 1 0 3");
+            Assert.Equal(30f, view.fieldOfView);   // no further in than minFov
+            World.Run("pinch -1 0 1 0 -1.5", "pinch -1 0 1 0 -1.5");
+            Assert.Equal(39f, view.fieldOfView);   // no further out than the map's view
+            Assert.Equal(-10f, camera.position.z);
 
             Kill(Put(15, 0, 20f));
             Assert.True(CameraController.Instance.isShaking);
