@@ -13,11 +13,13 @@ namespace Gameplay
         const float DegreesPerPixel = 0.1f;
 
         public float minFov;
+        private Camera view;
         private float maxFov;
 
         void Awake()
         {
-            maxFov = GetComponent<Camera>().fieldOfView;
+            view = GetComponent<Camera>();
+            maxFov = view.fieldOfView;
         }
 
         void Update()
@@ -30,8 +32,7 @@ namespace Gameplay
             Touch second = Input.GetTouch(1);
             float lastDistance = Vector2.Distance(first.position - first.deltaPosition, second.position - second.deltaPosition);
             float change = Vector2.Distance(first.position, second.position) - lastDistance;
-            Camera camera = GetComponent<Camera>();
-            camera.fieldOfView = Mathf.Clamp(camera.fieldOfView - change * DegreesPerPixel, minFov, maxFov);
+            view.fieldOfView = Mathf.Clamp(view.fieldOfView - change * DegreesPerPixel, minFov, maxFov);
         }
     }
 }
