@@ -53,6 +53,7 @@ namespace Host
             GameObject viewMap = B.Node("ViewMap", root, false);
             GameObject maps = B.Node("Maps", viewMap.transform, true, typeof(UIPanel), typeof(UIScrollView));
             List<MapButtonController> mapButtons = new List<MapButtonController>();
+            List<TheemController> themes = new List<TheemController>();
             for (int theme = 0; theme < 4; theme++)
             {
                 GameObject t = B.Node("Theme" + theme, maps.transform);
@@ -60,10 +61,12 @@ namespace Host
                 Label(inactive.transform, "Text", "Buy this theme in the shop");
                 TheemController themeController = B.Add<TheemController>(t, "activeImage", B.Node("Open", t.transform), "inactiveImage", inactive, "mapThemeId", theme);
                 Button(inactive.transform, "Unlock", themeController, "AskToUnlockMapTheme");
+                themes.Add(themeController);
                 // Theme 0 holds the first area's maps and theme 1 the second's; themes 2 and 3 have none yet.
                 for (int id = theme * 10; theme < 2 && id < theme * 10 + 10; id++) mapButtons.Add(MapButton(t.transform, id));
             }
-            B.Add<MapsGroupController>(maps);
+            // The scene holds both lists: a theme bought in the shop is shown before the hidden map list has started.
+            B.Add<MapsGroupController>(maps, "listTheems", themes, "listMapsButton", new List<MapButtonController>(mapButtons));
             GameObject selectedMap = Sprite(viewMap.transform, "SelectedMap", "map_selected").gameObject;
             selectedMap.AddComponent<TweenAlpha>().enabled = false;
             GameObject warning = B.Node("Warning", viewMap.transform, false);

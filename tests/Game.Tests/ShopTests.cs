@@ -97,7 +97,8 @@ namespace Game.Tests
             Buy("Tower", "Tower");
             Buy("Weapon", "Weapon");
             Buy("UltimateUpgrade", "UltimateUpgrade");
-            Buy("Map", "MapTheme1");
+            // Bought from the world map's SHOP button before the map list has been opened.
+            Assert.Equal("", World.Errors(() => Buy("Map", "MapTheme1")));
             Assert.Equal(600, Config.Instance.NumberDiamond);
             Assert.Contains("Owned  [Text text=OWNED]", Shown(Shop + "Pages/Map/MapTheme1"));
             Assert.Contains("no active object", Shown(Shop + "Pages/Map/MapTheme1/Buy"));
@@ -113,6 +114,10 @@ namespace Game.Tests
             Assert.True(UserData.Instance.GetWeaponLockStatus(1));
             Assert.True(ReadWriteData.Instance.ReadDataUnlockUlti2(6));
             Assert.True(UserData.Instance.GetMapThemeLockStatus(1));
+            Assert.Equal("", World.Errors(() => World.Run("click ShopButtons/Shop", "click " + Shop + "Tabs/Map", "click " + Shop + "Close")));
+            World.Run("click UIRoot/MainMenu(Clone)/Campaign");
+            Assert.Contains("Open", Shown("UIRoot/ViewMap/Maps/Theme1"));
+            Assert.DoesNotContain("Locked", Shown("UIRoot/ViewMap/Maps/Theme1"));
         }
 
         [Fact]
