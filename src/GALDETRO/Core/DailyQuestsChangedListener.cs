@@ -19,6 +19,11 @@ namespace GALDETRO.Core
         {
             Architecture.MonoBehaviourSingleton<ApplicationEntry>.Instance.Service.DailyQuest.QuestsChanged += DailyQuest_QuestsChanged;
         }
+
+        public void OnDestroy()
+        {
+            Architecture.MonoBehaviourSingleton<ApplicationEntry>.Instance.Service.DailyQuest.QuestsChanged -= DailyQuest_QuestsChanged;
+        }
         #endregion
 
         #region event handlers

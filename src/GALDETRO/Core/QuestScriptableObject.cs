@@ -80,7 +80,7 @@ namespace GALDETRO.Core
 		public bool RewardedFlag
 		{
 			get { return Data.rewardedFlag; }
-			set { Data.rewardedFlag = true; }
+			set { Data.rewardedFlag = value; }
 		}
 
 		public string Description

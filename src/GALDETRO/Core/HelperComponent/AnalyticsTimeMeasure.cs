@@ -37,7 +37,7 @@ namespace GALDETRO.Core.HelperComponent
 
         public void OnDestroy()
         {
-            if (finishAtDestroy)
+            if (finishAtDestroy && started)
             {
                 FinishEvent();
             }
@@ -60,7 +60,7 @@ namespace GALDETRO.Core.HelperComponent
         {
             started = false;
             float timeSpan = Time.realtimeSinceStartup - startTime;
-            PlatformSpecificServicesProvider.Services.Analytics.SendEvent(category, action, inMinute ? "Minutes" : "Seconds", timeSpan);
+            PlatformSpecificServicesProvider.Services.Analytics.SendEvent(category, action, inMinute ? "Minutes" : "Seconds", inMinute ? timeSpan / 60f : timeSpan);
         }
     }
 }
