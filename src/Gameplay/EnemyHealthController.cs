@@ -183,7 +183,7 @@ namespace Gameplay
 
             if (CurrentArmor > 0)
             {
-                remainDamage -= (CurrentArmor * damageRatio);
+                remainDamage -= (CurrentArmor / damageRatio);
                 CurrentArmor -= amount * damageRatio;
                 CurrentArmor = Mathf.Clamp(CurrentArmor, 0, 9999999f);
                 EnemyModel.UpdateArmor();

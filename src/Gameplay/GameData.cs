@@ -195,7 +195,7 @@ namespace Gameplay
 			if (beginIndex <= 0 || endIndex >= listAllEnemyWave.Count) {
 				return null;
 			}
-			return listAllEnemyWave.GetRange (beginIndex, endIndex - beginIndex);
+			return listAllEnemyWave.GetRange (beginIndex, endIndex - beginIndex + 1);
 		}
 
 		public void AddTowerToActiveList (TowerModel towerModel)

@@ -78,6 +78,7 @@ namespace Gameplay
         {
             base.OnAppear();
             SetParameter();
+            attacking = false;
             // With activateAtStart the first attack can fire on the first Update; otherwise the
             // boss waits a full cooldown.
             timeTracking = activateAtStart ? 0 : parameter.CoolDownTimeSecond;

@@ -136,6 +136,7 @@ namespace Gameplay
 		{
 			base.OnAppear ();
 			SetParameter ();
+			attacking = false;
 			// With activateAtStart the first attack may come on the first frame; otherwise a full
 			// cooldown passes first.
 			timeTracking = activateAtStart ? 0f : parameter.CoolDownTimeSecond;

@@ -27,6 +27,7 @@ namespace Gameplay
         private bool isActiveSkill;
         private bool isAttacking;
         private bool isCooldowning;
+        private Coroutine coolDownCoroutine;
 
         private float originHealth;
         private float currentHealth;
@@ -190,7 +191,7 @@ namespace Gameplay
 
                 this.timeTracking = this.parameter.CoolDownTimeSecond;
 
-                StartCoroutine(CoolDownSkill());
+                this.coolDownCoroutine = StartCoroutine(CoolDownSkill());
             }
 
            
@@ -283,8 +284,8 @@ namespace Gameplay
         {
             this.timeTracking = this.parameter.CoolDownTimeSecond + cooldownIncreaseTime;
             this.isCooldowning = true; 
-            StopCoroutine(CoolDownSkill());
-            StartCoroutine(CoolDownSkill());
+            if (this.coolDownCoroutine != null) StopCoroutine(this.coolDownCoroutine);
+            this.coolDownCoroutine = StartCoroutine(CoolDownSkill());
             Debug.Log("After cooldown increase " + this.timeTracking);
         }
     }

@@ -45,6 +45,7 @@ namespace Gameplay
             this.coolDownTime = this.parameter.CoolDownTimeMillisecond / 1000.0f;
             this.coolDownTimeTracking = 0;
             this.neighborEnemies.RangeInPixels = this.parameter.RangeInPixels;
+            this.neighborEnemies.NumberOfEnemies = this.parameter.NumberOfEnemies;
         }
 
         private void SetParameter()

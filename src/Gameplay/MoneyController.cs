@@ -29,10 +29,10 @@ namespace Gameplay
             
             var sequence = DOTween.Sequence();
     		
-            // The return target is the scale read when the sequence is built; for example, a scale
-            // of 1 grows to 1.3 in 0.2 s and returns to 1 in 0.1 s.
-            sequence.Append(transform.DOScale(transform.localScale * 1.3f, 0.2f));
-            sequence.Append(transform.DOScale(transform.localScale, 0.1f));
+            // The scale grows from its rest size of 1 to 1.3 in 0.2 s and returns to 1 in 0.1 s,
+            // also when a pulse starts while the last one runs.
+            sequence.Append(transform.DOScale(Vector3.one * 1.3f, 0.2f));
+            sequence.Append(transform.DOScale(Vector3.one, 0.1f));
         }
     }
 }

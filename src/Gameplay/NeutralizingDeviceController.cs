@@ -46,7 +46,7 @@ namespace Gameplay
         private void SetValue()
         {
             int id = 3;
-            aoe = WeaponParameter.Instance.GetWeaponRange(2) / 100f;
+            aoe = WeaponParameter.Instance.GetWeaponRange(id) / 100f;
             cooldownIncreaseTime = WeaponParameter.Instance.GetWeaponCooldownIncreaseTime(id) / 1000f;
             activationTime = WeaponParameter.Instance.GetWeaponActivationTime(id) / 1000f;
             timeLife = WeaponParameter.Instance.GetWeaponBeforeActiveTime(id) / 1000f;

@@ -106,8 +106,7 @@ namespace Gameplay
                 if (pool[id][level].Count == 0)
                 {
                     // Clones the inactive prototype and then activates the clone; setting isInit
-                    // to false marks it as not yet initialized. Only clones created here are added
-                    // to activeBulletList.
+                    // to false marks it as not yet initialized.
                     bullet = Instantiate(GetBulletPrototype(id, level));
                     bullet.gameObject.SetActive(true);
                     bullet.isInit = false;
@@ -118,12 +117,13 @@ namespace Gameplay
                 else
                 {
                     // Takes the bullet at the end of the list, so RemoveAt does not shift the
-                    // other entries. The reused bullet is not reactivated here, and it is not
-                    // added to activeBulletList again.
+                    // other entries. The reused bullet is not reactivated here, but it joins
+                    // activeBulletList again.
                     int count = pool[id][level].Count - 1;
                     bullet = pool[id][level][count];
                     pool[id][level].RemoveAt(count);
                     bullet.StopAutoDestroy();
+                    activeBulletList.Add(bullet.gameObject);
                 }
             }
             // Marks the bullet as handed out; IEPushBullet sets the flag back to true once the
@@ -203,7 +203,7 @@ namespace Gameplay
         public void ReInsertPool()
         {
             // insert all bullet back to pool
-            foreach (var activeBulletObj in activeBulletList)
+            foreach (var activeBulletObj in activeBulletList.ToArray())
             {
                 // Skips inactive entries, such as bullets already hidden by IEPushBullet and still
                 // waiting out its delay.
@@ -271,6 +271,7 @@ namespace Gameplay
                 bullet = bulletPool[count];
                 bulletPool.RemoveAt(count);
                 bullet.StopAutoDestroy();
+                activeBulletList.Add(bullet.gameObject);
             }
 
             bullet.inPool = false;

@@ -23,7 +23,7 @@ namespace Gameplay
             foreach (EnemyModel enemy in aoeTargets)
             {          
                 enemy.BuffsHolder.AddBuff(burningBuffKey, new Buff(false, damage, damageDuration),BuffStackLogic.ChooseMax,BuffStackLogic.ChooseMax);
-                BurningEffect(enemy, damageDuration);
+                BurningEffect(enemy, damageDuration * 1000);
             }
         }
 

@@ -17,10 +17,10 @@ namespace Gameplay
 			base.Initialize();
 			var scaleF = TowerModel.OriginalParameter.attackRangeMax / radiusInPixelAtUnitScale;
 			var scale = Vector3.one * scaleF;
-			// Dividing by this transform's current world scale cancels inherited scaling. For
-			// example, a range of 300 over a radius of 100 gives 3, and a lossy scale of 2 turns
-			// that into a local scale of 1.5.
-			var parentScale = transform.parent == null ? Vector3.one : transform.lossyScale;
+			// Dividing by the parent's world scale cancels inherited scaling. For example, a range
+			// of 300 over a radius of 100 gives 3, and a parent lossy scale of 2 turns that into a
+			// local scale of 1.5.
+			var parentScale = transform.parent == null ? Vector3.one : transform.parent.lossyScale;
 			scale.x /= parentScale.x;
 			scale.y /= parentScale.y;
 			scale.z /= parentScale.z;

@@ -91,15 +91,11 @@ namespace Gameplay {
 		}
 
 		public void HellfireStart () {
-			foreach (TowerModel tower in interactionTowers) {
-				bonusDamagePercent = tower.OriginalParameter.damageBonusPercentHellfire;
-			}
+			bonusDamagePercent = towerController.OriginalParameter.damageBonusPercentHellfire;
 		}
 
 		public void HellfireEnd () {
-			foreach (TowerModel tower in interactionTowers) {
-				bonusDamagePercent = tower.OriginalParameter.damageBonusPercent;
-			}
+			bonusDamagePercent = towerController.OriginalParameter.damageBonusPercent;
 		}
 
 		public void DisconnectTowerCutRoad (TowerModel towerCutRoad) {

@@ -37,14 +37,14 @@ namespace Gameplay
         public override void OnHellFireStart()
         {
             base.OnHellFireStart();
-            coolDownTime = TowerModel.OriginalParameter.hellFireCoolDown;
+            coolDownTime = TowerModel.OriginalParameter.reloadHellFire / 1000f;
             coolDownTimeTracking = Mathf.Min(coolDownTime, coolDownTimeTracking);
         }
 
         public override void OnHellFireFinish()
         {
             base.OnHellFireFinish();
-            coolDownTime = TowerModel.OriginalParameter.hellFireCoolDown;
+            coolDownTime = TowerModel.OriginalParameter.reload / 1000f;
             coolDownTimeTracking = Mathf.Min(coolDownTime, coolDownTimeTracking);
         }
 

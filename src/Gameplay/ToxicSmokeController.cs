@@ -81,9 +81,9 @@ namespace Gameplay
 
         private void AttackEnemy(EnemyModel enemy, float damageScale)
         {
-            enemy.ProcessDamage(slowBuffKey,
-                (int)(damageRound * damageScale), (int)(damageAir * damageScale),
+            enemy.ProcessDamage(slowBuffKey, 0, 0,
                 slowPercentEnemy, slowTimeEnemy, damageFXType, criticalStrikeChance);
+            enemy.HealthController.ReduceHealth((enemy.IsAir ? damageAir : damageRound) * damageScale);
         }
 
 

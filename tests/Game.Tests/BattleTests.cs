@@ -139,6 +139,13 @@ namespace Game.Tests
             Assert.Equal(2, GameData.Instance.CurrentWave);
             Assert.Contains("no active object", World.Run("show GameplayManager/Map_2(Clone)/StartWaveButtons/Button0"));
             Assert.Contains("sprite=level_air", World.Run("wait 6", "show GameplayManager/Map_2(Clone)/StartWaveButtons"));
+
+            // Two waves running 0.15 s apart show their buttons 0.15 s apart: two early calls, two pulses of the money at once.
+            Battle(20, BattleLevel.Normal, false);
+            World.Run("click Canvas/UITest/NextWave", "wait 0.15", "click Canvas/UITest/NextWave", "wait 2.9", Button(0), "wait 0.15", Button(0));
+            Assert.Equal(480, GameData.Instance.Money);
+            World.Run("wait 1");
+            Assert.Equal(1f, GameObject.Find("Canvas/Money").transform.localScale.x);
         }
 
         [Fact]

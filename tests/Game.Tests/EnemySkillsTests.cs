@@ -150,6 +150,21 @@ namespace Game.Tests
             Assert.False(tower.BuffsHolder.ContainsBuffKey("DamageDecrementCommon"));
         }
 
+        [Fact]
+        public void ANeutralisedDisruptorWaitsItsWholeNewCooldownBeforeItWeakensATowerAgain()
+        {
+            Battle(1, BattleLevel.Nightmare);
+            GameData.Instance.Money = 10000;
+            TowerModel tower = Tower(-3f, 2.5f);
+            EnemyModel disruptor = Put(14, 25);
+            Until(() => tower.BuffsHolder.ContainsBuffKey("DamageDecrementCommon"), 10);
+            disruptor.SetSlow("SlowCommon", 60000, 90);   // it stays by the tower, which keeps hitting it
+            World.Run("wait 3.2");
+            new GameObject("Tower").AddComponent<TowerSkillClearEnemyBuff>().ClearEnemyBuff(disruptor);
+            // its new 12 s cooldown from the neutralising, then its 5 s wind-up, though the tower's hits go on
+            Assert.InRange(Until(() => tower.BuffsHolder.ContainsBuffKey("DamageDecrementCommon"), 20), 16.8f, 17.2f);
+        }
+
         /// <summary>Waits up to some seconds for a condition; the seconds it took.</summary>
         internal static float Until(System.Func<bool> condition, float most)
         {
@@ -175,6 +190,24 @@ namespace Game.Tests
             World.Run("wait 5.1");
             Assert.False(near.BuffsHolder.ContainsBuffKey(buff));
             Assert.DoesNotContain(mark + "(Clone)", World.Run("show"));
+        }
+
+        [Theory]
+        [InlineData(15)]
+        [InlineData(20)]
+        public void ABossKilledDuringItsAttackAttacksAgainWhenItComesBack(int boss)
+        {
+            Battle(1);
+            GameData.Instance.Money = 10000;
+            Tower(1.5f, 1.5f);
+            Tower(3f, 1.5f);
+            AudioSource skill = GameObject.Find("EnemySoundManager/Skill" + boss).GetComponent<AudioSource>();
+            EnemyModel first = Put(boss, 30);
+            float attack = Until(() => skill.isPlaying, 20);
+            Kill(first);
+            World.Run("wait 2");
+            Assert.Same(first, Put(boss, 30));
+            Assert.Equal(attack, Until(() => skill.isPlaying, 20), 1);
         }
 
         [Fact]

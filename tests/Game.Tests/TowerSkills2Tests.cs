@@ -60,7 +60,9 @@ namespace Game.Tests
             World.Run("wait 0.6");
             ToxicSmokeController cloud = Object.FindObjectOfType<ToxicSmokeController>();
             toxic.GetComponent<TowerAttackSingleTargetController>().enabled = false;   // no more shots: only the cloud slows now
+            float health = brute.HealthController.CurrentHealth;
             World.Run("wait 1.6");   // past the shot's own 1 s slow
+            Assert.InRange(health - brute.HealthController.CurrentHealth, 10f, 15f);   // the cloud's 15 a second while the brute is in it
             Assert.True(brute.BuffsHolder.TryGetBuffValue(BuffConstants.SlowCommon, out float slow));
             Assert.Equal(10f, slow);
             World.Run("wait 0.6");

@@ -52,6 +52,13 @@ namespace Game.Tests
             World.Run("wait 3");
             Assert.True(Has(first, "Burning", out float burning) && Has(second, "Burning", out _));
             Assert.Equal(15f, burning);
+
+            // The flames and the glow last the burn's 3 s.
+            EnemyModel third = TowersTests.Put(3, 0, 18f);
+            EnemySkillsTests.Until(() => Has(third, "Burning", out _), 5);
+            World.Run("wait 2.5");
+            Assert.Contains("EffectBurning(Clone)  [SpriteRenderer", World.Run("show"));
+            Assert.Equal(2f, third.GetComponent<Renderer>().material.GetFloat("_Brightness"));
         }
 
         [Fact]
@@ -73,6 +80,29 @@ namespace Game.Tests
             TowersTests.Put(3, 0, 18f);
             Assert.DoesNotContain("FreezeFx", World.Run("wait 2", "show"));
             Assert.Contains("FreezeFx", World.Run("wait 7", "show"));
+        }
+
+        /// <summary>A restart takes back the shots in flight with the rest: a gatling's bullet reused from its pool, the frost's
+        /// first freeze arrow and its second one, reused.</summary>
+        [Theory]
+        [InlineData(0, 0, 0, 5.2f)]
+        [InlineData(1, 4, 0, 4.95f)]
+        [InlineData(1, 4, 8, 5.45f)]
+        public void ARestartTakesBackTheShotsInFlight(int id, int level, float secondEnemyAfter, float restartAfter)
+        {
+            Built(id, level);
+            TowersTests.Put(3, 0, 18f);
+            if (secondEnemyAfter > 0)
+            {
+                World.Run("wait " + secondEnemyAfter);
+                TowersTests.Put(3, 0, 18f);
+            }
+            int flying = -1;
+            GameplayManager.Instance.OnReloadEvent += () => flying = Object.FindObjectsOfType<BulletModel>().Length;
+            string popup = "click Canvas/Popups/SettingPopup(Clone)/Group/";
+            string errors = World.Errors(() => World.Run("wait " + restartAfter, "click Canvas/Setting", "wait 1", popup + "Normal/Restart", popup + "Confirm/Yes", "wait 1"));
+            Assert.Empty(errors);
+            Assert.Equal(0, flying);
         }
 
         [Fact]
@@ -97,6 +127,16 @@ namespace Game.Tests
             World.Run("wait 1.1");
             gatling.BuffsHolder.AddBuff("DamageDecrementCommon", new Buff(false, 50, 60), BuffStackLogic.ChooseMax, BuffStackLogic.ChooseMax);
             Assert.Equal(7, gatling.DamageRound);   // 12 less half, plus the 10% of its link to the repair tower
+            World.Run("wait 3.1");
+            Assert.Equal(13, gatling.DamageRound);
+
+            // After its hellfire the repair tower goes back to its own reload.
+            TowerModel repair = GameData.Instance.ListActiveTower.Single(t => t != gatling);
+            World.Run("wait 17", "click " + repair.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            Assert.True(repair.isUsingHellFire);
+            World.Run("wait 5.1");
+            Assert.False(repair.isUsingHellFire);
+            gatling.BuffsHolder.AddBuff("DamageDecrementCommon", new Buff(false, 50, 60), BuffStackLogic.ChooseMax, BuffStackLogic.ChooseMax);
             World.Run("wait 3.1");
             Assert.Equal(13, gatling.DamageRound);
         }

@@ -212,6 +212,22 @@ namespace Game.Tests
             World.Run(Panel + "Sell", Panel + "Sell", "wait 0.1");
             Assert.False(linked.isConnectedToOtherTower);
             Assert.Equal(0, linked.bonusDmgPercent);
+
+            // A tower linked while its linker's hellfire runs gets the hellfire bonus, and the normal one after it.
+            Battle(1, 0, 2, 7);
+            GameData.Instance.Money = 1000;
+            Drag(0, 0, -1);
+            World.Run("wait 21.5");
+            TowerModel burning = GameData.Instance.ListActiveTower[0];
+            World.Run("click " + burning.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            Assert.True(burning.isUsingHellFire);
+            Drag(0, 1.5f, -1);
+            World.Run("wait 1.2");
+            TowerModel late = GameData.Instance.ListActiveTower[1];
+            Assert.Same(burning, late.connectedTower);
+            Assert.Equal(20, late.bonusDmgPercent);
+            World.Run("wait 5");
+            Assert.Equal(10, late.bonusDmgPercent);
         }
 
         [Fact]
