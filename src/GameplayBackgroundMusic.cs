@@ -42,11 +42,13 @@ public class GameplayBackgroundMusic : SingletonMonoBehaviour<GameplayBackground
 
     public void StopBackgroundMusic()
     {
-        audioSource.Stop();
+        if (audioSource != null)
+            audioSource.Stop();
     }
 
     public void PlayMusicBackground()
     {
-        audioSource.Play();
+        if (audioSource != null)
+            audioSource.Play();
     }
 }

@@ -26,6 +26,7 @@ public class HideWhenShopOpen : MonoBehaviour
         if (shop != null)
         {
             shop.ShopOpened -= Shop_ShopOpened;
+            shop.ShopClosed -= Shop_ShopClosed;
         }
     }
 

@@ -52,7 +52,7 @@ public class LazeController : TowerAttackEffectController
     {
         base.Run();
         gameObject.SetActive(true);
-        effectEnd.gameObject.SetActive(true);
+        if (effectEnd) effectEnd.gameObject.SetActive(true);
         line.SetPosition(0, firePosition.position);
         line.SetPosition(1, firePosition.position);
 

@@ -36,6 +36,7 @@ public class LazerElectric : AnimationController {
             if (target)
             {
                 targetLastPos = target.transform.position;
+                endRun = 0;
             }
             else
             {

@@ -185,8 +185,8 @@ public class Loading : MonoBehaviour
         trapdoorTop.gameObject.SetActive(true);
         trapdoorBot.gameObject.SetActive(true);
 
-        trapdoorTop.transform.DOLocalMove(trapdoorTopClosePos, timeHide);
-        trapdoorBot.transform.DOLocalMove(trapdoorBotClosePos, timeHide);
+        trapdoorTop.transform.DOLocalMove(trapdoorTopClosePos, timeShow);
+        trapdoorBot.transform.DOLocalMove(trapdoorBotClosePos, timeShow);
     }
 
     void UpdateHideLoadingFill()
@@ -194,7 +194,7 @@ public class Loading : MonoBehaviour
         if (fillAmount > 0f)
         {
             countTime += Time.unscaledDeltaTime;
-            fillAmount = (timeShow - countTime) / timeShow;
+            fillAmount = (timeHide - countTime) / timeHide;
             if (fillAmount < 0f)
             {
                 fillAmount = 0f;
@@ -210,7 +210,7 @@ public class Loading : MonoBehaviour
         if (alpha > 0f)
         {
             countTime += Time.unscaledDeltaTime;
-            alpha = (timeShow / 2f - countTime) / (timeShow / 2f);
+            alpha = (timeHide / 2f - countTime) / (timeHide / 2f);
             if (alpha < 0f)
             {
                 alpha = 0f;

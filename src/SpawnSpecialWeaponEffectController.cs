@@ -1,6 +1,6 @@
 /*
  * Pool for special weapon explosion effects. Get checks that a prefab exists for weaponId. It then
- * reuses the last pushed object or instantiates that prefab, and reparents the result under this
+ * reuses the last pushed object of that prefab or instantiates it, and reparents the result under this
  * spawner. Members return through Push.
  */
 using System.Collections.Generic;
@@ -24,7 +24,9 @@ public class SpawnSpecialWeaponEffectController : SingletonMonoBehaviour<SpawnSp
 
         if (effectExplosionsFrefab.Count > 0)
         {
-            if (poolEffectExplosion.Count == 0)
+            // Reused objects are clones of this weapon's prefab, taken from the end of the list, newest first.
+            int t = poolEffectExplosion.FindLastIndex(e => e.name == effectExplosionsFrefab[weaponId].name + "(Clone)");
+            if (t < 0)
             {
 
                 returnVal = (GameObject)Instantiate(effectExplosionsFrefab[weaponId].gameObject);
@@ -33,8 +35,6 @@ public class SpawnSpecialWeaponEffectController : SingletonMonoBehaviour<SpawnSp
             else
             {
 
-                // Reused objects come from the end of the list, newest first.
-                int t = poolEffectExplosion.Count - 1;
                 returnVal = poolEffectExplosion[t].gameObject;
                 poolEffectExplosion.RemoveAt(t);
                 returnVal.SetActive(true);

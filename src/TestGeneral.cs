@@ -21,7 +21,7 @@ public class TestGeneral : MyCustom.CustomMonoBehaviour
         }
         sw.Stop();
         Debug.LogFormat("Invoke: {0}",sw.ElapsedMilliseconds);
-        sw.Start();
+        sw.Restart();
         for (int i = 0; i < numberOfTests; i++)
         {
             CustomInvoke(SomeFunction, 1);

@@ -28,6 +28,7 @@ public class TestTurnOffMainCamera : MonoBehaviour
         if (mainCamera.cullingMask == 0)
         {
             mainCamera.cullingMask = savedCullingMask;
+            mainCamera.enabled = true;
         }
         else
         {
