@@ -74,7 +74,7 @@ namespace WorldMap
         private void SetValue()
         {
             this.weaponInfo = Parameter.WeaponParameter.Instance.GetWeapon(id);
-            float coolDownTime = Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(id) / 1000;
+            float coolDownTime = Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(id) / 1000f;
 
             coolDownTime = WeaponChooseController.ApplyBuffToReloadTime(coolDownTime);
 
@@ -247,6 +247,10 @@ namespace WorldMap
             {                
                 NormalView();
                 Unlocked();
+                if (isSelected)
+                {
+                    SelectedView();
+                }
             }
             else
             {

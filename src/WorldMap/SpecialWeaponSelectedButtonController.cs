@@ -140,7 +140,7 @@ namespace WorldMap
 			UILabel label = cooldownTime.GetComponent<UILabel>();
 			if (label == null) return;
 
-			float cooldownTimeMiliSecond = Singleton<Parameter.WeaponParameter>.Instance.GetWeaponCooldownTimeMiliSecond(idWeaponSelected)/1000;
+			float cooldownTimeMiliSecond = Singleton<Parameter.WeaponParameter>.Instance.GetWeaponCooldownTimeMiliSecond(idWeaponSelected)/1000f;
 			cooldownTimeMiliSecond = Gameplay.WeaponChooseController.ApplyBuffToReloadTime(cooldownTimeMiliSecond);
 
 			label.text = cooldownTimeMiliSecond.ToString();

@@ -153,6 +153,7 @@ namespace WorldMap
 
 			{
 				ViewSelected();
+				selectedImage.SetActive(isFilled);
 				ViewUnSelected();
 			}
 		}

@@ -169,7 +169,7 @@ namespace WorldMap
                 case WikiItemType.Weapon:
                     progressValue0 = Parameter.WeaponParameter.Instance.GetWeaponDamage(itemId);
                     progressValue1 = Parameter.WeaponParameter.Instance.GetWeaponRange(itemId);
-                    progressValue2 = (int)(Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(itemId) / 1000f);
+                    progressValue2 = Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(itemId) / 1000f;
 
                     progressContent0.text = progressValue0.ToString();
                     progressContent1.text = progressValue1.ToString();
