@@ -173,7 +173,7 @@ namespace Host
                 "prefabSetting", Resources.Load<GameObject>(Prefabs + "SettingPopup"), "settingPopupParent", popups,
                 "prefabEndgame", Resources.Load<GameObject>(Prefabs + "EndGamePopup"), "endgamePopupParent", popups,
                 "buttonVideoGameplay", video, "prefabVideoGameplay", Resources.Load<GameObject>(Prefabs + "GameplayVideoPopup"),
-                "prefabVideoEndGame", Resources.Load<GameObject>(Prefabs + "EndGameVideoPopup"), "endgameVideoParent", endgameVideoParent,
+                "prefabVideoEndGame", Resources.Load<GameObject>(Prefabs + "EndGameVideoPopup"), "endgameVideoParent", endgameVideoParent, "gameplayVideoParent", endgameVideoParent,
                 "waveMessage", wave, "missonMessage", mission, "heathMessage", health, "waveIcon", waveIcon, "blurTop", blurTop,
                 "missionLevelIcon", new[] { new Sprite("level_normal"), new Sprite("level_hard"), new Sprite("level_nightmare") },
                 "airEnemiesLevelIcon", new Sprite("level_air"), "money", money, "pauseButtonController", pauseButton,

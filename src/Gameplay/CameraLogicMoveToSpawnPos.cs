@@ -21,7 +21,7 @@ namespace Gameplay
     	void Awake () 
         {
             originalPosition = gameObject.transform.position;
-            zoomAmountOrigin = GetComponent<PinchZoomFov>().minFov;
+            zoomAmountOrigin = Camera.main.fieldOfView;
         }
 
         void Start () 

@@ -36,7 +36,7 @@ namespace Gameplay
                 if (_warningUlti2 == null)
                 {
                     GameObject o = Instantiate(prefabWarning1);
-                    o.transform.SetParent(settingPopupParent);
+                    o.transform.SetParent(generalPopupParent);
                     // The scale and position are reset after reparenting, so the popup sits
                     // centred at unit scale under its parent.
                     o.transform.localScale = Vector3.one;
@@ -148,7 +148,7 @@ namespace Gameplay
                 if (_gameplayVideoController == null)
                 {
                     GameObject o = Instantiate(prefabVideoGameplay);
-                    o.transform.SetParent(endgameVideoParent);
+                    o.transform.SetParent(gameplayVideoParent);
                     o.transform.localScale = Vector3.one;
                     o.transform.localPosition = Vector3.zero;
                     _gameplayVideoController = o.GetComponent<GameplayVideoController>();

@@ -67,6 +67,7 @@ namespace Gameplay
 		/// The amount will be add to my diamonds amount when touch by cursor.
 		/// </summary>
 		int diamondAmound;
+		bool colected;
 
 		/// <summary>
 		/// The controller is in pool or not.
@@ -188,6 +189,7 @@ namespace Gameplay
 		/// <param name="amount"></param>
 		public void StartAt(Vector3 position, int amount) {
 			diamondAmound = amount;
+			colected = false;
 			gameObject.SetActive(true);
 			Appear(position);
 			autoDisappearCoroutine = StartCoroutine(AutoDisappear());
@@ -276,6 +278,8 @@ namespace Gameplay
 		/// Indicate that the diamond has been touch, stop the current auto disappear animation, and start the new disappear animation.
 		/// </summary>
 		void ColectDiamonds() {
+			if(colected) return;
+			colected = true;
 			playSoundFX(pick);
 			if(autoDisappearCoroutine != null) StopCoroutine(autoDisappearCoroutine);
 			touchCollider.enabled = false;

@@ -192,7 +192,7 @@ namespace Gameplay
 
 		public List<List<EnemyData>> GetListEnemyWithWaveBeginNEnd (int beginIndex, int endIndex)
 		{
-			if (beginIndex <= 0 || endIndex >= listAllEnemyWave.Count) {
+			if (beginIndex < 0 || endIndex >= listAllEnemyWave.Count) {
 				return null;
 			}
 			return listAllEnemyWave.GetRange (beginIndex, endIndex - beginIndex + 1);

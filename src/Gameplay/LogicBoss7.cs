@@ -115,7 +115,7 @@ namespace Gameplay
 			// is active.
 			if (gameObject.activeSelf)
 			{
-				StartCoroutine (DisplayEffect ());
+				StartCoroutine ("DisplayEffect");
 				StartCoroutine (DeActivateArmor ());
 				StartCoroutine (CoolDownSkill ());
 			}
@@ -151,7 +151,7 @@ namespace Gameplay
 			// Ends the skilling state and hides the effect, so the next activation adds the buffs
 			// again.
 			isSkilling = false;
-			StopCoroutine (DisplayEffect ());
+			StopCoroutine ("DisplayEffect");
 			buffEffect.SetActive (false);
 		}
 

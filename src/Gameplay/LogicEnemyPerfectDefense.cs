@@ -113,7 +113,7 @@ namespace Gameplay
 			timeTracking = parameter.CoolDownTimeSecond;
 			if (gameObject.activeSelf)
 			{
-				StartCoroutine (DisplayEffect ());
+				StartCoroutine ("DisplayEffect");
 				StartCoroutine (DeActivatePerfectDefense ());
 				coolDownCoroutine = StartCoroutine (CoolDownSkill ());
 			}
@@ -158,7 +158,7 @@ namespace Gameplay
 			if (isActiveSkill)
 			{
 				isSkilling = false;
-				StopCoroutine (DisplayEffect ());
+				StopCoroutine ("DisplayEffect");
 				buffEffect.SetActive (false);
 			}
 		}

@@ -34,6 +34,7 @@ namespace Gameplay
         public void OnDestroy()
         {
             GameData.Instance.OnTowerAdded -= Instance_OnTowerAdded;
+            GameData.Instance.OnTowerRemoved -= Instance_OnTowerRemoved;
             SingletonMonoBehaviour<GameplayManager>.Instance.OnEndGameEvent -= Instance_OnEndGameEvent;
         }
 

@@ -71,7 +71,7 @@ namespace Gameplay
             }
         }
 
-        public void Update()
+        public void FixedUpdate()
         {
             if (damagedEnemies.Count > 0)
             {
