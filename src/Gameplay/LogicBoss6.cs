@@ -198,9 +198,12 @@ namespace Gameplay
 			{
 				for (int i = 0; i < nearestTowers.Count; i++)
 				{
+					TowerModel tower = nearestTowers[i];
+					// A tower sold or upgraded since GetTowers is back in its pool.
+					if (!tower.IsBuilt)
+						continue;
 					// The skill sound plays once per minion.
 					EnemySoundManager.Current.PlaySkillSound (EnemyModel.Id);
-					TowerModel tower = nearestTowers[i];
 					var minion = GeneralObjectPool.Current.TakeInstanceByPrototype<Boss6MinionController> (boss6MinionController) as Boss6MinionController;
 					minion.Init (firePos, tower);
 

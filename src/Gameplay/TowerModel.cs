@@ -218,7 +218,7 @@ namespace Gameplay
             OnUpgrade?.Invoke(this, next);
             if (interactions != null)
             {
-                interactions.ResetWhenUpgrade();
+                interactions.ResetWhenSellTower();
             }
             ReturnPool(false);
             next.StartBuild(Id, nextLevel);
@@ -302,6 +302,10 @@ namespace Gameplay
                 connectedTower.GetComponent<TowerInteractionsController>().DisconnectTower(this);
             }
             OnReturnToPool?.Invoke(this);
+            if (UpgradeTowerPopupController.Current != null && UpgradeTowerPopupController.Current.Tower == this)
+            {
+                UpgradeTowerPopupController.Current.ClosePopup();
+            }
             if (IsBuilt)
             {
                 IsBuilt = false;

@@ -42,6 +42,7 @@ namespace Gameplay
 
         public void CreateToxicSmoke()
         {
+            Init();
             pos = bulletModel.enemyAttacking.transform.position;
 
             ToxicSmokeController toxicSmoke = SingletonMonoBehaviour<SpawnToxicSmoke>

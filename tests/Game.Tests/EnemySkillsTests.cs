@@ -215,11 +215,27 @@ namespace Game.Tests
         {
             Battle(1);
             GameData.Instance.Money = 10000;
-            Tower(1.5f, 1.5f);
+            TowerModel tower = Tower(1.5f, 1.5f);
             Put(20, 30);
-            Assert.InRange(Until(() => GameData.Instance.ListActiveTower.Count == 0, 18), 15f, 17f);
+            World.Run("wait 14");
+            TowersTests.Tap(tower);   // its popup is open when the projectile lands
+            Assert.InRange(14f + Until(() => GameData.Instance.ListActiveTower.Count == 0, 18), 15f, 17f);
             Assert.DoesNotContain("Boss6Minion(Clone)", World.Run("wait 0.2", "show"));
             Assert.Contains("BulletExplosion_6", World.Run("show"));
+            Assert.Contains("no active object", World.Run("show Canvas/UpgradeTowerPopup/Panel"));
+            int money = GameData.Instance.Money;
+            World.Run(TowersTests.Panel + "Sell", TowersTests.Panel + "Sell", "wait 0.1");
+            Assert.Equal(money, GameData.Instance.Money);
+
+            // A tower sold while the Destroyer winds up its attack on it is not hit once more in its pool.
+            Battle(1);
+            GameData.Instance.Money = 10000;
+            tower = Tower(1.5f, 1.5f);
+            Put(20, 30);
+            World.Run("wait 15.3");
+            TowersTests.Tap(tower);
+            World.Run(TowersTests.Panel + "Sell", TowersTests.Panel + "Sell", "wait 3");
+            Assert.NotSame(Tower(-4.5f, 3f), Tower(-3f, 2.5f));
         }
 
         [Fact]

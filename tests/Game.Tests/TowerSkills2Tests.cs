@@ -1,5 +1,6 @@
 // Tower skills, second part (issue 12's jobs): the enhancer's buff on its neighbours, glue and toxic smoke, the beam towers.
 using System.Linq;
+using System.Reflection;
 using Gameplay;
 using UnityEngine;
 using Xunit;
@@ -70,6 +71,15 @@ namespace Game.Tests
             Assert.True(cloud.gameObject.activeSelf);
             World.Run("wait 1");
             Assert.False(cloud.gameObject.activeSelf);
+
+            // A shell reused from the pool lays its own shot's damage: during a hellfire, the hellfire damage.
+            toxic.GetComponent<TowerAttackSingleTargetController>().enabled = true;
+            World.Run("wait 17", "click " + toxic.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            Assert.True(toxic.isUsingHellFire);
+            TowersTests.Put(3, 0, 18f);
+            EnemySkillsTests.Until(() => Object.FindObjectOfType<ToxicSmokeController>() != null, 3);
+            ToxicSmokeController hellfireCloud = Object.FindObjectOfType<ToxicSmokeController>();
+            Assert.Equal(22, typeof(ToxicSmokeController).GetField("damageRound", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hellfireCloud));
         }
 
         /// <summary>Checks that the tower's beam is on and ends on the target.</summary>

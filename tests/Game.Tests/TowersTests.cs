@@ -228,6 +228,15 @@ namespace Game.Tests
             Assert.Equal(20, late.bonusDmgPercent);
             World.Run("wait 5");
             Assert.Equal(10, late.bonusDmgPercent);
+
+            Tap(burning);
+            World.Run(Panel + "Upgrade", Panel + "Upgrade", "wait 1.6");
+            TowerModel upgraded = GameData.Instance.ListActiveTower.Single(t => t != late);
+            Assert.Same(upgraded, late.connectedTower);   // the upgraded linker links it again
+            Tap(upgraded);
+            World.Run(Panel + "Sell", Panel + "Sell", "wait 0.1");
+            Assert.False(late.isConnectedToOtherTower);
+            Assert.Equal(0, late.bonusDmgPercent);
         }
 
         [Fact]
