@@ -133,6 +133,10 @@ namespace WorldMap
         void Shop_ShopClosed()
         {
             GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShopClosed -= Shop_ShopClosed;
+            if (this == null)
+            {
+                return;
+            }
             UpdateStatusAllTower();
         }
 

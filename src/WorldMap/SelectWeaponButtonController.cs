@@ -150,6 +150,10 @@ namespace WorldMap
         void Shop_ShopClosed()
         {
             GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShopClosed -= this.Shop_ShopClosed;
+            if (this == null)
+            {
+                return;
+            }
             UpdateStatusAllWeapon();
             Debug.Log("update hien thi weapon!");
         }
