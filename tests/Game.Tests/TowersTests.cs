@@ -229,6 +229,7 @@ namespace Game.Tests
             World.Run("wait 5");
             Assert.Equal(10, late.bonusDmgPercent);
 
+            // Upgrading the linker frees the tower it linked: the upgraded one links it again, and selling that frees it.
             Tap(burning);
             World.Run(Panel + "Upgrade", Panel + "Upgrade", "wait 1.6");
             TowerModel upgraded = GameData.Instance.ListActiveTower.Single(t => t != late);
