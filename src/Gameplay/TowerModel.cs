@@ -216,10 +216,6 @@ namespace Gameplay
             next.gun.rotation = gun.rotation;
             GetComponent<TowerSoundController>().StartUpgrade();
             OnUpgrade?.Invoke(this, next);
-            if (interactions != null)
-            {
-                interactions.ResetWhenSellTower();
-            }
             ReturnPool(false);
             next.StartBuild(Id, nextLevel);
             return next;
