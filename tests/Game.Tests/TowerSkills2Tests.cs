@@ -74,7 +74,8 @@ namespace Game.Tests
 
             // A shell reused from the pool lays its own shot's damage: during a hellfire, the hellfire damage.
             toxic.GetComponent<TowerAttackSingleTargetController>().enabled = true;
-            World.Run("wait 17", "click " + toxic.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            World.Run("wait 17");
+            TowersTests.Hellfire(toxic);
             Assert.True(toxic.isUsingHellFire);
             TowersTests.Put(3, 0, 18f);
             EnemySkillsTests.Until(() => Object.FindObjectOfType<ToxicSmokeController>() != null, 3);

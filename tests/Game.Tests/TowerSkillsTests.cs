@@ -132,7 +132,8 @@ namespace Game.Tests
 
             // After its hellfire the repair tower goes back to its own reload.
             TowerModel repair = GameData.Instance.ListActiveTower.Single(t => t != gatling);
-            World.Run("wait 17", "click " + repair.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            World.Run("wait 17");
+            TowersTests.Hellfire(repair);
             Assert.True(repair.isUsingHellFire);
             World.Run("wait 5.1");
             Assert.False(repair.isUsingHellFire);

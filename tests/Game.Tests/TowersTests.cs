@@ -51,6 +51,9 @@ namespace Game.Tests
 
         internal const string Panel = "click Canvas/UpgradeTowerPopup/Panel/";
 
+        /// <summary>Starts the charged tower's hellfire from its popup and taps outside to close the popup.</summary>
+        internal static void Hellfire(TowerModel tower) { World.Run("click " + tower.name, "move 4.5 -1", Panel + "Hellfire", "move 0 2", "click Canvas/Money"); }
+
         /// <summary>The drawn radius of the tapped tower's range circle, in world units.</summary>
         static float RangeRadius()
         {
@@ -219,7 +222,7 @@ namespace Game.Tests
             Drag(0, 0, -1);
             World.Run("wait 21.5");
             TowerModel burning = GameData.Instance.ListActiveTower[0];
-            World.Run("click " + burning.name, "move 4.5 -1", "click Canvas/UpgradeTowerPopup/Panel/Hellfire", "move 0 2", "click Canvas/Money");
+            Hellfire(burning);
             Assert.True(burning.isUsingHellFire);
             Drag(0, 1.5f, -1);
             World.Run("wait 1.2");
