@@ -29,7 +29,7 @@ namespace Gameplay
 		/// The new instance should be independent, any change of the clone should not affect others.
 		/// </summary>
 		public DroppedDiamondController Clone() {
-			return Instantiate(this) as DroppedDiamondController;
+			return Instantiate(this);
 		}
 
 		/// <summary>

@@ -22,10 +22,8 @@ namespace Gameplay
         /// </summary>
         public int GetStarCount(int currentWave, int totalWave)
         {
-            var result = 0;
-            result = currentWave * 5 / totalWave;
-            result = UnityEngine.Mathf.Clamp(result, 1, 5);
-            return result;
+            var result = currentWave * 5 / totalWave;
+            return UnityEngine.Mathf.Clamp(result, 1, 5);
         }
         /// <summary>
         /// The death event is static, so it is subscribed here and must be unsubscribed in

@@ -14,7 +14,7 @@ namespace Gameplay
 			{
 				if(_gameplayTutorialPopupController == null)
 				{
-					GameObject tut = (GameObject) Instantiate(gameplayTutorial);
+					GameObject tut = Instantiate(gameplayTutorial);
 					tut.transform.parent = transform;
 					tut.transform.localScale = Vector3.one;
 					_gameplayTutorialPopupController = tut.GetComponent<GameplayTutorialPopupController>();

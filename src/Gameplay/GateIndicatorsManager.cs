@@ -19,7 +19,7 @@ namespace Gameplay
             foreach (var button in CanvasController.Instance.InMapStartWaveButtonsManager.Buttons)
             {
                 var indicator =
-                    Instantiate(indicatorProtype, indicatorProtype.transform.parent) as GateIndicator;
+                    Instantiate(indicatorProtype, indicatorProtype.transform.parent);
                 indicator.Initialize(button);
                 indicators.Add(indicator);
             }

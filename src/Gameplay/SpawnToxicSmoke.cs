@@ -24,9 +24,8 @@ namespace Gameplay
             }
             else
             {
-                ToxicSmokeController t = Instantiate(tsPrefabs);
-                t.gameObject.transform.SetParent(this.transform);
-                toxicSmoke = t;
+                toxicSmoke = Instantiate(tsPrefabs);
+                toxicSmoke.gameObject.transform.SetParent(this.transform);
             }
 
             if (!tsUsing.Contains(toxicSmoke))

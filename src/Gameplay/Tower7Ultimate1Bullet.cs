@@ -29,8 +29,7 @@ namespace Gameplay
 
         void BurningEffect(EnemyModel enemy, float burningTime)
         {
-            EffectsController renderedEffect = null;
-            renderedEffect = SingletonMonoBehaviour<EffectSpawner>.Instance.Spawn(EffectKey.EffectBurning);
+            EffectsController renderedEffect = SingletonMonoBehaviour<EffectSpawner>.Instance.Spawn(EffectKey.EffectBurning);
             if (renderedEffect != null)
             {
                 renderedEffect.GetComponent<EffectBurningController>().Init(enemy, burningTime);
