@@ -97,14 +97,14 @@ namespace Gameplay
         {
             // Example: minFov 30 gives 20 * tan(15°) ≈ 5.36; with aspect 1.5 the width term is ≈
             // 8.04, so xMax ≈ (12.8 − 8.04) / 2 ≈ 2.38 and yMax ≈ (9.6 − 5.36) / 2 ≈ 2.12.
-            float orthographicSize = 20 * Mathf.Tan(pinchZoomFov.minFov * 0.5f * Mathf.Deg2Rad);
-            // ratio = width/height
-            float screenRatio = orthographicSize * Camera.main.aspect;
+            float viewHeight = 20 * Mathf.Tan(pinchZoomFov.minFov * 0.5f * Mathf.Deg2Rad);
+            // The visible width at that height.
+            float viewWidth = viewHeight * Camera.main.aspect;
 
-            xMax = (mapWidth - screenRatio) / 2;
+            xMax = (mapWidth - viewWidth) / 2;
             xMin = -xMax;
 
-            yMax = (mapHeight - orthographicSize) / 2;
+            yMax = (mapHeight - viewHeight) / 2;
             yMin = -yMax;
             updateCameraSize = true;
         }

@@ -369,13 +369,13 @@ namespace Gameplay
         }
         public void SetMoneyMessage()
         {
-            int l_money = GameData.Instance.Money;
-            if (l_money != lastMoney)
+            int currentMoney = GameData.Instance.Money;
+            if (currentMoney != lastMoney)
             {
                 // MoneyController does the formatting, and this method only filters out values
                 // that have not changed.
-                money.ShowMoney(l_money);
-                lastMoney = l_money;
+                money.ShowMoney(currentMoney);
+                lastMoney = currentMoney;
             }
         }
         private void SetWaveIcon()

@@ -19,15 +19,15 @@ namespace Gameplay
 		[SerializeField] private float minStartTime;
 		[SerializeField] private float maxStartTime;
 
-		private Vector3 dolech;
+		private Vector3 shadowOffset;
 
 		void Start ()
 		{
-			dolech = shadow.transform.position - transform.position;
+			shadowOffset = shadow.transform.position - transform.position;
 			// The duration is path length divided by speed; for example, a 20-unit path at speed 2
 			// takes 10 seconds.
-			var pathLength = path.tween.PathLength() / speed;
-			transform.DOPath(path.wps.ToArray(), pathLength, PathType.CatmullRom, PathMode.TopDown2D, 10).SetLookAt(0).SetDelay(Random.Range(minStartTime, maxStartTime));
+			var duration = path.tween.PathLength() / speed;
+			transform.DOPath(path.wps.ToArray(), duration, PathType.CatmullRom, PathMode.TopDown2D, 10).SetLookAt(0).SetDelay(Random.Range(minStartTime, maxStartTime));
 			// Both objects are unparented, so later moves of the parent no longer shift the bird
 			// or its shadow.
 			transform.SetParent(null);
@@ -41,7 +41,7 @@ namespace Gameplay
 
 		void UpdateShadow()
 		{
-			shadow.transform.position = transform.position + dolech;
+			shadow.transform.position = transform.position + shadowOffset;
 		}
 	}
 }

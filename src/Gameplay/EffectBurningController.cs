@@ -2,18 +2,18 @@ namespace Gameplay
 {
 	public class EffectBurningController : EffectsController
 	{
-		EnemyModel enemyController;
+		EnemyModel enemy;
 
-		public void Init(EnemyModel enemyController, float burningTime) {
-			this.enemyController = enemyController;
-			transform.position = enemyController.gameObject.transform.position;
+		public void Init(EnemyModel enemy, float burningTime) {
+			this.enemy = enemy;
+			transform.position = enemy.gameObject.transform.position;
 
 			CustomInvoke(ReturnToPool, burningTime / 1000);
 		}
 
 		void Update() {
-			if(enemyController.gameObject.activeSelf) {
-				transform.position = enemyController.gameObject.transform.position;
+			if(enemy.gameObject.activeSelf) {
+				transform.position = enemy.gameObject.transform.position;
 			}
 			else {
 				CustomCancelInvoke(ReturnToPool);
@@ -22,7 +22,7 @@ namespace Gameplay
 		}
 
 		public override void ReturnToPool() {
-			SingletonMonoBehaviour<BurningEffectManager>.Instance.RemoveEnemyOutListActivation(enemyController);
+			SingletonMonoBehaviour<BurningEffectManager>.Instance.RemoveEnemyOutListActivation(enemy);
 			base.ReturnToPool();
 		}
 	}

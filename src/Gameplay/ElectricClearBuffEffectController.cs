@@ -11,7 +11,7 @@ namespace Gameplay
 {
     public class ElectricClearBuffEffectController : EffectsController
     {
-        private EnemyModel enemyController;
+        private EnemyModel enemy;
 
 
         public ElectricClearBuffEffectController()
@@ -21,10 +21,10 @@ namespace Gameplay
         /// <summary>
         /// Khởi tạo ban đầu khi kích hoạt hiệu ứng điện
         /// </summary>
-        public void Init(EnemyModel enemyController, int activationTime)
+        public void Init(EnemyModel enemy, int activationTime)
         {
-            this.enemyController = enemyController;
-            transform.position = enemyController.gameObject.transform.position;
+            this.enemy = enemy;
+            transform.position = enemy.gameObject.transform.position;
 
             // activationTime is in milliseconds, so 2500 becomes a 2.5 second delay before
             // ReturnToPool.
@@ -42,9 +42,9 @@ namespace Gameplay
         
         private void Update()
         {
-            if (enemyController.gameObject.activeSelf)
+            if (enemy.gameObject.activeSelf)
             {
-                transform.position = enemyController.gameObject.transform.position;
+                transform.position = enemy.gameObject.transform.position;
             }
             else
             {
@@ -57,7 +57,7 @@ namespace Gameplay
 
         public override void ReturnToPool()
         {            
-            SingletonMonoBehaviour<ElectricEffectManager>.Instance.RemoveEnemyOutListActivation(enemyController);
+            SingletonMonoBehaviour<ElectricEffectManager>.Instance.RemoveEnemyOutListActivation(enemy);
 
             base.ReturnToPool();
         }

@@ -37,9 +37,9 @@ namespace Gameplay
         {
             // The integer range excludes 3, giving 1 or 2 effects, and the same object can be
             // picked twice.
-            int ran = Random.Range(1, 3);
+            int effectCount = Random.Range(1, 3);
 
-            for (int i = 0; i < ran; i++)
+            for (int i = 0; i < effectCount; i++)
             {
                 GameObject obj = listEffects[Random.Range(0, listEffects.Length)];
                 obj.transform.localScale = Vector3.one;

@@ -41,7 +41,7 @@ namespace Gameplay
             if (!startCountdown)
                 return;
             // The check comes before the count, so the frame after the value reaches zero ends it.
-            if (timeChecker())
+            if (IsTimeUp())
             {
                 OutOfTime();
                 return;
@@ -87,7 +87,7 @@ namespace Gameplay
             gemText.text = "You have earned " + Convert.ToString(GameData.Instance.ColectedDiamonds);
         }
 
-        private bool timeChecker()
+        private bool IsTimeUp()
         {
             return countdownTimeValue <= 0f;
         }

@@ -59,7 +59,7 @@ namespace Gameplay
             "ReduceReceiveDamage",
 };
         private float currentHealth;
-        private bool isFirstHealthChange;
+        private bool hasHealthChanged;
         private float originHealth;
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Gameplay
             CurrentArmor = 0;
             damageRatio = 1;
             EnemyModel.ResetArmorBar();
-            isFirstHealthChange = false;
+            hasHealthChanged = false;
         }
 
         /// <summary>
@@ -208,10 +208,10 @@ namespace Gameplay
 
                 // The first-health-change event fires once per life. OnAppear and OnReturnPool
                 // clear the flag.
-                if (!isFirstHealthChange)
+                if (!hasHealthChanged)
                 {
                     onFirstHealthChangeEvent.Dispatch();
-                    isFirstHealthChange = true;
+                    hasHealthChanged = true;
                 }
 
                 onHealthChangeEvent.Dispatch();
@@ -333,7 +333,7 @@ namespace Gameplay
         public override void OnReturnPool()
         {
             base.OnReturnPool();
-            isFirstHealthChange = false;
+            hasHealthChanged = false;
         }
     }
 }

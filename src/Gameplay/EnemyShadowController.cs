@@ -3,10 +3,10 @@ using UnityEngine;
 namespace Gameplay {
     public class EnemyShadowController : EnemyController {
         public GameObject shadow;
-        private Vector3 dolech;
+        private Vector3 shadowOffset;
 
         public GameObject healthBar;
-        private Vector3 dolech2;
+        private Vector3 healthBarOffset;
         
         private Transform shadowTransform;
         private Transform healthBarTransform;
@@ -15,8 +15,8 @@ namespace Gameplay {
             this.shadowTransform = this.shadow.transform;
             this.healthBarTransform = this.healthBar.transform;
 
-            this.dolech = this.shadowTransform.position - this.transform.position;
-            this.dolech2 = this.healthBarTransform.position - this.transform.position;
+            this.shadowOffset = this.shadowTransform.position - this.transform.position;
+            this.healthBarOffset = this.healthBarTransform.position - this.transform.position;
         }
 
         private void LateUpdate() {
@@ -28,8 +28,8 @@ namespace Gameplay {
                 desiredPosition = transform.position;
             }
 
-            shadowTransform.position = desiredPosition + this.dolech;
-            healthBarTransform.position = desiredPosition + this.dolech2;
+            shadowTransform.position = desiredPosition + this.shadowOffset;
+            healthBarTransform.position = desiredPosition + this.healthBarOffset;
         }
 
         public override void OnAppear() {

@@ -8,7 +8,7 @@ namespace Gameplay
 {
     public class GlueEffectController : EffectsController
     {
-        private EnemyModel enemyController;
+        private EnemyModel enemy;
 
 
         public GlueEffectController()
@@ -16,10 +16,10 @@ namespace Gameplay
         }
 
 
-        public void Init(EnemyModel enemyController, float activationTime)
+        public void Init(EnemyModel enemy, float activationTime)
         {
-            this.enemyController = enemyController;
-            transform.position = enemyController.gameObject.transform.position;
+            this.enemy = enemy;
+            transform.position = enemy.gameObject.transform.position;
 
             // Unlike the electric effect, activationTime here is already in seconds and is passed
             // on unchanged.
@@ -29,14 +29,14 @@ namespace Gameplay
 
 
         /// <summary>
-        /// Init must run before the first Update, because enemyController is read here without a
+        /// Init must run before the first Update, because enemy is read here without a
         /// null check.
         /// </summary>
         private void Update()
         {
-            if (enemyController.gameObject.activeSelf)
+            if (enemy.gameObject.activeSelf)
             {
-                transform.position = enemyController.gameObject.transform.position;
+                transform.position = enemy.gameObject.transform.position;
             }
             else
             {

@@ -83,35 +83,35 @@ namespace Gameplay
 
 		private void SwitchChooseWeaponGroup()
 		{
-	        // condition1 stays true only if nothing else claimed this tap; the tower and diamond
+	        // tapUnclaimed stays true only if nothing else claimed this tap; the tower and diamond
 	        // flags are cleared as they are read, so each one blocks a single tap.
-	        bool condition1 = true;
+	        bool tapUnclaimed = true;
 			if (GameData.Instance.isTouchButton)
 			{
 				// Unlike the tower and diamond flags, the button flag is cleared two frame-lengths
 				// later rather than at once.
 				CustomInvoke(ResetTouchButtonFlag, 2 * Time.deltaTime);
-				condition1 = false;
+				tapUnclaimed = false;
 			}
 	        if (GameData.Instance.isTouchTower)
 	        {
 	            GameData.Instance.isTouchTower = false;
-	            condition1 = false;
+	            tapUnclaimed = false;
 	        }
 	        if (GameData.Instance.isAPopupOpen)
 	        {
-	            condition1 = false;
+	            tapUnclaimed = false;
 	        }
 
 	        if (GameData.Instance.isTouchDiamond)
 	        {
 	            GameData.Instance.isTouchDiamond = false;
-	            condition1 = false;
+	            tapUnclaimed = false;
 	        }
 
 	        if (GameData.Instance.mouseWeaponStatus == MouseWeaponStatus.SelectedWeapon)
 	        {
-	            condition1 = false;
+	            tapUnclaimed = false;
 	        }
 
 	        // A cancelled selection uses up this one tap and returns the status to None, so the
@@ -119,10 +119,10 @@ namespace Gameplay
 	        if (GameData.Instance.mouseWeaponStatus == MouseWeaponStatus.CancelSelectWeapon)
 	        {
 	            GameData.Instance.mouseWeaponStatus = MouseWeaponStatus.None;
-	            condition1 = false;
+	            tapUnclaimed = false;
 	        }
 
-	        if (available && condition1)
+	        if (available && tapUnclaimed)
 			{
 			    Switch();
 			}

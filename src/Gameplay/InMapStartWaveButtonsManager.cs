@@ -79,7 +79,7 @@ namespace Gameplay
             {
                 return;
             }
-            bool isAutoWave = isCounting;
+            bool isEarlyCall = isCounting;
             float secondFromAppear = delayTime - countTime;
             SingletonMonoBehaviour<GameplayManager>.Instance.StartWave();
             SingletonMonoBehaviour<WeaponChooseController>.Instance.CancelSelect();
@@ -93,7 +93,7 @@ namespace Gameplay
                 BonusMoney(bonusMoneyStartPosition);
             }
             GameData.Instance.isTouchButton = true;
-            if (isAutoWave && OnEarlyCall != null && secondFromAppear > 0)
+            if (isEarlyCall && OnEarlyCall != null && secondFromAppear > 0)
             {
                 OnEarlyCall(secondFromAppear, delayTime);
             }

@@ -147,8 +147,8 @@ namespace Gameplay
             float waitedTime = 0;
             bool cancelAttack = false;
             // For example, a 1 s animation with a ratio of 0.5 applies the buff 0.5 s in.
-            float timeToSpawn = attackAnimationDuration * attackAnimationDurationRatio;
-            while (waitedTime < timeToSpawn)
+            float timeToApplyBuff = attackAnimationDuration * attackAnimationDurationRatio;
+            while (waitedTime < timeToApplyBuff)
             {
                 yield return new WaitForEndOfFrame();
                 waitedTime += Time.deltaTime;

@@ -17,10 +17,10 @@ namespace Gameplay
             moneyMessage.text = money.ToString();
         }
 
-        public void AddMoney(int freeTime)
+        public void AddMoney(int amount)
         {
-            ShowMoney(freeTime);
-            AnimationAddMoney(freeTime);
+            ShowMoney(amount);
+            AnimationAddMoney(amount);
         }
         
         void AnimationAddMoney(int bonusMoneyValue)

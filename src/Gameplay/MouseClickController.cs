@@ -20,8 +20,8 @@ namespace Gameplay
         private float timeMouseDown;
         private float timeMouseUp;
 
-        private Vector2 distanceMouseDown;
-        private Vector2 distanceMouseUp;
+        private Vector2 positionMouseDown;
+        private Vector2 positionMouseUp;
 
         [SerializeField] private float deltaTimeClick = 0.2f;
         [SerializeField] private float deltaDistanceClick = 40f;
@@ -42,19 +42,19 @@ namespace Gameplay
             if (Input.GetMouseButtonDown(0))
             {
                 timeMouseDown = Time.time;
-                distanceMouseDown = Input.mousePosition;
+                positionMouseDown = Input.mousePosition;
                 OnMouseDown();
             }
             if (Input.GetMouseButtonUp(0))
             {
                 timeMouseUp = Time.time;
-                distanceMouseUp = Input.mousePosition;
+                positionMouseUp = Input.mousePosition;
                 if (timeMouseUp - timeMouseDown < deltaTimeClick)
                 {
                     // Squared lengths avoid a square root; for example, a drag of (30, 30) gives
                     // 1800, which is above 40*40 = 1600, so it counts as an up, not a click, even
                     // though each axis moved less than 40.
-                    if ((distanceMouseUp - distanceMouseDown).sqrMagnitude < deltaDistanceClick*deltaDistanceClick)
+                    if ((positionMouseUp - positionMouseDown).sqrMagnitude < deltaDistanceClick*deltaDistanceClick)
                     {
                         OnClick();
                     }

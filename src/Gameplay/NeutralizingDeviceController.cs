@@ -45,7 +45,7 @@ namespace Gameplay
 
         private void SetValue()
         {
-            int id = 3;
+            int id = (int)SpecialWeaponType.NeutralizingDevice;
             aoe = WeaponParameter.Instance.GetWeaponRange(id) / 100f;
             cooldownIncreaseTime = WeaponParameter.Instance.GetWeaponCooldownIncreaseTime(id) / 1000f;
             activationTime = WeaponParameter.Instance.GetWeaponActivationTime(id) / 1000f;
@@ -85,22 +85,22 @@ namespace Gameplay
         void RunAnimation()
         {
             status = Status.Attacking;
-            var obj = skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations;
-            Spine.Animation[] objs = new Spine.Animation[obj.Count];
-            obj.CopyTo(objs);
-            float timeAnimation = objs[0].duration;
-            int checkNeed = (int)((timeLife - timeAnimation / 2f) / timeAnimation);
+            var animations = skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations;
+            Spine.Animation[] animationArray = new Spine.Animation[animations.Count];
+            animations.CopyTo(animationArray);
+            float timeAnimation = animationArray[0].duration;
+            int loopCount = (int)((timeLife - timeAnimation / 2f) / timeAnimation);
             skeletonAnimation.state.SetAnimation(0, "Xoay", true);
-            CustomInvoke(RunSmallerAnimationSkeleton, checkNeed * timeAnimation);
+            CustomInvoke(RunSmallerAnimationSkeleton, loopCount * timeAnimation);
         }
 
         void RunSmallerAnimationSkeleton()
         {
             skeletonAnimation.state.SetAnimation(0, "nho", false);
-            CustomInvoke(Action, 1);
+            CustomInvoke(CreateFieldAndHide, 1);
         }
 
-        void Action()
+        void CreateFieldAndHide()
         {
             CreateField();
             Hide();
@@ -135,8 +135,8 @@ namespace Gameplay
         void UpdateMoving()
         {
             status = Status.Moving;
-            var cameraMarginDiff = Camera.main.transform.position;
-            Vector3 move = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -cameraMarginDiff.z);
+            var cameraPosition = Camera.main.transform.position;
+            Vector3 move = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -cameraPosition.z);
             var worldPoint = Camera.main.ScreenToWorldPoint(move);
             transform.position = worldPoint;
         }
@@ -164,7 +164,6 @@ namespace Gameplay
 
         void CreateField()
         {
-            Vector3 attackPosition = transform.position;
             effect = GameObject.Instantiate(gravityFieldEffectPrefab);
             effect.GetComponent<NeutralizingDeviceAction>().Init(transform.position, activationTime, cooldownIncreaseTime, aoe);
         }

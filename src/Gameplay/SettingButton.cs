@@ -78,10 +78,10 @@ namespace Gameplay
         protected virtual void Start()
         {
             GetValue();
-            Toggle();
+            ShowStatus();
         }
 
-        private void Toggle()
+        private void ShowStatus()
         {
             if (status)
             {
@@ -100,7 +100,7 @@ namespace Gameplay
             // The getter reads the current flag and the setter stores its negation. For example,
             // Music true becomes false and the button switches to the off look.
             status = !status;
-            Toggle();
+            ShowStatus();
         }
 
         /// <summary>

@@ -25,10 +25,10 @@ namespace Gameplay
 
         private void ListenToBulletFiredEvents()
         {
-            TowerAttackSingleTargetController[] tAttackArr = base.GetComponentsInChildren<TowerAttackSingleTargetController>(true);
-            foreach (TowerAttackSingleTargetController t in tAttackArr)
+            TowerAttackSingleTargetController[] attackControllers = base.GetComponentsInChildren<TowerAttackSingleTargetController>(true);
+            foreach (TowerAttackSingleTargetController attackController in attackControllers)
             {
-                t.OnFireBullet += Attack;
+                attackController.OnFireBullet += Attack;
             }
         }
 

@@ -40,17 +40,16 @@ namespace Gameplay
 
                 BurningEffect();
 
-                bool isDebuff = false;
+                bool isPositiveForEnemy = false;
                 // The buff gets burningTime divided by 1000, so 3000 becomes 3.0, while the effect
                 // controller gets the raw value.
-                enemy.BuffsHolder.AddBuff(buffKey, new Buff(isDebuff, burningDamg, burningTime / 1000f), BuffStackLogic.ChooseMin, BuffStackLogic.ChooseMin);
+                enemy.BuffsHolder.AddBuff(buffKey, new Buff(isPositiveForEnemy, burningDamg, burningTime / 1000f), BuffStackLogic.ChooseMin, BuffStackLogic.ChooseMin);
             }
         }
 
         private void BurningEffect()
         {
-            EffectsController effectObject = null;
-            effectObject = SingletonMonoBehaviour<EffectSpawner>.Instance.Spawn(EffectKey.EffectBurning);
+            EffectsController effectObject = SingletonMonoBehaviour<EffectSpawner>.Instance.Spawn(EffectKey.EffectBurning);
             // If Spawn returns null, the visual effect is skipped but the damage FX still plays.
             if (effectObject != null)
             {

@@ -23,7 +23,7 @@ namespace Gameplay
 			var singleController = GetComponent<TowerAttackSingleTargetController>();
 	
 			if (singleController != null) {
-					singleController.OnFireBullet += TowerAttackSingleTargetCommonController_OnFireBullet;
+					singleController.OnFireBullet += TowerAttackSingleTargetController_OnFireBullet;
 			}
 		}
 
@@ -42,7 +42,7 @@ namespace Gameplay
 			seq.Append(gun.DOLocalMove(Vector3.zero, deltaDistanceFireAnimation / -0.01f * Time.deltaTime));
 		}
 
-		void TowerAttackSingleTargetCommonController_OnFireBullet (BulletModel arg1, EnemyModel arg2)
+		void TowerAttackSingleTargetController_OnFireBullet (BulletModel bullet, EnemyModel target)
 		{
 			if (useFireAnimation) {
 				FireAnimation ();

@@ -11,7 +11,7 @@ namespace Gameplay {
 		[SerializeField]
 		private List<LineTowerConnectionController> lineConnections = new List<LineTowerConnectionController> ();
 		private float range = 3;
-		private TowerModel towerController;
+		private TowerModel ownerTower;
 		private int bonusDamagePercent;
 		public int maxInteractionTower;
 		private int CountInteractionTower {
@@ -21,7 +21,7 @@ namespace Gameplay {
 		private bool isStartInteract = false;
 		private bool isAddFirstLine = false;
 		private void Start () {
-			towerController = GetComponent<TowerModel> ();
+			ownerTower = GetComponent<TowerModel> ();
 			AddFirstLine ();
 		}
 
@@ -30,11 +30,11 @@ namespace Gameplay {
 				lineConnection.Awake ();
 				isAddFirstLine = true;
 				lineConnection.gameObject.SetActive (false);
-				if (null == towerController) {
-					towerController = GetComponent<TowerModel> ();
+				if (null == ownerTower) {
+					ownerTower = GetComponent<TowerModel> ();
 				}
 
-				lineConnection.towerScale = towerController.transform.localScale.x;
+				lineConnection.towerScale = ownerTower.transform.localScale.x;
 				lineConnection.towerInteractionsController = this;
 				lineConnections.Add (lineConnection);
 			}
@@ -77,8 +77,8 @@ namespace Gameplay {
 			
 			this.range = range / 100.0f;
 			isStartInteract = true;
-			bonusDamagePercent = towerController.OriginalParameter.damageBonusPercent;
-			maxInteractionTower = towerController.OriginalParameter.maxInteraction;
+			bonusDamagePercent = ownerTower.OriginalParameter.damageBonusPercent;
+			maxInteractionTower = ownerTower.OriginalParameter.maxInteraction;
 		}
 
 		public void DisconnectTower (TowerModel tower) {
@@ -91,11 +91,11 @@ namespace Gameplay {
 		}
 
 		public void HellfireStart () {
-			bonusDamagePercent = towerController.OriginalParameter.damageBonusPercentHellfire;
+			bonusDamagePercent = ownerTower.OriginalParameter.damageBonusPercentHellfire;
 		}
 
 		public void HellfireEnd () {
-			bonusDamagePercent = towerController.OriginalParameter.damageBonusPercent;
+			bonusDamagePercent = ownerTower.OriginalParameter.damageBonusPercent;
 		}
 
 		public void DisconnectTowerCutRoad (TowerModel towerCutRoad) {
@@ -110,7 +110,7 @@ namespace Gameplay {
 			foreach (TowerModel tower in interactedTowers) {
 				interactionTowers.Add (tower);
 				ConnectEffect (tower);
-				tower.connectedTower = towerController;
+				tower.connectedTower = ownerTower;
 			}
 		}
 
@@ -120,7 +120,7 @@ namespace Gameplay {
 				if (interactionTowers.Count > 0) {
 					foreach (TowerModel tower in interactionTowers) {
 						
-						TranInforToTowerInteraction (tower);
+						TransferInfoToTowerInteraction (tower);
 					}
 				}
 			}
@@ -132,7 +132,7 @@ namespace Gameplay {
 			availableInteractionTowers.Clear ();
 			foreach (TowerModel tower in GameData.Instance.ListActiveTower) {
 				if ((transform.position - tower.transform.position).sqrMagnitude <= range * range &&
-				    tower != towerController && !tower.isConnectedToOtherTower && tower.hasDamageRound && !cutRoadTowers.Contains (tower)) {
+				    tower != ownerTower && !tower.isConnectedToOtherTower && tower.hasDamageRound && !cutRoadTowers.Contains (tower)) {
 					availableInteractionTowers.Add (tower);
 				}
 			}
@@ -148,13 +148,13 @@ namespace Gameplay {
 		}
 
 		private void AddInteractTower (TowerModel tower) {
-			TranInforToTowerInteraction (tower);
+			TransferInfoToTowerInteraction (tower);
 			interactionTowers.Add (tower);
 		}
 
-		private void TranInforToTowerInteraction (TowerModel tower) {
+		private void TransferInfoToTowerInteraction (TowerModel tower) {
 			tower.isConnectedToOtherTower = true;
-			tower.connectedTower = towerController;
+			tower.connectedTower = ownerTower;
 			tower.bonusDmgPercent = bonusDamagePercent;
 		}
 
@@ -223,13 +223,11 @@ namespace Gameplay {
 					TowerModel tempTower = listTowers[j];
 					TowerModel preTempTower = listTowers[j - 1];
 					if ((tempDist - preTempDist) < 0) {
-						float temp = tempDist;
 						dists[j] = preTempDist;
-						dists[j - 1] = temp;
+						dists[j - 1] = tempDist;
 
-						TowerModel temp2 = tempTower;
 						listTowers[j] = preTempTower;
-						listTowers[j - 1] = temp2;
+						listTowers[j - 1] = tempTower;
 
 						j--;
 					} else {

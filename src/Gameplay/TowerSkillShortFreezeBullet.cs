@@ -9,7 +9,7 @@ namespace Gameplay
         private float countTime;
         private bool canAttack;
         private Parameter.Tower tower;
-        TowerModel towerController;
+        TowerModel towerModel;
         TowerFindEnemyController towerFindEnemyController;
         private float cooldownTime = 10;
         private int activationTime = 5;
@@ -37,7 +37,7 @@ namespace Gameplay
 
         public void Awake()
         {
-            towerController = GetComponent<TowerModel>();
+            towerModel = GetComponent<TowerModel>();
             towerFindEnemyController = GetComponent<TowerFindEnemyController>();
         }
 
@@ -46,9 +46,9 @@ namespace Gameplay
             if (!canAttack)
                 return;
             canAttack = false;
-            tower = towerController.OriginalParameter;
+            tower = towerModel.OriginalParameter;
             BulletModel bullet = SpawnBullet.Current.SpawnExtendBullet(ExtendBulletType.FreezeArrow);
-            bullet.transform.eulerAngles = towerController.gun.transform.eulerAngles;
+            bullet.transform.eulerAngles = towerModel.gun.transform.eulerAngles;
 
             int damageRound = 0;
             int damageAir = 0;
@@ -59,10 +59,10 @@ namespace Gameplay
             int criticalStrikeChance = 100;
             int activationTime = this.activationTime;
 
-            bullet.transform.position = towerController.gunBarrel.transform.position;
+            bullet.transform.position = towerModel.gunBarrel.transform.position;
             bullet.gameObject.SetActive(true);
             bullet.Init(buffKey, damageRound, damageAir, percent, bulletSpeed, attackRange, minRange,
-                towerFindEnemyController.Targets[0], criticalStrikeChance, activationTime, tower.isRoundAttack, tower.isAirAttack, 0, towerController);
+                towerFindEnemyController.Targets[0], criticalStrikeChance, activationTime, tower.isRoundAttack, tower.isAirAttack, 0, towerModel);
         }
 
         public void StopAttack()

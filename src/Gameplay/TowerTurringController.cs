@@ -20,20 +20,20 @@ namespace Gameplay
 
         private void Turring()
         {
-            float i = 0;
+            float angleStep = 0;
             if (isTurringAllTime)
             {
-                i += speed;
+                angleStep += speed;
             }
             if (isEnable)
             {
-                i += speed;
+                angleStep += speed;
             }
-            if (i > 0)
+            if (angleStep > 0)
             {
                 // For example, speed 1 with both flags set adds 2 degrees per frame, so the rate
                 // depends on frame rate.
-                gun.eulerAngles += new Vector3(0, 0, i);
+                gun.eulerAngles += new Vector3(0, 0, angleStep);
             }
         }
 
