@@ -51,9 +51,7 @@ namespace GALDETRO.Core
         {
             string assetPath = ApplicationConstances.ApplicationDataResourcePath + "/" + assetName;
 
-            var asset = Resources.Load<DailyBonusDefinition>(assetPath);
-
-            return asset;
+            return Resources.Load<DailyBonusDefinition>(assetPath);
         }
 
         public int GetRewardForDay(int dayNumber)

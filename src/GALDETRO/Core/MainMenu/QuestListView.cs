@@ -10,7 +10,7 @@ namespace GALDETRO.Core.MainMenu
     public class QuestListView : MonoBehaviour
     {
         #region events
-        public event PlayerClaimRewardHandler PlayClaimReward;
+        public event PlayerClaimRewardHandler PlayerClaimReward;
         #endregion
 
         #region fields and properties
@@ -56,7 +56,7 @@ namespace GALDETRO.Core.MainMenu
             if (this.questViews.Count == 0)
             {
                 this.questViews.Add(this.originalQuestView);
-                this.originalQuestView.PlayerClaimReward += this.QuestView_PlayClaimReward;
+                this.originalQuestView.PlayerClaimReward += this.QuestView_PlayerClaimReward;
                 return this.originalQuestView;
             }
 
@@ -64,7 +64,7 @@ namespace GALDETRO.Core.MainMenu
             questView.transform.SetParent(this.originalQuestView.transform.parent, false);
             questView.transform.SetAsLastSibling();
 
-            questView.PlayerClaimReward += this.QuestView_PlayClaimReward;
+            questView.PlayerClaimReward += this.QuestView_PlayerClaimReward;
 
             this.questViews.Add(questView);
             return questView;
@@ -72,11 +72,11 @@ namespace GALDETRO.Core.MainMenu
         #endregion
 
         #region handler methods
-        private void QuestView_PlayClaimReward(IQuest quest, int idInListView)
+        private void QuestView_PlayerClaimReward(IQuest quest, int idInListView)
         {
-            if (this.PlayClaimReward != null)
+            if (this.PlayerClaimReward != null)
             {
-                this.PlayClaimReward(quest, idInListView);
+                this.PlayerClaimReward(quest, idInListView);
             }
         }
         #endregion

@@ -34,7 +34,7 @@ namespace GALDETRO.Core.MainMenu
 
             if (this.dailyQuestsCount)
             {
-                unclaimedQuests += this.GetNumberOfDailyQuests();
+                unclaimedQuests += this.GetNumberOfUnclaimedDailyQuests();
             }
 
             this.notificationGameObject.SetActive(unclaimedQuests > 0);
@@ -57,7 +57,7 @@ namespace GALDETRO.Core.MainMenu
             return numOfUnclaimedAchievements;
         }
 
-        private int GetNumberOfDailyQuests()
+        private int GetNumberOfUnclaimedDailyQuests()
         {
             int numOfUnclaimedQuests = 0;
 

@@ -55,9 +55,7 @@ namespace GALDETRO.Core.PlayerData
         {
             string assetPath = ApplicationConstances.ApplicationDataResourcePath + "/" + assetName;
 
-            var asset = Resources.Load<PlayerDataManager>(assetPath);
-
-            return asset;
+            return Resources.Load<PlayerDataManager>(assetPath);
         }
 
         /// <summary>

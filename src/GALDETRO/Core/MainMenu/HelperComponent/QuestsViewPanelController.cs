@@ -32,7 +32,7 @@ namespace GALDETRO.Core.MainMenu.HelperComponent
         #region unity method
         public void Start()
         {
-            this.questListView.PlayClaimReward += this.QuestListView_PlayerClaimReward;
+            this.questListView.PlayerClaimReward += this.QuestListView_PlayerClaimReward;
         }
         #endregion
 
