@@ -125,8 +125,7 @@ namespace WorldMap
         private void OpenShopToUnlockTower()
         {
             GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShopClosed += Shop_ShopClosed;
-            GALDETRO.Core.ShopTab usingTab = GALDETRO.Core.ShopTab.Tower;
-            GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShowShop(usingTab);
+            GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShowShop(GALDETRO.Core.ShopTab.Tower);
         }
 
 
@@ -159,10 +158,8 @@ namespace WorldMap
         private void RefreshTowerInfo(int towerId)
         {
             towerInfo = Parameter.TowerParameter.Instance.GetTowerParameter(towerId, 0);
-            string tmpName = towerInfo.name;
             this.isAttackAir = towerInfo.isAirAttack;
-            int tmpPrice = towerInfo.price;
-            this.towerPrice.text = tmpPrice.ToString();
+            this.towerPrice.text = towerInfo.price.ToString();
             airIcon.gameObject.SetActive(isAttackAir);
         }
 
@@ -271,8 +268,7 @@ namespace WorldMap
 
         void AutoSelect()
         {
-            int slotSelectedIndex = -1;
-            slotSelectedIndex = PlayerPrefs.GetInt(KEY_AUTO_SELECT_TOWER + this.id, UnSelectValue);
+            int slotSelectedIndex = PlayerPrefs.GetInt(KEY_AUTO_SELECT_TOWER + this.id, UnSelectValue);
 
             if (slotSelectedIndex >= 0 && slotSelectedIndex < Config.Instance.NumberTowerCanBuy)
             {

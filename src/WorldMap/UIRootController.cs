@@ -95,7 +95,7 @@ namespace WorldMap
             {
                 if (_missionPopupController == null)
                 {
-                    GameObject popup = Instantiate(panelMission) as GameObject;
+                    GameObject popup = Instantiate(panelMission);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _missionPopupController = popup.GetComponent<MissionPopupController>();
@@ -118,7 +118,7 @@ namespace WorldMap
             {
                 if (_helpPopupController == null)
                 {
-                    GameObject popup = Instantiate(helpPopup) as GameObject;
+                    GameObject popup = Instantiate(helpPopup);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _helpPopupController = popup.GetComponent<HelpPopupController>();
@@ -136,7 +136,7 @@ namespace WorldMap
             {
                 if (_mapLevelPopupController == null)
                 {
-                    GameObject popup = Instantiate(maplevel) as GameObject;
+                    GameObject popup = Instantiate(maplevel);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _mapLevelPopupController = popup.GetComponent<MapLevelPopupController>();
@@ -154,7 +154,7 @@ namespace WorldMap
             {
                 if (_wikiPopupController == null)
                 {
-                    GameObject popup = Instantiate(wiki) as GameObject;
+                    GameObject popup = Instantiate(wiki);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _wikiPopupController = popup.GetComponent<WikiPopupController>();
@@ -172,7 +172,7 @@ namespace WorldMap
             {
                 if (_settingPopupController == null)
                 {
-                    GameObject popup = Instantiate(settingPopup) as GameObject;
+                    GameObject popup = Instantiate(settingPopup);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _settingPopupController = popup.GetComponent<SettingPopupController>();
@@ -189,7 +189,7 @@ namespace WorldMap
             {
                 if (_askRatePopupController == null)
                 {
-                GameObject popup = Instantiate(askRatePopup) as GameObject;
+                GameObject popup = Instantiate(askRatePopup);
                 popup.transform.parent = this.transform;
                 popup.transform.localScale = Vector3.one;
                 AskRatePopupController = popup.GetComponent<AskRatePopupController>();
@@ -209,7 +209,7 @@ namespace WorldMap
             {
                 if (_mainMenuController == null)
                 {
-                    GameObject popup = Instantiate(mainMenu) as GameObject;
+                    GameObject popup = Instantiate(mainMenu);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _mainMenuController = popup.GetComponent<MainMenuController>();
@@ -226,7 +226,7 @@ namespace WorldMap
             {
                 if (_endlessMenuController == null)
                 {
-                    GameObject popup = Instantiate(endlessMenu) as GameObject;
+                    GameObject popup = Instantiate(endlessMenu);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _endlessMenuController = popup.GetComponent<EndlessMenuController>();
@@ -243,7 +243,7 @@ namespace WorldMap
             {
                 if (_leaderboardSelectPopupController == null)
                 {
-                    GameObject popup = Instantiate(leaderboardSelect) as GameObject;
+                    GameObject popup = Instantiate(leaderboardSelect);
                     popup.transform.parent = this.transform;
                     popup.transform.localScale = Vector3.one;
                     _leaderboardSelectPopupController = popup.GetComponent<LeaderboardSelectPopupController>();

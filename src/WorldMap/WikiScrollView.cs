@@ -161,7 +161,7 @@ namespace WorldMap
             contend.GetComponent<ToggleGroupController>().AddMember();
             isGenerateItems = true;
         }
-        public void GenerateItemsButton2()
+        public void GenerateItemsButtonFromIds()
         {
             List<int> listItemsIds = GetListItemsIds();
             item0.Init(listItemsIds.Count > 0 ? listItemsIds[0] : 0);
@@ -195,7 +195,7 @@ namespace WorldMap
                     GenerateItemsButton();
                 }else
                 {
-                    GenerateItemsButton2();
+                    GenerateItemsButtonFromIds();
                 }
             }
             gameObject.SetActive(true);
@@ -221,8 +221,7 @@ namespace WorldMap
         }
         protected virtual List<int> GetListItemsIds()
         {
-            List<int> listTemp = new List<int>();
-            return listTemp;
+            return new List<int>();
         }
     }
 
