@@ -34,10 +34,10 @@ namespace WorldMap
         void Update()
         {
             ChangeBackgroundAlpha();
-            DoTask();
+            UpdateBackgroundAndMissionName();
         }
 
-        void DoTask()
+        void UpdateBackgroundAndMissionName()
         {
             changeBackground(GetBackgroundIndex());
             changeMissionName(GetBackgroundIndex());

@@ -86,8 +86,8 @@ namespace WorldMap
 
             if (id - 1 >= 0)
             {
-                int tempMapStarnumber = (int)UserData.Instance.GetMapStatus()[id - 1];
-                if (tempMapStarnumber > 0)
+                int previousMapStarNumber = (int)UserData.Instance.GetMapStatus()[id - 1];
+                if (previousMapStarNumber > 0)
                 {
                     return false;
                 }
@@ -113,12 +113,12 @@ namespace WorldMap
                 if ((null == gameObject.GetComponent<UICenterOnChild>()))
                 {
                     gameObject.AddComponent<UICenterOnChild>();
-                    CustomInvoke(RemoveUICenterOnChild, 1f);
+                    CustomInvoke(DisableUICenterOnChild, 1f);
                 }
             }
         }
 
-        void RemoveUICenterOnChild()
+        void DisableUICenterOnChild()
         {
             gameObject.GetComponent<UICenterOnChild>().enabled = false;
         }

@@ -38,7 +38,7 @@ namespace WorldMap
             }
         }
 
-        public void UpdateLockStatusAllTower()
+        public void UpdateLockStatusAllWeapon()
         {
             foreach (var member in listMemebers)
             {

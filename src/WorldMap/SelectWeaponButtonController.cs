@@ -74,11 +74,11 @@ namespace WorldMap
         private void SetValue()
         {
             this.weaponInfo = Parameter.WeaponParameter.Instance.GetWeapon(id);
-            float coolDownTime = Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(id) / 1000f;
+            float coolDownSeconds = Parameter.WeaponParameter.Instance.GetWeaponCooldownTimeMiliSecond(id) / 1000f;
 
-            coolDownTime = WeaponChooseController.ApplyBuffToReloadTime(coolDownTime);
+            coolDownSeconds = WeaponChooseController.ApplyBuffToReloadTime(coolDownSeconds);
 
-            this.coolDownTime.GetComponent<UILabel>().text = coolDownTime.ToString() + "s";
+            this.coolDownTime.GetComponent<UILabel>().text = coolDownSeconds.ToString() + "s";
         }
 
         public void Init()
@@ -143,8 +143,7 @@ namespace WorldMap
         private void OpenShopToUnlockWeapon()
         {
             GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShopClosed += this.Shop_ShopClosed;
-            GALDETRO.Core.ShopTab usingTab = GALDETRO.Core.ShopTab.Weapon;
-            GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShowShop(usingTab);
+            GALDETRO.Core.Architecture.MonoBehaviourSingleton<GALDETRO.Core.ApplicationEntry>.Instance.Service.Shop.ShowShop(GALDETRO.Core.ShopTab.Weapon);
         }
 
         void Shop_ShopClosed()
@@ -160,7 +159,7 @@ namespace WorldMap
 
         void UpdateStatusAllWeapon()
         {
-            this.GetComponentInParent<SelectSkillGroupController>().UpdateLockStatusAllTower();
+            this.GetComponentInParent<SelectSkillGroupController>().UpdateLockStatusAllWeapon();
         }
 
         void SelectWeapon()
@@ -227,8 +226,7 @@ namespace WorldMap
 
         void AutoSelect()
         {
-            int weaponIdSelectedBefore = -1;
-            weaponIdSelectedBefore = PlayerPrefs.GetInt(KEY_AUTO_SELECT_WEAPON + this.id, UnSelectValue);
+            int weaponIdSelectedBefore = PlayerPrefs.GetInt(KEY_AUTO_SELECT_WEAPON + this.id, UnSelectValue);
 
             if(weaponIdSelectedBefore >= 0)
             {
@@ -314,10 +312,10 @@ namespace WorldMap
 
         void OnSelected()
         {
-            string towerImageSource = "sw_thumbnail_" + weaponInfo.id;
+            string weaponImageSource = "sw_thumbnail_" + weaponInfo.id;
             string decription = weaponInfo.decription;
             string tmpName = weaponInfo.name;
-            MapLevelPopupController.Instance.weaponInfomationController.SetValue(towerImageSource, tmpName, decription);
+            MapLevelPopupController.Instance.weaponInfomationController.SetValue(weaponImageSource, tmpName, decription);
         }
     }
 }

@@ -140,10 +140,10 @@ namespace WorldMap
 			UILabel label = cooldownTime.GetComponent<UILabel>();
 			if (label == null) return;
 
-			float cooldownTimeMiliSecond = Singleton<Parameter.WeaponParameter>.Instance.GetWeaponCooldownTimeMiliSecond(idWeaponSelected)/1000f;
-			cooldownTimeMiliSecond = Gameplay.WeaponChooseController.ApplyBuffToReloadTime(cooldownTimeMiliSecond);
+			float cooldownTimeSeconds = Singleton<Parameter.WeaponParameter>.Instance.GetWeaponCooldownTimeMiliSecond(idWeaponSelected)/1000f;
+			cooldownTimeSeconds = Gameplay.WeaponChooseController.ApplyBuffToReloadTime(cooldownTimeSeconds);
 
-			label.text = cooldownTimeMiliSecond.ToString();
+			label.text = cooldownTimeSeconds.ToString();
 		}
 	}
 }

@@ -52,8 +52,8 @@ namespace WorldMap
         }
         void ShowButton()
         {
-            float adsRevenue = unlockMissionPriceValue * numberOfMissonInArea - 0.01f;
-            this.unlockMissionPrice.text = "$" + adsRevenue.ToString("0.00");
+            float unlockPrice = unlockMissionPriceValue * numberOfMissonInArea - 0.01f;
+            this.unlockMissionPrice.text = "$" + unlockPrice.ToString("0.00");
         }
     }
 }

@@ -78,13 +78,13 @@ namespace WorldMap
 
         public void RefreshUI()
         {
-            int tierOneLevel = option == 1 ? tier.Option1Level : tier.Option2Level;
+            int optionLevel = option == 1 ? tier.Option1Level : tier.Option2Level;
 
-            level = tierOneLevel;
+            level = optionLevel;
             GetComponentInParent<TierController>().SetLabelTofenleFen();
-            levelMark1.SetActive(tierOneLevel >= 1);
-            levelMark2.SetActive(tierOneLevel >= 2);
-            levelMark3.SetActive(tierOneLevel >= 3);
+            levelMark1.SetActive(optionLevel >= 1);
+            levelMark2.SetActive(optionLevel >= 2);
+            levelMark3.SetActive(optionLevel >= 3);
             if (isUpgradable(tierId, Option, tier))
             {
                 SetVisualSelectable();

@@ -55,14 +55,14 @@ namespace WorldMap
         /// be stored before the four Set calls, because each call switches on wikiItemType and
         /// looks up itemId.
         /// </summary>
-        public void Init(WikiItemType wikiItemType, int itemId, int index, int sizeImage  )
+        public void Init(WikiItemType wikiItemType, int itemId, int index, int imageSizePercent  )
         {
             this.wikiItemType = wikiItemType;
             this.itemId = itemId;
             this.index = index;
             // Converts the button's percent to a fraction with float division, so 80 becomes 0.8;
             // integer division would give 0.
-            this.sizeImage = (float)sizeImage / (float)100;
+            this.sizeImage = (float)imageSizePercent / 100;
 
             SetTittle();
             SetObjectDescription();
