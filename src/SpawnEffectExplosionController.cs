@@ -29,7 +29,7 @@ public class SpawnEffectExplosionController : SingletonMonoBehaviour<SpawnEffect
         {
             if (poolEffectExplosion[id].Count == 0)
             {
-                returnVal = (GameObject)Instantiate(effectExplosionsFrefab[id].gameObject);
+                returnVal = Instantiate(effectExplosionsFrefab[id].gameObject);
                 returnVal.gameObject.transform.parent = transform;
                 if (!tempList.Contains(returnVal))
                 {

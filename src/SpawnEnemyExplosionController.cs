@@ -32,7 +32,7 @@ public class SpawnEnemyExplosionController : SingletonMonoBehaviour<SpawnEnemyEx
                 // Integer Random.Range excludes the upper bound, so with 3 prefabs the index is 0,
                 // 1 or 2.
                 int index = UnityEngine.Random.Range(0, effectExplosionsFrefab.Count);
-                returnVal = (EnemyExplosionController)Instantiate(effectExplosionsFrefab[index]);
+                returnVal = Instantiate(effectExplosionsFrefab[index]);
                 tempList.Add(returnVal);
             }
             else

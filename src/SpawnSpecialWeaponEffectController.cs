@@ -29,7 +29,7 @@ public class SpawnSpecialWeaponEffectController : SingletonMonoBehaviour<SpawnSp
             if (t < 0)
             {
 
-                returnVal = (GameObject)Instantiate(effectExplosionsFrefab[weaponId].gameObject);
+                returnVal = Instantiate(effectExplosionsFrefab[weaponId].gameObject);
                 returnVal.transform.eulerAngles = effectExplosionsFrefab[weaponId].transform.eulerAngles;
             }
             else

@@ -36,7 +36,7 @@ public class TowerRangeController : MonoBehaviour
             {
                 // The clone copies the maximum circle's components, including the
                 // RangeCircleController that SetRangeAttackMin depends on.
-                rangeAttackMin = Instantiate(rangeAttackMax) as GameObject;
+                rangeAttackMin = Instantiate(rangeAttackMax);
                 rangeAttackMin.transform.parent = this.transform;
                 rangeAttackMin.name = "RangeAttackMin";
                 rangeAttackMin.GetComponent<SpriteRenderer>().color = new Color(1.0f, 0.0f, 0.0f, 0.2f);

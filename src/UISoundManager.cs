@@ -18,16 +18,16 @@ public class UISoundManager : SingletonMonoBehaviour<UISoundManager>
     {
         // Each prefab path must exist under a Resources folder; the denied source comes from the
         // Tower folder, all others from the UI folder.
-        click = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_click"), transform) as AudioSource;
-        back = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_back"), transform) as AudioSource;
-        open =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_popup_open"), transform) as AudioSource;
-        close =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_popup_close"),transform) as AudioSource;
-        victory =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_victory"),transform) as AudioSource;
-        defeat =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_defeat"),transform) as AudioSource;
-        buy =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_buy"),transform) as AudioSource;
-        confirm =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_confirm"), transform)as AudioSource;
-        sell = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_tower_sell"), transform) as AudioSource;
-        denied = Instantiate(Resources.Load<AudioSource>("AudioSources/Tower/sfx_tower_denied"), transform) as AudioSource;
+        click = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_click"), transform);
+        back = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_back"), transform);
+        open =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_popup_open"), transform);
+        close =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_popup_close"),transform);
+        victory =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_victory"),transform);
+        defeat =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_defeat"),transform);
+        buy =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_buy"),transform);
+        confirm =Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_ui_confirm"), transform);
+        sell = Instantiate(Resources.Load<AudioSource>("AudioSources/UI/sfx_tower_sell"), transform);
+        denied = Instantiate(Resources.Load<AudioSource>("AudioSources/Tower/sfx_tower_denied"), transform);
 
         // ignoreListenerPause lets these sources keep playing while AudioListener.pause is set, so
         // menus opened over a paused game still give feedback.

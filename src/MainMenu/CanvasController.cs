@@ -22,11 +22,11 @@ namespace MainMenu
 			get { 
 				if(_quitGamePopupController == null)
 				{
-					GameObject go = Instantiate( quitgamePopup ) as GameObject;
+					GameObject go = Instantiate( quitgamePopup );
 					go.transform.parent = transform;
 					go.transform.localScale = Vector3.one;
 
-					quitGamePopupController 	  = go.GetComponent<QuitGamePopupController> () as QuitGamePopupController;
+					quitGamePopupController 	  = go.GetComponent<QuitGamePopupController> ();
 					isQuitGamePopupExist 	  = true;
 				}
 				return _quitGamePopupController; 

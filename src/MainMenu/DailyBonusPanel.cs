@@ -121,8 +121,7 @@ namespace MainMenu
 
             for (int i = 0; i < numberOfDays - 1; i++)
             {
-                var instantiatedObject = Instantiate(dayZeroCard, dayZeroCard.transform.parent);
-                var card = instantiatedObject as DailyBonusCard;
+                var card = Instantiate(dayZeroCard, dayZeroCard.transform.parent);
                 cards.Add(card);
             }
 

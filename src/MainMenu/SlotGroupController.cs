@@ -51,7 +51,7 @@ namespace MainMenu
 			{
 				for(int i=1; i<slotCount; i++)
 				{
-					GameObject go = Instantiate(slotController.gameObject) as GameObject;
+					GameObject go = Instantiate(slotController.gameObject);
 					go.transform.parent = transform;
 					go.transform.localScale = slotController.transform.localScale;
 					go.GetComponent<SlotController>().Id = i;

@@ -67,8 +67,7 @@ namespace Middle
 		public int highestMapIdUnlocked {
 			get
 			{
-				int gemCount = PlayerPrefs.GetInt("HIGHEST_MAP_ID", 0);
-				return gemCount;
+				return PlayerPrefs.GetInt("HIGHEST_MAP_ID", 0);
 			}
 			set
 			{
@@ -80,8 +79,7 @@ namespace Middle
 		public int lastMapIdPlayed {
 			get
 			{
-				int gemCount = PlayerPrefs.GetInt("LAST_MAP_ID", 0);
-				return gemCount;
+				return PlayerPrefs.GetInt("LAST_MAP_ID", 0);
 			}
 			set
 			{
@@ -92,8 +90,7 @@ namespace Middle
 		public int currentMapPlay {
 			get
 			{
-				int mapIDplay = PlayerPrefs.GetInt("CURRENT_MAP_ID", 0);
-				return mapIDplay;
+				return PlayerPrefs.GetInt("CURRENT_MAP_ID", 0);
 			}
 			set
 			{

@@ -20,7 +20,7 @@ public class BulletSoundController : UnitSoundController
 			sfxExplosion = new AudioSource[sfxExplosionPrefab.Length];
 		    for (int i = 0; i < sfxExplosionPrefab.Length; i++)
 		    {
-		    	sfxExplosion[i] = Instantiate(sfxExplosionPrefab[i]) as AudioSource;
+		    	sfxExplosion[i] = Instantiate(sfxExplosionPrefab[i]);
 				sfxExplosion[i].transform.parent = transform;
 		    }
 	    }
@@ -33,9 +33,9 @@ public class BulletSoundController : UnitSoundController
 
 		// Random.Range with int arguments excludes the maximum, so the index stays within 0 to
 		// Length - 1.
-		int numSfx = Random.Range(0, sfxExplosion.Length);
-        if (sfxExplosion[numSfx] && Middle.MiddleDelivery.Instance.Sound)
-            sfxExplosion[numSfx].Play();
+		int index = Random.Range(0, sfxExplosion.Length);
+        if (sfxExplosion[index] && Middle.MiddleDelivery.Instance.Sound)
+            sfxExplosion[index].Play();
     }
 
 	protected override void Update()
