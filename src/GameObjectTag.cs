@@ -7,10 +7,10 @@ public class GameObjectTag
 	public static BulletTag BulletTagProcess (string tag)
 	{
 		int startIndex = 7;
-		int temp1 = int.Parse (tag.Substring (startIndex));
-		int attackDame = temp1 / 100;
-		int maskLayer = temp1 % 5;
+		int tagNumber = int.Parse (tag.Substring (startIndex));
+		int id = tagNumber / 100;
+		int level = tagNumber % 5;
 
-		return new BulletTag (attackDame, maskLayer);
+		return new BulletTag (id, level);
 	}
 }

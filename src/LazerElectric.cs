@@ -9,7 +9,7 @@ public class LazerElectric : AnimationController {
 
     public ElectricAnimation electric;
     public LazeController lazer;
-    private int endRun;
+    private int framesWithoutTarget;
     public override GameObject target
     {
         get
@@ -36,15 +36,15 @@ public class LazerElectric : AnimationController {
             if (target)
             {
                 targetLastPos = target.transform.position;
-                endRun = 0;
+                framesWithoutTarget = 0;
             }
             else
             {
                 // After the target is lost, three more frames pass before the stop; StopImmediate
                 // resets the count to 0.
-                if(endRun < 3)
+                if(framesWithoutTarget < 3)
                 {
-                    ResizeOneTime();
+                    CountFrameWithoutTarget();
                 }
                 else
                 {
@@ -54,9 +54,9 @@ public class LazerElectric : AnimationController {
         }
     }
 
-    private void ResizeOneTime()
+    private void CountFrameWithoutTarget()
     {
-        endRun++;
+        framesWithoutTarget++;
     }
 
     public override void Run()
@@ -82,6 +82,6 @@ public class LazerElectric : AnimationController {
         electric.StopImmediate();
         lazer.StopImmediate();
         isRunning = false;
-        endRun = 0;
+        framesWithoutTarget = 0;
     }
 }

@@ -9,7 +9,7 @@ public class RocketExplosionController : MonoBehaviour {
 	public float timeLife;
 	public string sortingLayerName = "default";
 
-	private IEnumerator PushToPool(float timeLife)
+	private IEnumerator DestroyAfter(float timeLife)
 	{
 		yield return new WaitForSeconds(timeLife);
 		Destroy(gameObject);
@@ -23,6 +23,6 @@ public class RocketExplosionController : MonoBehaviour {
 				particle.sortingLayerName = sortingLayerName;
 		}
 
-		StartCoroutine(PushToPool(timeLife));
+		StartCoroutine(DestroyAfter(timeLife));
 	}
 }

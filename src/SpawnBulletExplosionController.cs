@@ -66,9 +66,9 @@ public class SpawnBulletExplosionController : SingletonMonoBehaviour<SpawnBullet
             {
                 // Reuses the effect at the end of the list. Only new clones go into tempList, and
                 // an effect is never removed from tempList when it is pooled.
-                int count = poolEffectExplosion[id].Count - 1;
-                tempObject = poolEffectExplosion[id][count].gameObject;
-                poolEffectExplosion[id].RemoveAt(count);
+                int lastIndex = poolEffectExplosion[id].Count - 1;
+                tempObject = poolEffectExplosion[id][lastIndex].gameObject;
+                poolEffectExplosion[id].RemoveAt(lastIndex);
             }
         }
         tempObject.gameObject.SetActive(true); // hiện lại đối tượng vừa spawn ra

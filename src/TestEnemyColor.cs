@@ -11,7 +11,7 @@ public class TestEnemyColor : MonoBehaviour {
     public Color color = new Color(0, 0, 0, 0.5f);
 
     void Start () {
-        this.ChangeColor1();
+        this.SetSkeletonRed();
     }
 
     private void changeColor()
@@ -35,7 +35,7 @@ public class TestEnemyColor : MonoBehaviour {
         
     }
 
-    private void ChangeColor1()
+    private void SetSkeletonRed()
     {
         Spine.Skeleton skeleton = this.GetComponent<SkeletonAnimation>().skeleton;
         skeleton.r = 255;

@@ -172,19 +172,19 @@ namespace Data
 
                     // Read for every row, so a missing unlock column fails even on upgrade rows
                     // whose flag is then discarded.
-                    int isUnloc = (int)data[i]["unlock"];
+                    int unlockCell = (int)data[i]["unlock"];
                     if (tower.level == 0)
                     {
-                        bool unlOck = false;
-                        if (isUnloc > 0)
+                        bool isUnlocked = false;
+                        if (unlockCell > 0)
                         {
-                            unlOck = true;
+                            isUnlocked = true;
                         }
-                        isUnLockedCache.Add(unlOck);
+                        isUnLockedCache.Add(isUnlocked);
                     }
                 }
 
-                // === Unlocl weapon ===
+                // === Unlock weapon ===
                 try
                 {
                     // The weapon table is read here only for its unlock column;
@@ -192,9 +192,9 @@ namespace Data
                     List<Dictionary<string, object>> dataWeapon = CSVReader.Read(filePathWeapon);
                     for (var i = 0; i < dataWeapon.Count; i++)
                     {
-                        int isUnloc = (int)dataWeapon[i]["unlock"];
+                        int unlockCell = (int)dataWeapon[i]["unlock"];
                         // Any positive unlock cell counts as unlocked.
-                        isUnLockedCacheWeapon.Add(isUnloc > 0);
+                        isUnLockedCacheWeapon.Add(unlockCell > 0);
                     }
                 }
                 catch (Exception ex)
@@ -276,7 +276,7 @@ namespace Data
                     // Enum.Parse accepts a member name or a number. An unknown name throws and
                     // ends in the catch, while a number such as 42 parses even if no member has
                     // that value.
-                    EnemySkilId skillId = (EnemySkilId)(int)Enum.Parse(typeof(EnemySkilId), id);
+                    EnemySkilId skillId = (EnemySkilId)Enum.Parse(typeof(EnemySkilId), id);
 
                     // Catches the numeric case above: a parsed value with no matching member goes
                     // to the else branch instead of the store.
@@ -288,13 +288,13 @@ namespace Data
                         data_.targetNumber = (int)data[i]["target_number"];
                         // The target_type and effect cells hold enum names or numbers; an unknown
                         // name throws here.
-                        data_.targetType = (EnemyTargetType)(int)Enum.Parse(typeof(EnemyTargetType), (string)data[i]["target_type"]);
+                        data_.targetType = (EnemyTargetType)Enum.Parse(typeof(EnemyTargetType), (string)data[i]["target_type"]);
                         data_.duration = (int)data[i]["duration"];
                         data_.activationHp = (int)data[i]["activation_HP"];
                         data_.activationTime = (int)data[i]["activation_time"];
                         data_.cooldDownTime = (int)data[i]["cooldown"];
                         data_.aoeSize = (int)data[i]["aoe_size"];
-                        data_.effectType = (EnemySkilEffectType)(int)Enum.Parse(typeof(EnemySkilEffectType), (string)data[i]["effect"]);
+                        data_.effectType = (EnemySkilEffectType)Enum.Parse(typeof(EnemySkilEffectType), (string)data[i]["effect"]);
                         data_.effectData1 = (int)data[i]["effect_data_1"];
                         data_.effectData2 = (int)data[i]["effect_data_2"];
 

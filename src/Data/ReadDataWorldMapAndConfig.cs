@@ -56,14 +56,14 @@ namespace Data
                 Parameter.WorldMapParameter.Instance.SetMapCount(data.Count);
                 for (var i = 0; i < data.Count; i++)
                 {
-                    Parameter.MapInfo mpaInfo = new Parameter.MapInfo();
-                    mpaInfo.id = (int)data[i]["map_id"];
-                    mpaInfo.name = (string)data[i]["name"];
-                    mpaInfo.areaId = (int)data[i]["area_id"];
-                    mpaInfo.starCountRequirement = (int)data[i]["star_requirement"];
-                    mpaInfo.description = (string)data[i]["description"];
+                    Parameter.MapInfo mapInfo = new Parameter.MapInfo();
+                    mapInfo.id = (int)data[i]["map_id"];
+                    mapInfo.name = (string)data[i]["name"];
+                    mapInfo.areaId = (int)data[i]["area_id"];
+                    mapInfo.starCountRequirement = (int)data[i]["star_requirement"];
+                    mapInfo.description = (string)data[i]["description"];
 
-                    Parameter.WorldMapParameter.Instance.SetWorldMapParameter(mpaInfo);
+                    Parameter.WorldMapParameter.Instance.SetWorldMapParameter(mapInfo);
                 }
                 // Called once, only after every row has been stored. A failing row skips it by
                 // jumping to the catch.

@@ -130,7 +130,7 @@ namespace Gameplay
                     OrginalParameter = EnemyParameterManager.Instance.GetEnemyParameter(id, level);
                     break;
                 case GameMode.EndlessMode:
-                    OrginalParameter = EnemyParameterManager.Instance.SetEnemyParameterForEndlessMode(id, level, SingletonMonoBehaviour<EndlessModeManager>.Instance.loopAmount);
+                    OrginalParameter = EnemyParameterManager.Instance.GetEnemyParameterForEndlessMode(id, level, SingletonMonoBehaviour<EndlessModeManager>.Instance.loopAmount);
                     break;
             }
 

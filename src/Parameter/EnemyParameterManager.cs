@@ -38,19 +38,19 @@ namespace Parameter
         public const int EndlessHealthPercentPerLoop = 50;
 
         /// <summary>The enemy's parameters for an endless-mode loop: the deeper the loop, the stronger.</summary>
-        public Enemy SetEnemyParameterForEndlessMode(int id, int level, int loop)
+        public Enemy GetEnemyParameterForEndlessMode(int id, int level, int loop)
         {
-            Enemy b = GetEnemyParameter(id, level);
-            if (b == null)
+            Enemy enemy = GetEnemyParameter(id, level);
+            if (enemy == null)
             {
                 return null;
             }
             return new Enemy
             {
-                id = b.id, name = b.name, level = b.level, health = b.health * (100 + loop * EndlessHealthPercentPerLoop) / 100,
-                speed = b.speed, value = b.value, isBoss = b.isBoss, isAir = b.isAir, decription = b.decription,
-                skillDescription = b.skillDescription, sizePercent = b.sizePercent, healthPercent = b.healthPercent, speedPercent = b.speedPercent,
-                dropDiamondPercent = b.dropDiamondPercent, dropDiamondAmountMin = b.dropDiamondAmountMin, dropDiamondAmountMax = b.dropDiamondAmountMax
+                id = enemy.id, name = enemy.name, level = enemy.level, health = enemy.health * (100 + loop * EndlessHealthPercentPerLoop) / 100,
+                speed = enemy.speed, value = enemy.value, isBoss = enemy.isBoss, isAir = enemy.isAir, decription = enemy.decription,
+                skillDescription = enemy.skillDescription, sizePercent = enemy.sizePercent, healthPercent = enemy.healthPercent, speedPercent = enemy.speedPercent,
+                dropDiamondPercent = enemy.dropDiamondPercent, dropDiamondAmountMin = enemy.dropDiamondAmountMin, dropDiamondAmountMax = enemy.dropDiamondAmountMax
             };
         }
 

@@ -77,7 +77,7 @@ namespace Parameter
 
         public int GetStarCountRequirement(int mapId)
         {
-            if (CheckCondition(mapId))
+            if (IsValidMapId(mapId))
             {
                 return listMap[mapId].starCountRequirement;
             }
@@ -91,7 +91,7 @@ namespace Parameter
         /// <returns></returns>
         public bool IsFirstMissionOfArea(int mapId)
         {
-            if (CheckCondition(mapId))
+            if (IsValidMapId(mapId))
             {
                 return firstMissionsArea.Contains(mapId);
             }
@@ -105,7 +105,7 @@ namespace Parameter
         /// <returns></returns>
         public int GetMissionCountInAreas(int mapId)
         {
-            if (CheckCondition(mapId))
+            if (IsValidMapId(mapId))
             {
                 return missionCountInAreas[GetAreaId(mapId)];
             }
@@ -120,7 +120,7 @@ namespace Parameter
         /// <returns></returns>
         public int GetAreaId(int mapId)
         {
-            if (CheckCondition(mapId))
+            if (IsValidMapId(mapId))
             {
                 return GetMapInfo(mapId).areaId;
             }
@@ -162,7 +162,7 @@ namespace Parameter
             // throws.
             missionCountInAreas.Add(mapCount - firstMissionsArea[firstMissionsArea.Count - 1]);
         }
-        private bool CheckCondition(int mapId)
+        private bool IsValidMapId(int mapId)
         {
             if (mapId < 0 || mapId >= listMap.Count)
             {

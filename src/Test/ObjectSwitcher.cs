@@ -48,8 +48,8 @@ namespace Test
         {
             if (TargetObect is GameObject)
             {
-                GameObject gameObject = TargetObect as GameObject;
-                gameObject.SetActive(!gameObject.activeSelf);
+                GameObject targetGameObject = TargetObect as GameObject;
+                targetGameObject.SetActive(!targetGameObject.activeSelf);
             }
             else if (TargetObect is Behaviour)
             {
@@ -67,8 +67,8 @@ namespace Test
             // Other target types, and a missing target, are left unchanged.
             if (TargetObect is GameObject)
             {
-                GameObject gameObject = TargetObect as GameObject;
-                gameObject.SetActive(isOn);
+                GameObject targetGameObject = TargetObect as GameObject;
+                targetGameObject.SetActive(isOn);
             }
             else if (TargetObect is Behaviour)
             {

@@ -34,9 +34,9 @@ namespace Test
 
         public override void SetState(bool isOn)
         {
-            foreach (var var in skeletonRenderers)
+            foreach (var skeletonRenderer in skeletonRenderers)
             {
-                var.enabled = isOn;
+                skeletonRenderer.enabled = isOn;
             }
         }
 

@@ -76,9 +76,9 @@ namespace Test
         private void GetSwitchers()
         {
             this.switchers = FindObjectsOfType<IObjectSwitcher>();
-            foreach (var var in this.switchers)
+            foreach (var switcher in this.switchers)
             {
-                var.OnRefresh();
+                switcher.OnRefresh();
             }
         }
     }
